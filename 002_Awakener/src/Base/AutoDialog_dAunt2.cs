@@ -1,0 +1,32 @@
+namespace Awakener.Base
+{
+	using Mivivex.XAGE;
+	using Mivivex.XAGE.Core;
+	using Mivivex.XAGE.Global;
+	using ProtoBuf;
+	using System.Xml.Serialization;
+	
+	/// <summary>
+	/// Dialog_dAunt2 overrides these empty hooks; protobuf tag 1 and XmlInclude let both
+	/// serializers restore that subtype.
+	/// </summary>
+	[ProtoContract(ImplicitFields=ImplicitFields.AllFields),ProtoInclude(1, typeof(Dialog_dAunt2)),XmlInclude(typeof(Dialog_dAunt2))]public class AutoDialog_dAunt2 : GlobalCatcher
+	{
+		public void Setup(IXAGEngine xe, IGameContent gc)
+		{
+			SetRefs(xe, gc);
+		}
+		public virtual void option1()
+		{
+		}
+		public virtual void option2()
+		{
+		}
+		public virtual void option3()
+		{
+		}
+		public virtual void optionS()
+		{
+		}
+	}
+}

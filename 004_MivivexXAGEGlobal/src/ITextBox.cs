@@ -1,0 +1,9 @@
+namespace Mivivex.XAGE.Global
+{
+    public interface ITextBox : IGUIControl
+    {
+        string Font { get; set; }
+        string Text { get; set; }
+        int TextColor { get; set; }
+    }
+}

@@ -1,0 +1,59 @@
+using System.IO;
+
+namespace Mivivex.XAGE.Global;
+
+/// <summary>
+/// Takes an inventory item from a character; stored exactly like the add step but under its own
+/// BIC.
+/// </summary>
+public class ActionInventoryRemove : GAction
+{
+	public const int BIC = 528;
+
+	public AItemObject remover = null;
+
+	public AItemObject inventory = null;
+
+	public ActionInventoryRemove() : base("INVENTORYREMOVE") { }
+
+	public override string getID
+	{
+		get
+		{
+			var str = "<character>";
+			if (remover != null)
+				str = remover.objectID;
+
+			var str2 = "<inventory>";
+			if (inventory != null)
+				str2 = inventory.objectID;
+
+			return str + " loses " + str2;
+		}
+	}
+
+	public ActionInventoryRemove(BinaryReader br)
+	{
+		// Read order must match WriteToBinary.
+		remover = (AItemObject)AItem.CreateFromBinary(br);
+		inventory = (AItemObject)AItem.CreateFromBinary(br);
+		type = br.ReadString();
+	}
+
+	public override void WriteToBinary(BinaryWriter bw)
+	{
+		bw.Write(BIC);
+		if (remover == null)
+			remover = new();
+
+		remover.WriteToBinary(bw);
+		if (inventory == null)
+			inventory = new();
+
+		inventory.WriteToBinary(bw);
+		if (type == null)
+			type = string.Empty;
+
+		bw.Write(type);
+	}
+}

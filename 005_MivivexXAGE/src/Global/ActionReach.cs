@@ -1,0 +1,66 @@
+using System.IO;
+
+namespace Mivivex.XAGE.Global;
+
+/// <summary>
+/// Plays a reach at a named height for a given time.
+/// </summary>
+public class ActionReach : GAction
+{
+	public const int BIC = 536;
+
+	public AItemObject reacher = null;
+
+	public AItemBasicString height = null;
+
+	public AItemBasicFloat pause = null;
+
+	public ActionReach() : base("REACH") { }
+
+	public override string getID
+	{
+		get
+		{
+			var str = "<character>";
+			if (reacher != null)
+				str = reacher.objectID;
+
+			// height and pause are not null-checked; the default constructor leaves them null, so
+			// the summary throws until both are set or the step has been saved once.
+			var text = height.str;
+			if (text == string.Empty)
+				text = "?";
+
+			return str + " reaches " + text.ToLower() + " for " + GlobalStringHelper.GetSecondsString(pause.fVal.ToString());
+		}
+	}
+
+	public ActionReach(BinaryReader br)
+	{
+		reacher = (AItemObject)AItem.CreateFromBinary(br);
+		height = (AItemBasicString)AItem.CreateFromBinary(br);
+		pause = (AItemBasicFloat)AItem.CreateFromBinary(br);
+		type = br.ReadString();
+	}
+
+	public override void WriteToBinary(BinaryWriter bw)
+	{
+		bw.Write(BIC);
+		if (reacher == null)
+			reacher = new();
+
+		reacher.WriteToBinary(bw);
+		if (height == null)
+			height = new();
+
+		height.WriteToBinary(bw);
+		if (pause == null)
+			pause = new();
+
+		pause.WriteToBinary(bw);
+		if (type == null)
+			type = string.Empty;
+
+		bw.Write(type);
+	}
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace Mivivex.XAGE.Global {
+  [ProtoContract( ImplicitFields = ImplicitFields.AllPublic )]
+  public class GUIControlListBox : GUIControl {
+    public GUIControlListBox() {
+    }
+  }
+}
