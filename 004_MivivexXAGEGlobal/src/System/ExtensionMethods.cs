@@ -132,7 +132,7 @@ namespace System
         /// <returns>A string consisting of the given string with all instances of the "lookForText" string replaced with the "replaceWithText" string.</returns>
         public static string Replace(this string str, string lookForText, string replaceWithText, bool caseSensitive = false)
         {
-            return str.Replace(lookForText, replaceWithText);
+            return str.Replace(lookForText, replaceWithText, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -210,6 +210,29 @@ namespace System
         public static char[] Chars(this string str)
         {
             return str.ToCharArray();
+        }
+
+        /// <summary>
+        /// Determines whether two ids are the same, ignoring case, as ids are compared elsewhere.
+        /// </summary>
+        /// <param name="str">An id.</param>
+        /// <param name="other">An id to compare with.</param>
+        /// <returns>True if the ids match regardless of case; otherwise false.</returns>
+        public static bool StrEquals(this string str, string other)
+        {
+            return String.Compare(str, other, StringComparison.OrdinalIgnoreCase) == 0;
+        }
+
+        /// <summary>
+        /// Clamps a value to the given inclusive range.
+        /// </summary>
+        /// <param name="value">The value to clamp.</param>
+        /// <param name="min">The lowest allowed value.</param>
+        /// <param name="max">The highest allowed value.</param>
+        /// <returns>min if the value is below it, max if above it; otherwise the value.</returns>
+        public static int EnforceIntBoundaries(this int value, int min, int max)
+        {
+            return Math.Clamp(value, min, max);
         }
 
         public static void LanvodexTester()
