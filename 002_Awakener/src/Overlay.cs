@@ -1,0 +1,12 @@
+namespace Awakener
+{
+    using Mivivex.XAGE.Global;
+
+    /// <summary>
+    /// Static access for the scripts; GlobalBase.SetupSingletons sets the engine.
+    /// </summary>
+    public class Overlay
+    {
+        public static IXAGEngine engine { get; set; }
+    }
+}
