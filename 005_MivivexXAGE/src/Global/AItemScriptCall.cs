@@ -51,7 +51,7 @@ namespace Mivivex.XAGE.Global
             
             if (this.script != null)
             {
-                s = Mivivex.XAGE.dll.Script.GetReadableScript(script.scriptID);
+                s = Mivivex.XAGE.Global.Script.GetReadableScript(script.scriptID);
             }
             if (this.paramaters != null)
             {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.IO;
@@ -39,11 +40,11 @@ namespace Mivivex.XAGE.Global
 		public DialogOptionState GetOptionState(int optionPos) {
 			COption option = GetOptionByPosition(optionPos);
 
-			if (option == null) return DialogOptionState.Invisible;
-			if (option.alwaysInvisible) return DialogOptionState.AlwaysInvisible;
-			if (!option.isVisible) return DialogOptionState.Invisible;
+			if (option == null) return DialogOptionState.eOptionOff;
+			if (option.alwaysInvisible) return DialogOptionState.eOptionOffForever;
+			if (!option.isVisible) return DialogOptionState.eOptionOff;
 			
-			return DialogOptionState.Visible;
+			return DialogOptionState.eOptionOn;
 		}
 		public void SetOptionState(int optionPos, DialogOptionState dialogueOptionState) {
 			COption option = GetOptionByPosition(optionPos);
@@ -54,14 +55,14 @@ namespace Mivivex.XAGE.Global
 			// Visible clears only isVisible, so an option once set AlwaysInvisible still reports
 			// AlwaysInvisible afterwards.
 			switch (dialogueOptionState) {
-				case DialogOptionState.AlwaysInvisible:
+				case DialogOptionState.eOptionOffForever:
 					option.alwaysInvisible = true;
 					option.isVisible = false;
 					break;
-				case DialogOptionState.Invisible:
+				case DialogOptionState.eOptionOff:
 					option.isVisible = false;
 					break;
-				case DialogOptionState.Visible:
+				case DialogOptionState.eOptionOn:
 					option.isVisible = true;
 					break;
 				default:
@@ -109,7 +110,7 @@ namespace Mivivex.XAGE.Global
 			return NotImplemented.ReturnBool("HasOptionBeenChosen");
 		}
 
-		public int DisplayOptions(DialogOptionSayStyle dialogOptionSayStyle = DialogOptionSayStyle.None) {
+		public int DisplayOptions(DialogOptionSayStyle dialogOptionSayStyle = DialogOptionSayStyle.eSayUseOptionSetting) {
 			return NotImplemented.ReturnInt("DisplayOptions");
 		}
 

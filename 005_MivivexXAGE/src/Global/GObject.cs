@@ -1200,7 +1200,7 @@ namespace Mivivex.XAGE.Global
 			// character. For example, -65 at scale 0.5 gives -32.
 			DialogueOverlay.Y = (int)(Position.Y + (dialogueYPosition * Scale));
 			DialogueOverlay.Width = maxWidth;
-			DialogueOverlay.Alignment = TextAlignment.Center;
+			DialogueOverlay.Alignment = TextAlignment.TopCentre;
 			DialogueOverlay.SetText(maxWidth, DialogueFont, new Color(dialogueColourRed, dialogueColourGreen, dialogueColourBlue, dialogueColourAlpha), text);
 			// This assumes SetText produced at least one line.
 			TextLine top = DialogueOverlay.TextLines[0];
@@ -1225,7 +1225,7 @@ namespace Mivivex.XAGE.Global
 			DialogueOverlay.X = x;
 			DialogueOverlay.Y = y;
 			DialogueOverlay.Width = maxWidth;
-			DialogueOverlay.Alignment = TextAlignment.Center;
+			DialogueOverlay.Alignment = TextAlignment.TopCentre;
 			DialogueOverlay.SetText(maxWidth, DialogueFont, new Color(dialogueColourRed, dialogueColourGreen, dialogueColourBlue, dialogueColourAlpha), text);
 			TextLine top = DialogueOverlay.TextLines[0];
 			TextLine bottom = DialogueOverlay.TextLines[DialogueOverlay.TextLines.Count - 1];
@@ -1420,7 +1420,7 @@ namespace Mivivex.XAGE.Global
 		/// <param name="speed"></param>
 		/// <param name="blockingStyle"></param>
 		/// <param name="walkWhere"></param>
-		public void Move(int x, int y, int speed, BlockingStyle blockingStyle = BlockingStyle.Blocking, WalkWhere walkWhere = WalkWhere.IWalkWhereIlike)
+		public void Move(int x, int y, int speed, BlockingStyle blockingStyle = BlockingStyle.eBlock, WalkWhere walkWhere = WalkWhere.eWalkableAreas)
 		{
 			IWalkOrIMove(false, x, y, speed, blockingStyle, walkWhere);
 		}
@@ -1890,7 +1890,7 @@ namespace Mivivex.XAGE.Global
 		/// <param name="y"></param>
 		/// <param name="blockingStyle"></param>
 		/// <param name="walkWhere"></param>
-		public void Walk(int x, int y, BlockingStyle blockingStyle = BlockingStyle.Blocking, WalkWhere walkWhere = WalkWhere.IWalkWhereIlike)
+		public void Walk(int x, int y, BlockingStyle blockingStyle = BlockingStyle.eBlock, WalkWhere walkWhere = WalkWhere.eWalkableAreas)
 		{
 			IWalkOrIMove(true, x, y, 0.0f, blockingStyle, walkWhere);
 		}
@@ -1906,20 +1906,20 @@ namespace Mivivex.XAGE.Global
 		/// <param name="y"></param>
 		/// <param name="blockingStyle"></param>
 		/// <param name="walkWhere"></param>
-		public void Move(int x, int y, BlockingStyle blockingStyle = BlockingStyle.Blocking, WalkWhere walkWhere = WalkWhere.IWalkWhereIlike)
+		public void Move(int x, int y, BlockingStyle blockingStyle = BlockingStyle.eBlock, WalkWhere walkWhere = WalkWhere.eWalkableAreas)
 		{
 			IWalkOrIMove(false, x, y, 0.0f, blockingStyle, walkWhere);
 		}
 
 		/// <summary>
 		/// Script coordinates are converted to room pixels, so half-size games pass half values.
-		/// WalkWhere.IDontCareAboutWalkableAreas skips pathfinding.
+		/// WalkWhere.eAnywhere skips pathfinding.
 		/// </summary>
-		private void IWalkOrIMove(bool useWalkingAnimation, int x, int y, float optionalWalkSpeed, BlockingStyle blockingStyle = BlockingStyle.Blocking, WalkWhere walkWhere = WalkWhere.IWalkWhereIlike)
+		private void IWalkOrIMove(bool useWalkingAnimation, int x, int y, float optionalWalkSpeed, BlockingStyle blockingStyle = BlockingStyle.eBlock, WalkWhere walkWhere = WalkWhere.eWalkableAreas)
 		{
 			bool walkAnywhere = false;
 
-			if (walkWhere == WalkWhere.IDontCareAboutWalkableAreas)
+			if (walkWhere == WalkWhere.eAnywhere)
 			{
 				walkAnywhere = true;
 			}
@@ -2030,14 +2030,14 @@ namespace Mivivex.XAGE.Global
 
 		/// <summary>
 		/// Makes the character start performing the given animation loop.You may optionally play the animation in reverse.
-		/// The script can either block (BlockingStyle.Blocking) for the length of the animation or continue straight away (BlockingStyle.CanSkipNonBlocking).
+		/// The script can either block (BlockingStyle.eBlock) for the length of the animation or continue straight away (BlockingStyle.eNoBlock).
 		/// </summary>
 		/// <param name="loop"></param>
 		/// <param name="delay"></param>
 		/// <param name="repeatStyle"></param>
 		/// <param name="blockStyle"></param>
 		/// <param name="direction"></param>
-		public void Animate(int loop, int delay, RepeatStyle repeatStyle = RepeatStyle.DoesNotRepeat, BlockingStyle blockStyle = BlockingStyle.DoesNotBlock, AnimationDirection direction = AnimationDirection.Forwards)
+		public void Animate(int loop, int delay, RepeatStyle repeatStyle = RepeatStyle.eOnce, BlockingStyle blockStyle = BlockingStyle.eNoBlock, AnimationDirection direction = AnimationDirection.eForwards)
 		{
 			// Get Custom Anim ID from loop
 			string customAnimID = string.Empty;
@@ -2051,13 +2051,13 @@ namespace Mivivex.XAGE.Global
 			}
 
 			bool loopAnim = false;
-			if (repeatStyle == RepeatStyle.Repeat)
+			if (repeatStyle == RepeatStyle.eRepeat)
 			{
 				loopAnim = true;
 			}
 
 			bool backwards = false;
-			if (direction == AnimationDirection.Backwards)
+			if (direction == AnimationDirection.eBackwards)
 			{
 				backwards = true;
 			}
@@ -2102,12 +2102,12 @@ namespace Mivivex.XAGE.Global
 
 		/// <summary>
 		/// Instantaneously turns the character to face the specified character. If blockingStyle
-		/// is BlockingStyle.Blocking (default) then the script will be blocked until the character has
+		/// is BlockingStyle.eBlock (default) then the script will be blocked until the character has
 		/// finished turning.
 		/// </summary>
 		/// <param name="character"></param>
 		/// <param name="blockingStyle"></param>
-		public void FaceCharacter(ICharacter character, BlockingStyle blockingStyle = BlockingStyle.DoesNotBlock)
+		public void FaceCharacter(ICharacter character, BlockingStyle blockingStyle = BlockingStyle.eNoBlock)
 		{
 			NotImplemented.ReturnVoid("FaceCharacter(blocking)", true);
 			GObject tempGobj = character as GObject;
@@ -2121,13 +2121,13 @@ namespace Mivivex.XAGE.Global
 
 		/// <summary>
 		/// Instantaneously turns the character to face the specified position. If blockingStyle
-		/// is BlockingStyle.Blocking (default) then the script will be blocked until the character has
+		/// is BlockingStyle.eBlock (default) then the script will be blocked until the character has
 		/// finished turning.
 		/// </summary>
 		/// <param name="x"></param>
 		/// <param name="y"></param>
 		/// <param name="blockingStyle"></param>
-		public void FaceLocation(int x, int y, BlockingStyle blockingStyle = BlockingStyle.DoesNotBlock)
+		public void FaceLocation(int x, int y, BlockingStyle blockingStyle = BlockingStyle.eNoBlock)
 		{
 			NotImplemented.ReturnVoid("FaceLocation(blocking)", true);
 			Face(new Vector2(Game1.AdjustCoordinateUp(x), Game1.AdjustCoordinateUp(y)));
@@ -2141,7 +2141,7 @@ namespace Mivivex.XAGE.Global
 		/// </summary>
 		/// <param name="objectToFace"></param>
 		/// <param name="blockingStyle"></param>
-		public void FaceObject(IObject objectToFace, BlockingStyle blockingStyle = BlockingStyle.DoesNotBlock)
+		public void FaceObject(IObject objectToFace, BlockingStyle blockingStyle = BlockingStyle.eNoBlock)
 		{
 			NotImplemented.ReturnVoid("FaceCharacter(blocking)", true);
 			GObject tempGobj = objectToFace as GObject;
@@ -2397,7 +2397,7 @@ namespace Mivivex.XAGE.Global
 		/// <param name="x"></param>
 		/// <param name="y"></param>
 		/// <param name="blockingStyle"></param>
-		public void WalkStraight(int x, int y, BlockingStyle blockingStyle = BlockingStyle.Blocking)
+		public void WalkStraight(int x, int y, BlockingStyle blockingStyle = BlockingStyle.eBlock)
 		{
 			NotImplemented.ReturnVoid("WalkStraight", false);
 		}
@@ -4257,7 +4257,7 @@ namespace Mivivex.XAGE.Global
 			// The colour is premultiplied by alpha, which MonoGame's default alpha blending
 			// expects. For example, alpha 128 scales every channel by about 0.5.
 			byte alpha = colourAlphaByte;
-			Color colour = new Color(colourRedByte, colourGreenByte, colourBlueByte, 255);
+			Color colour = new Color(colourRedByte, colourGreenByte, colourBlueByte, (byte)255);
 			colour = colour * ((float)alpha / 255);
 
 			Vector2 tempDraw;

@@ -241,14 +241,14 @@ namespace Mivivex.XAGE.dll
             double scaleY = 1;
             // Integer fit truncates each axis. 1280x720 over a 320x200 game gives 4 and 3 (3.6
             // truncated), and the smaller, 3, is used below.
-            if (displayStyle == Global.DisplayStyle.BestFitIntegerScale)
+            if (displayStyle == Global.DisplayStyle.PixelPerfect)
             {
                 scaleX = Math.Truncate(((float)screenWidth / (float)XNAGame.GS.gameScreenWidth));
                 scaleY = Math.Truncate(((float)screenHeight / (float)XNAGame.GS.gameScreenHeight));
             }
 
             // Bilinear fit keeps the fraction, so the same screen gives 4 and 3.6 and uses 3.6.
-            if (displayStyle == Global.DisplayStyle.BestFitBilinearScale)
+            if (displayStyle == Global.DisplayStyle.MaintainAspectRatio)
             {
                 scaleX = (float)screenWidth / (float)XNAGame.GS.gameScreenWidth;
                 scaleY = (float)screenHeight / (float)XNAGame.GS.gameScreenHeight;
@@ -262,7 +262,7 @@ namespace Mivivex.XAGE.dll
 
             // The best-fit styles take the smaller axis so the whole game stays visible. They
             // never go below 1, so a display smaller than the game crops instead of shrinking.
-            if (displayStyle == Global.DisplayStyle.BestFitBilinearScale || displayStyle == Global.DisplayStyle.BestFitIntegerScale)
+            if (displayStyle == Global.DisplayStyle.MaintainAspectRatio || displayStyle == Global.DisplayStyle.PixelPerfect)
             {
                 float setScale = (float)scaleY;
                 if (scaleX < setScale)
@@ -1067,7 +1067,7 @@ namespace Mivivex.XAGE.dll
                 if (!String.IsNullOrEmpty(cha.currentFrameString))
                 {
                     int anim = cha.GetAnimIndex(cha.currentFrameString);
-                    cha.CurrentDisplay.SetCurrentViewAndAnim(null, cha.CreateSingleFrameCustomAnim(anim));
+                    cha.CurrentDisplay.SetCurrentViewAndAnim(null, cha.CreateSingleFrameCustomAnim(anim, false));
                     cha.UpdateStandardCustomAnimFrame(true);
                 }
             }
@@ -1550,7 +1550,7 @@ namespace Mivivex.XAGE.dll
 
                             if (INPUT_click && cursorInPlayableBounds != false)
                             {
-                                if (!PreProcessClick(Global.MouseButton.LEFT))
+                                if (!PreProcessClick(Global.MouseButton.eMouseLeft))
                                     ProcessClick(CURSOR.roomX, CURSOR.roomY, CURSOR.cursorMode);
                                 // The flags are cleared so one tap is processed once.
                                 ResetInputFlags();
@@ -1560,7 +1560,7 @@ namespace Mivivex.XAGE.dll
                                 {
                                     if (cursorInPlayableBounds)
                                     {
-                                        if (!PreProcessClick(Global.MouseButton.RIGHT))
+                                        if (!PreProcessClick(Global.MouseButton.eMouseRight))
                                             ProcessClick(CURSOR.roomX, CURSOR.roomY, CURSOR.cursorMode);
                                         ResetInputFlags();
                                     }
@@ -1845,7 +1845,7 @@ namespace Mivivex.XAGE.dll
 
             // D-pad movement is relative and accumulates, while touch and mouse give absolute
             // positions.
-            if (currentInputType == Global.UserInputType.DPAD)
+            if (currentInputType == Global.UserInputType.Controller)
                 CURSOR.xyPos += INPUT_cursorMovement;
             else
                 CURSOR.xyPos = INPUT_cursorMovement;
@@ -1968,7 +1968,7 @@ namespace Mivivex.XAGE.dll
                                                 overAnyGUI = true;
                                                 if (useCSharpScripts)
                                                 {
-                                                    csScript.RunExternalClickMethod(GLOBAL_ROOM, b.clickScript.scriptID, b, Global.MouseButton.LEFT);
+                                                    csScript.RunExternalClickMethod(GLOBAL_ROOM, b.clickScript.scriptID, b, Global.MouseButton.eMouseLeft);
                                                     ResetInputFlags();
                                                 }
                                             }
@@ -1999,7 +1999,7 @@ namespace Mivivex.XAGE.dll
                                             // on_mouse_click handlers may claim the click.
                                             // Otherwise, clicking the active item deselects it and
                                             // clicking any other item makes that item active.
-                                            if (!PreProcessClick(Global.MouseButton.INVENTORY))
+                                            if (!PreProcessClick(Global.MouseButton.eMouseLeftInv))
                                             {
                                                 if (PLAYER.activeInventory != null && PLAYER.activeInventory.objectID.StrEquals(o.id))
                                                     LoseActiveInventory();
@@ -2049,7 +2049,7 @@ namespace Mivivex.XAGE.dll
             // With several touches, the last one sets the position.
             foreach (TouchLocation tl in tc)
             {
-                currentInputType = Global.UserInputType.TOUCH_MOUSE;
+                currentInputType = Global.UserInputType.Touch;
                 // Mapping to game pixels: stretch divides by the per-axis ratio, and the other
                 // styles divide by universalScale and remove the centring offset. Touch x 500 with
                 // scale 3 and offset 53 gives 166.67 - 53 = 113.67.
@@ -2074,7 +2074,7 @@ namespace Mivivex.XAGE.dll
             // false here and true when touch input was seen.
             if (tc.Count == 0 && !TouchPanel.IsGestureAvailable)
             {
-                if (currentInputType == Global.UserInputType.TOUCH_MOUSE)
+                if (currentInputType == Global.UserInputType.Touch)
                 {
                     INPUT_cursorActive = false;
                     INPUT_cursorMovement.X = -200;
@@ -2088,7 +2088,7 @@ namespace Mivivex.XAGE.dll
             // check gesture input
             while (TouchPanel.IsGestureAvailable)
             {
-                currentInputType = Global.UserInputType.TOUCH_MOUSE;
+                currentInputType = Global.UserInputType.Touch;
                 GestureSample gsample = TouchPanel.ReadGesture();
                 switch (gsample.GestureType)
                 {
@@ -2284,7 +2284,7 @@ namespace Mivivex.XAGE.dll
 
                     INPUT_cursorMovement.X += momentum * adjusted320scale * (tweakMovementSpeedFactor);
 
-                    currentInputType = Global.UserInputType.DPAD;
+                    currentInputType = Global.UserInputType.Controller;
                 }
                 if (leftThumbStick.Y > innerDeadZone || leftThumbStick.Y < -innerDeadZone)
                 {
@@ -2308,12 +2308,12 @@ namespace Mivivex.XAGE.dll
 
                     INPUT_cursorMovement.Y += momentum * adjusted320scale * (tweakMovementSpeedFactor);
 
-                    currentInputType = Global.UserInputType.DPAD;
+                    currentInputType = Global.UserInputType.Controller;
                 }
 
                 // This mouse mapping equals mouse/scale - offset, the same as the touch mapping.
                 // Mouse x 500 with scale 3 and offset 53 gives (500 - 159)/3 = 113.67.
-                if (currentInputType == Global.UserInputType.MOUSE)
+                if (currentInputType == Global.UserInputType.Mouse)
                 {
                     if (XNAGame.GS.DisplayStyle == Global.DisplayStyle.StretchToFit)
                     {
@@ -2610,7 +2610,7 @@ namespace Mivivex.XAGE.dll
                         DOIT = false;
 
                     if (DOIT)
-                        gobj.Draw(spriteBatch, ScreenManager.GraphicsDevice);
+                        gobj.Draw(spriteBatch, ScreenManager.GraphicsDevice, false, false);
                 }
 
                 // Speech is drawn after all objects so no object covers it.
@@ -3514,7 +3514,7 @@ namespace Mivivex.XAGE.dll
             GC.cutSceneSkip = false;
             if (GC.convResumer != null)
             {
-                GObject c = GC.GETObjCharIncPlayer(GC.convResumer.interruptor.roomID, GC.convResumer.interruptor.objectID);
+                GObject c = GC.GETObjCharIncPlayer(GC.convResumer.interruptor.roomID, GC.convResumer.interruptor.objectID, null, null);
                 if (c != null)
                 {
                     throw (new Exception("ALEX: Ensure csharp script advanced following end of conversation"));
@@ -4512,30 +4512,30 @@ namespace Mivivex.XAGE.dll
         /// -2 and UP turns it into -1. An unknown direction returns -1, which looks like a real
         /// result.
         /// </summary>
-        public int FloatToInt(float value, Global.RoundDirection roundDirection = Global.RoundDirection.DOWN)
+        public int FloatToInt(float value, Global.RoundDirection roundDirection = Global.RoundDirection.eRoundDown)
         {
             switch (roundDirection)
             {
-                case Global.RoundDirection.DOWN:
+                case Global.RoundDirection.eRoundDown:
                     return ((int)(Math.Floor(value)));
-                case Global.RoundDirection.UP:
+                case Global.RoundDirection.eRoundUp:
                     return ((int)(Math.Ceiling(value)));
-                case Global.RoundDirection.NEAREST:
+                case Global.RoundDirection.eRoundNearest:
                     return ((int)(Math.Round(value)));
                 default:
                     return -1;
             }
         }
 
-        public int DoubleToInt(double value, Global.RoundDirection roundDirection = Global.RoundDirection.DOWN)
+        public int DoubleToInt(double value, Global.RoundDirection roundDirection = Global.RoundDirection.eRoundDown)
         {
             switch (roundDirection)
             {
-                case Global.RoundDirection.DOWN:
+                case Global.RoundDirection.eRoundDown:
                     return ((int)(Math.Floor(value)));
-                case Global.RoundDirection.UP:
+                case Global.RoundDirection.eRoundUp:
                     return ((int)(Math.Ceiling(value)));
-                case Global.RoundDirection.NEAREST:
+                case Global.RoundDirection.eRoundNearest:
                     return ((int)(Math.Round(value)));
                 default:
                     return -1;
@@ -4742,16 +4742,16 @@ namespace Mivivex.XAGE.dll
                 switch (gObject.ObjType)
                 {
                     case Global.ObjectType.Character:
-                        return Global.LocationType.CHARACTER;
+                        return Global.LocationType.eLocationCharacter;
                     case Global.ObjectType.Hotspot:
-                        return Global.LocationType.HOTSPOT;
+                        return Global.LocationType.eLocationHotspot;
                     case Global.ObjectType.Object:
                     default:
-                        return Global.LocationType.OBJECT;
+                        return Global.LocationType.eLocationObject;
                 }
             }
 
-            return Global.LocationType.NOTHING;
+            return Global.LocationType.eLocationNothing;
         }
 
         public int GetWalkableAreaAt(int screenX, int screenY)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using ProtoBuf;
 using Microsoft.Xna.Framework;

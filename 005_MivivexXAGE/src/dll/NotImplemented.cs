@@ -134,7 +134,7 @@ namespace Mivivex.XAGE.dll
             if (logText == null || logText == string.Empty)
                 return;
 
-            XFile nlFile = XFile.Open("X-NotImplementedLog.csv", FileMode.CreateNew_Write);
+            XFile nlFile = XFile.Open("X-NotImplementedLog.csv", FileMode.eFileWrite);
             nlFile.WriteString(logText);
             nlFile.Close();
         }

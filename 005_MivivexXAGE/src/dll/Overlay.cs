@@ -76,9 +76,9 @@ namespace Mivivex.XAGE.dll
                     case TextAlignment.BottomLeft:
                         pos.X = X;
                         break;
-                    case TextAlignment.TopCenter:
-                    case TextAlignment.MiddleCenter:
-                    case TextAlignment.BottomCenter:
+                    case TextAlignment.TopCentre:
+                    case TextAlignment.MiddleCentre:
+                    case TextAlignment.BottomCentre:
                         modX = (int)(measure.X / 2);
                         // Centres each line within the given width: width 200 and a line 80 wide
                         // give X + 100 - 40 = X + 60.
@@ -111,19 +111,19 @@ namespace Mivivex.XAGE.dll
             switch (Alignment)
             {
                 case TextAlignment.TopLeft:
-                case TextAlignment.TopCenter:
+                case TextAlignment.TopCentre:
                 case TextAlignment.TopRight:
                     yChange = Y;
                     break;
                 case TextAlignment.MiddleLeft:
-                case TextAlignment.MiddleCenter:
+                case TextAlignment.MiddleCentre:
                 case TextAlignment.MiddleRight:
                     // Middle places the block at Y plus half of (block height minus Height); with
                     // yMod 54 and Height 100 that is Y - 23.
                     yChange = Y + ((yMod - Height) / 2); // centers the text in the space given by height var
                     break;
                 case TextAlignment.BottomLeft:
-                case TextAlignment.BottomCenter:
+                case TextAlignment.BottomCentre:
                 case TextAlignment.BottomRight:
                     // Bottom places the block at Y plus (block height minus Height); with yMod 54
                     // and Height 100 that is Y - 46.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Storage;
 using Mivivex.XAGE.Global;
 
@@ -179,7 +180,7 @@ namespace Mivivex.XAGE.dll
 			zipStream.Finish();
 			
 			// FileMode.Create overwrites an existing file at this path.
-			FileStream zipFile = File.Open(filename, FileMode.Create, FileAccess.Write);
+			FileStream zipFile = File.Open(filename, System.IO.FileMode.Create, FileAccess.Write);
 			
 			zipOutput.WriteTo(zipFile);
 			zipFile.Close();
@@ -276,7 +277,7 @@ namespace Mivivex.XAGE.dll
 				// returns.
 				if (!TaskScriptEngine.IsMainThread())
 				{
-					Game1.GR.FireFromMainThread(new InternalMethodStringCall("END AND LOAD", new StringMethod(SaveGameIO.EndAndLoadSaveGame), desiredFileID));
+					Game1.GR.FireFromMainThread(new InternalMethodStringCall("END AND LOAD", new StringMethod(SaveGameIO.EndAndLoadSaveGame), desiredFileID), null, false);
 				}
 				else
 				{
@@ -296,7 +297,7 @@ namespace Mivivex.XAGE.dll
 					if (Game1.GR != null)
 						p = Game1.GR.ControllingPlayer;
 					
-					LoadingScreen.Load(XNAGame.XnaGameRef.screenManager, false, p, new Game1(desiredFileID));
+					LoadingScreen.Load(XNAGame.XnaGameRef.screenManager, false, p, new Game1(desiredFileID, XNAGame.GCType.Game, true));
 				}
 			}
 		}
@@ -455,13 +456,13 @@ namespace Mivivex.XAGE.dll
             if (container != null)
             {
 
-                zipPointer = container.OpenFile(zipFileName,FileMode.Open);
+                zipPointer = container.OpenFile(zipFileName,System.IO.FileMode.Open);
             }
 
             if (zipPointer == null)
                 return null;
 
-            Stream foundFile = Loader.GetStreamFromZip(fileID, zipPointer, desiredPassword);
+            Stream foundFile = Loader.GetStreamFromZip(fileID, zipPointer, desiredPassword, zipFileName, true);
 
             // The container file is closed before returning, so the returned stream must be
             // readable on its own.

@@ -44,18 +44,18 @@ namespace Mivivex.XAGE.dll
         {
             switch (filemode)
             {
-                case Mivivex.XAGE.Global.FileMode.OpenForRead:
+                case Mivivex.XAGE.Global.FileMode.eFileRead:
                     this.fileStream = File.OpenRead(filename);
                     this.br = new BinaryReader(fileStream);
                     break;
-                case Mivivex.XAGE.Global.FileMode.OpenForWrite:
+                case Mivivex.XAGE.Global.FileMode.eFileWrite:
                     // Create truncates an existing file to zero length before writing.
                     this.fileStream = File.Open(filename, System.IO.FileMode.Create);
                     bw = new BinaryWriter(fileStream);
                     break;
                 // Despite the mode name, Append opens for writing only and positions at the end,
                 // so no reader is created.
-                case Mivivex.XAGE.Global.FileMode.OpenForReadWrite:
+                case Mivivex.XAGE.Global.FileMode.eFileAppend:
                     this.fileStream = File.Open(filename, System.IO.FileMode.Append);
                     bw = new BinaryWriter(fileStream);
                     break;
