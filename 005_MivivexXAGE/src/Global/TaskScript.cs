@@ -82,7 +82,13 @@ namespace Mivivex.XAGE.Global
             TaskScript previous = engine.CurrentBlockingScript;
             engine.CurrentBlockingScript = this;
             resume.Release();
-            yielded.Wait();
+            if (TaskScriptEngine.IsMainThread())
+            {
+                while (!yielded.Wait(1))
+                    XNAGame.RunGameThreadWork();
+            }
+            else
+                yielded.Wait();
             engine.CurrentBlockingScript = previous;
         }
 

@@ -69,6 +69,14 @@ namespace Mivivex.XAGE.dll
                 new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2), typeof(bool) }, null)?.CreateDelegate(typeof(Action<int, TouchLocationState, Vector2, bool>));
         private MouseState lastMouse;
 
+        /// <summary>
+        /// MonoGame's queue of graphics work that other threads hand to the game's thread and wait
+        /// on (a script thread that loads a texture, for one).
+        /// </summary>
+        private static readonly Type gameThreadWork = typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading");
+        private static readonly Func<bool> onGameThread = (Func<bool>)gameThreadWork.GetMethod("IsOnUIThread", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).CreateDelegate(typeof(Func<bool>));
+        private static readonly Action runGameThreadWork = (Action)gameThreadWork.GetMethod("Run", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).CreateDelegate(typeof(Action));
+
         public XNAGame(ScriptDelegates scriptDelegates)
         {
             XnaGameRef = this;
@@ -143,6 +151,16 @@ namespace Mivivex.XAGE.dll
                 screenManager.AddScreen(new TransitionScreen(GCType.Tutorial, false), ControllingPlayerBackup);
             else
                 screenManager.AddScreen(new Game1("Game.xml", GCType.Game, false), ControllingPlayerBackup);
+        }
+
+        /// <summary>
+        /// Runs that queue when called on the game's thread, which does so while it waits for a
+        /// script, or neither could go on.
+        /// </summary>
+        internal static void RunGameThreadWork()
+        {
+            if (onGameThread())
+                runGameThreadWork();
         }
 
         public void ApplyGraphicalChanges()
