@@ -79,9 +79,12 @@ namespace Microsoft.Xna.Framework.Storage
             return GetFileNames("*");
         }
 
+        /// <summary>
+        /// The files' full paths, which the callers strip to the name.
+        /// </summary>
         public string[] GetFileNames(string searchPattern)
         {
-            return Array.ConvertAll(Directory.GetFiles(path, searchPattern), Path.GetFileName);
+            return Directory.GetFiles(path, searchPattern);
         }
 
         public void Dispose()
