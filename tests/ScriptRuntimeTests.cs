@@ -1,167 +1,139 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using Awakener;
-using Microsoft.Xna.Framework;
 using Mivivex.XAGE.dll;
 using Mivivex.XAGE.Global;
 using Xunit;
 
 namespace Tests
 {
+    /// <summary>
+    /// Scripts run by the engine of a running game, in the game's own town room with a few hooks
+    /// that block.
+    /// </summary>
     public class ScriptRuntimeTests
     {
-        /// <summary>
-        /// The blocking part of a character, as GObject does it: an action stores and blocks the
-        /// running script, and ending the action (a frame later) resumes it.
-        /// </summary>
-        private class Actor
-        {
-            public readonly List<string> Log = new List<string>();
-            private TaskScript BlockingScript;
-
-            public void Say(string text)
-            {
-                Log.Add("say " + text);
-                CSScriptStatusUtil.Block(ref BlockingScript);
-            }
-
-            public void Walk(int x, int y)
-            {
-                Log.Add("walk " + x + "," + y);
-                CSScriptStatusUtil.BlockOrNot(BlockingStyle.eBlock, ref BlockingScript);
-            }
-
-            public void EndAction()
-            {
-                TaskScript script = BlockingScript;
-                BlockingScript = null;
-                script.AdvanceScriptAndPauseMain();
-            }
-        }
-
-        /// <summary>
-        /// The game's town room with hooks that block.
-        /// </summary>
         private class TestTown : Room_Town
         {
-            public readonly Actor cTest = new Actor();
-
-            public override void room_AfterFadeIn()
-            {
-                cTest.Say("one");
-                cTest.Say("two");
-                cTest.Walk(10, 20);
-                cTest.Log.Add("end");
-            }
-
-            public override void room_Load()
-            {
-                Wait(4);
-                cTest.Log.Add("waited");
-            }
-
-            public override void repeatedly_execute_always()
-            {
-                cTest.Say("tick");
-            }
+            public readonly List<string> Log = new List<string>();
+            public int Frame;
 
             public override void hTree_Look()
             {
+                Log.Add("say one " + Frame);
+                player.Say("one");
+                Log.Add("say two " + Frame);
+                player.Say("two");
+                Log.Add("walk " + Frame);
+                player.Walk(60, 160, eBlock);
+                Log.Add("end " + Frame);
+            }
+
+            public override void hPlant_Look()
+            {
+                Wait(4);
+                Log.Add("waited " + Frame);
+            }
+
+            public override void hSign_Look()
+            {
                 throw new InvalidOperationException("script error");
+            }
+
+            public override void hLamp_Look()
+            {
+                player.Say("tick");
             }
         }
 
-        private static readonly Room Town = new Room { id = "Town" };
-
-        /// <summary>
-        /// The game's CSharpScript over an empty GameContent, with TestTown as its town room. The
-        /// engine is made without its constructor (which needs the running game); Wait needs GR,
-        /// csScript and UnitOfTime (0.025 s).
-        /// </summary>
-        private static TaskScriptEngine StartEngine(TestTown town)
+        private static TestTown UseTestTown()
         {
-            Game1 game = (Game1)RuntimeHelpers.GetUninitializedObject(typeof(Game1));
-            typeof(Game1).GetField("GR", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game);
-            typeof(Game1).GetField("UnitOfTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0.025f);
-            GameContent content = new GameContent();
-            TaskScriptEngine engine = new TaskScriptEngine(game, content, CSharpScript.Load, typeof(CSharpScript));
-            game.csScript = engine;
-            engine.StartNew();
-            CSharpScript script = (CSharpScript)engine.GetCurrentScriptInstance();
-            script.room_Town = town;
-            town.Setup(game, content);
-            return engine;
+            TestTown town = new TestTown();
+            GameRunner.Scripts.room_Town = town;
+            town.Setup(Game1.GR, Game1.GC);
+            return town;
+        }
+
+        private static void StepCounting(XNAGame game, TestTown town)
+        {
+            GameRunner.Step(game, () =>
+            {
+                town.Frame++;
+                return Game1.GR.csScript.ScriptCount == 0;
+            });
         }
 
         [Fact]
         public void SayTwiceThenWalkRunsInOrderWithFramesBetween()
         {
-            TestTown town = new TestTown();
-            TaskScriptEngine engine = StartEngine(town);
-
-            Assert.True(engine.RunExternalRoomMethod(Town, "room_AfterFadeIn"));
-            for (int frame = 1; engine.ScriptCount > 0; frame++)
+            GameRunner.PlayInTown(game =>
             {
-                town.cTest.Log.Add("frame " + frame);
-                town.cTest.EndAction();
-            }
+                TestTown town = UseTestTown();
+                Assert.True(Game1.GR.csScript.RunExternalRoomMethod(Game1.CURRENT_ROOM, "hTree_Look"));
+                Assert.Equal("one", Game1.PLAYER.DialogueOverlay.TextLines[0].Text);
+                StepCounting(game, town);
 
-            Assert.Equal(new[] { "say one", "frame 1", "say two", "frame 2", "walk 10,20", "frame 3", "end" }, town.cTest.Log);
-            Assert.True(TaskScriptEngine.IsMainThread());
+                Assert.Equal(4, town.Log.Count);
+                string[] steps = { "say one", "say two", "walk", "end" };
+                for (int i = 0; i < steps.Length; i++)
+                    Assert.StartsWith(steps[i] + " ", town.Log[i]);
+                int[] frames = town.Log.ConvertAll(line => int.Parse(line.Substring(line.LastIndexOf(' ') + 1))).ToArray();
+                Assert.True(frames[0] < frames[1] && frames[1] < frames[2] && frames[2] < frames[3]);
+                Assert.Equal(60, Game1.PLAYER.x);
+                Assert.Equal(160, Game1.PLAYER.y);
+            });
         }
 
         [Fact]
         public void WaitParksTheScriptForItsTime()
         {
-            TestTown town = new TestTown();
-            TaskScriptEngine engine = StartEngine(town);
-            GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.04));
+            GameRunner.PlayInTown(game =>
+            {
+                TestTown town = UseTestTown();
+                Assert.True(Game1.GR.csScript.RunExternalRoomMethod(Game1.CURRENT_ROOM, "hPlant_Look"));
+                StepCounting(game, town);
 
-            // Wait(4) is 0.1 s.
-            Assert.True(engine.RunExternalRoomMethod(Town, "room_Load"));
-            engine.UpdateAll(frame);
-            engine.UpdateAll(frame);
-            Assert.Equal(1, engine.ScriptCount);
-            Assert.Empty(town.cTest.Log);
-
-            engine.UpdateAll(frame);
-            Assert.Equal(0, engine.ScriptCount);
-            Assert.Equal(new[] { "waited" }, town.cTest.Log);
+                // Wait(4) is four units of 0.025 s, one unit a frame.
+                Assert.StartsWith("waited ", Assert.Single(town.Log));
+                Assert.InRange(int.Parse(town.Log[0].Substring(7)), 4, 6);
+            });
         }
 
         [Fact]
         public void AFailingScriptEndsAloneAndMissingMethodsDoNotStart()
         {
-            TaskScriptEngine engine = StartEngine(new TestTown());
-
-            Assert.True(engine.RunExternalRoomMethod(Town, "hTree_Look"));
-            Assert.Equal(0, engine.ScriptCount);
-            Assert.False(engine.RunExternalRoomMethod(Town, "noSuchMethod"));
-            Assert.False(engine.RunExternalRoomMethod(new Room { id = "Nowhere" }, "room_Load"));
-            Assert.False(engine.RunExternalMouseClickMethod(Town, "on_mouse_click", MouseButton.eMouseLeft));
+            GameRunner.PlayInTown(game =>
+            {
+                UseTestTown();
+                Assert.True(Game1.GR.csScript.RunExternalRoomMethod(Game1.CURRENT_ROOM, "hSign_Look"));
+                Assert.Equal(0, Game1.GR.csScript.ScriptCount);
+                Assert.False(Game1.GR.csScript.RunExternalRoomMethod(Game1.CURRENT_ROOM, "noSuchMethod"));
+                Assert.False(Game1.GR.csScript.RunExternalRoomMethod(new Room { id = "Nowhere" }, "room_Load"));
+                Assert.False(Game1.GR.csScript.RunExternalMouseClickMethod(Game1.CURRENT_ROOM, "on_mouse_click", MouseButton.eMouseLeft));
+                game.RunOneFrame();
+                Assert.True(GameRunner.InRoom("Town"));
+            });
         }
 
         [Fact]
         public void RepeatingScriptsDoNotHoldTheGameAndKillSparesThemUnlessAsked()
         {
-            TestTown town = new TestTown();
-            TaskScriptEngine engine = StartEngine(town);
+            GameRunner.PlayInTown(game =>
+            {
+                UseTestTown();
+                TaskScriptEngine engine = Game1.GR.csScript;
+                Assert.True(engine.RunExternalRoomMethod(Game1.CURRENT_ROOM, "hLamp_Look", true));
+                Assert.Equal(0, engine.ScriptCount);
+                Assert.False(engine.RunExternalRoomMethod(Game1.CURRENT_ROOM, "hLamp_Look", true));
 
-            Assert.True(engine.RunExternalRoomMethod(Town, "repeatedly_execute_always", true));
-            Assert.Equal(0, engine.ScriptCount);
-            Assert.False(engine.RunExternalRoomMethod(Town, "repeatedly_execute_always", true));
-
-            engine.RunExternalRoomMethod(Town, "room_AfterFadeIn");
-            Assert.Equal(1, engine.ScriptCount);
-
-            engine.KillAllRunningScripts(null, false);
-            Assert.Equal(0, engine.ScriptCount);
-            Assert.Single(engine.GetCurrentScriptsDebug());
-            engine.KillAllRunningScripts(null, true);
-            Assert.Empty(engine.GetCurrentScriptsDebug());
-            Assert.Equal(new[] { "say tick", "say one" }, town.cTest.Log);
+                Assert.True(engine.RunExternalRoomMethod(Game1.CURRENT_ROOM, "hTree_Look"));
+                Assert.Equal(1, engine.ScriptCount);
+                engine.KillAllRunningScripts(null, false);
+                Assert.Equal(0, engine.ScriptCount);
+                Assert.Contains(engine.GetCurrentScriptsDebug(), name => name.Contains("hLamp_Look"));
+                engine.KillAllRunningScripts(null, true);
+                Assert.Empty(engine.GetCurrentScriptsDebug());
+            });
         }
     }
 }

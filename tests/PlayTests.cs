@@ -1,0 +1,120 @@
+using System.Linq;
+using Awakener;
+using Awakener.Base;
+using Mivivex.XAGE.dll;
+using Mivivex.XAGE.Global;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The game's hooks, played through the engine in a new game in Town.
+    /// </summary>
+    public class PlayTests
+    {
+        private static GObject Town(string id) => Game1.GC.GETObjChar("Town", id) ?? Game1.GC.GETObjChar("GLOBAL", id);
+
+        private static string Said(GObject character) => string.Join(" ", character.DialogueOverlay.TextLines.Select(line => line.Text));
+
+        [Fact]
+        public void LookingAtAThingHasThePlayerNameIt()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GameRunner.Click(Town("oSalt"), CursorMode.eModeLookat);
+                Assert.True(Game1.PLAYER.Speaking);
+                Assert.Equal("It's salt.", Said(Game1.PLAYER));
+                Assert.True(GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0) > 10);
+                Assert.False(Game1.PLAYER.Speaking);
+            });
+        }
+
+        [Fact]
+        public void InteractingWithAThingThatIsAnItemPicksItUp()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GameRunner.Click(Town("oSalt"), CursorMode.eModeInteract);
+                GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0);
+                Assert.Contains("iSalt", Game1.PLAYER.inventory);
+                Assert.False(Town("oSalt").Visible);
+
+                GameRunner.Click(Town("oDress"), CursorMode.eModeInteract);
+                Assert.Equal("That doesn't work.", Said(Game1.PLAYER));
+            });
+        }
+
+        [Fact]
+        public void TalkingToTheGuardHoldsHisDialogUntilGoodbye()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GObject guard = Town("cGuard");
+                GameRunner.Click(guard, CursorMode.eModeInteract);
+                GameRunner.Step(game, () => Game1.GUIButtonsDialogue.Count == 3);
+                Assert.Equal(new[] { "Who are you?", "What is this place?", "Goodbye." }, Game1.GUIButtonsDialogue.Select(b => b.conversationOption.text));
+
+                foreach (string option in new[] { "option1", "option3" })
+                {
+                    Game1.GR.HideConversationGUI();
+                    GameContent gc = Game1.GC;
+                    GObject player = Game1.PLAYER;
+                    Game1.GUIButtonsDialogue.First(b => b.conversationOption.id == option).DoClick(ref gc, ref player);
+                    GameRunner.Step(game, () => guard.Speaking);
+                    Assert.Equal(option == "option1" ? "I see." : "Goodbye.", Said(guard));
+                    GameRunner.Step(game, () => !guard.Speaking && Game1.GR.csScript.ScriptCount <= 1);
+                }
+
+                GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0);
+                Assert.Equal("", Game1.GC.cutSceneStatus);
+            });
+        }
+
+        [Fact]
+        public void RightClickSelectsTheNextCursorMode()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                int mode = Game1.CURSOR.cursorMode;
+                Assert.True(Game1.GR.PreProcessClick(MouseButton.eMouseRight));
+                Assert.NotEqual(mode, Game1.CURSOR.cursorMode);
+            });
+        }
+
+        [Fact]
+        public void TheHotspotLabelNamesWhatIsUnderTheMouse()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GObject salt = Town("oSalt");
+                int scale = (int)XNAGame.GS.universalScale;
+                Microsoft.Xna.Framework.Input.Mouse.SetPosition((salt.x1 + salt.x2) / 2 * scale + Game1.GR.localScreenOffsetX * scale, (salt.y1 + salt.y2) / 2 * scale + Game1.GR.localScreenOffsetY * scale);
+                GameRunner.Step(game, () => GameRunner.Scripts.room_GLOBAL.HotspotLabel.Text == "salt");
+            });
+        }
+
+        [Fact]
+        public void SavingThenRestoringBringsBackTheSavedGame()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                AutoRoom_GLOBAL global = GameRunner.Scripts.room_GLOBAL;
+                Game1.GR.csScript.RunExternalClickMethod(Game1.GLOBAL_ROOM, "btnSave_OnClick", (GUIControlButton)global.btnSave, MouseButton.eMouseLeft);
+
+                GameRunner.Click(Town("oSalt"), CursorMode.eModeInteract);
+                GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0);
+                Game1 played = Game1.GR;
+                Game1.GR.csScript.RunExternalClickMethod(Game1.GLOBAL_ROOM, "btnLoad_OnClick", (GUIControlButton)global.btnLoad, MouseButton.eMouseLeft);
+                GameRunner.Step(game, () => Game1.GR != played && GameRunner.InRoom("Town"));
+                Assert.True(Town("oSalt").Visible);
+                Assert.DoesNotContain("iSalt", Game1.PLAYER.inventory);
+
+            });
+            GameRunner.Play(game =>
+            {
+                GameRunner.Click(Game1.GC.GETObjChar("Intro", "oContinue"), CursorMode.eModeInteract);
+                GameRunner.Step(game, () => GameRunner.InRoom("Town"));
+            });
+        }
+    }
+}
