@@ -36,6 +36,8 @@ namespace Tests
             {
                 try
                 {
+                    // The engine keeps its state in statics: the last game's would pass for this one's.
+                    Game1.GR = null;
                     using (XNAGame game = new XNAGame(new ScriptDelegates(CSharpScript.Load, CSharpScript.Serialize, CSharpScript.Deserialize, typeof(CSharpScript))))
                     {
                         Step(game, () => InRoom("Intro"));

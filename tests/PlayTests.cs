@@ -93,18 +93,46 @@ namespace Tests
             });
         }
 
+        private static void ClickButton(IButton button, string script)
+        {
+            Game1.GR.csScript.RunExternalClickMethod(Game1.GLOBAL_ROOM, script, (GUIControlButton)button, MouseButton.eMouseLeft);
+        }
+
+        [Fact]
+        public void ThePauseButtonPausesAndUnpauses()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                ClickButton(GameRunner.Scripts.room_GLOBAL.ButtonPause, "ButtonPause_OnClick");
+                Assert.Equal(1, Game1.GR.IsGamePaused());
+                ClickButton(GameRunner.Scripts.room_GLOBAL.ButtonPause, "ButtonPause_OnClick");
+                Assert.Equal(0, Game1.GR.IsGamePaused());
+            });
+        }
+
+        [Fact]
+        public void TheNewGameButtonStartsAgainAtTheTitle()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                Game1 played = Game1.GR;
+                ClickButton(GameRunner.Scripts.room_GLOBAL.btnNewGame, "btnNewGame_OnClick");
+                GameRunner.Step(game, () => Game1.GR != played && GameRunner.InRoom("Intro"));
+                Assert.Equal("Intro", Game1.PLAYER.inRoom);
+            });
+        }
+
         [Fact]
         public void SavingThenRestoringBringsBackTheSavedGame()
         {
             GameRunner.PlayInTown(game =>
             {
-                AutoRoom_GLOBAL global = GameRunner.Scripts.room_GLOBAL;
-                Game1.GR.csScript.RunExternalClickMethod(Game1.GLOBAL_ROOM, "btnSave_OnClick", (GUIControlButton)global.btnSave, MouseButton.eMouseLeft);
+                ClickButton(GameRunner.Scripts.room_GLOBAL.btnSave, "btnSave_OnClick");
 
                 GameRunner.Click(Town("oSalt"), CursorMode.eModeInteract);
                 GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0);
                 Game1 played = Game1.GR;
-                Game1.GR.csScript.RunExternalClickMethod(Game1.GLOBAL_ROOM, "btnLoad_OnClick", (GUIControlButton)global.btnLoad, MouseButton.eMouseLeft);
+                ClickButton(GameRunner.Scripts.room_GLOBAL.btnLoad, "btnLoad_OnClick");
                 GameRunner.Step(game, () => Game1.GR != played && GameRunner.InRoom("Town"));
                 Assert.True(Town("oSalt").Visible);
                 Assert.DoesNotContain("iSalt", Game1.PLAYER.inventory);
