@@ -43,7 +43,7 @@ namespace Android.App
         {
         }
 
-        public bool MoveTaskToBack(bool nonRoot)
+        public virtual bool MoveTaskToBack(bool nonRoot)
         {
             return true;
         }
