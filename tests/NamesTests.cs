@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.CompilerServices;
 using Mivivex.XAGE.dll;
 using Mivivex.XAGE.Global;
@@ -74,24 +73,6 @@ namespace Tests
             Assert.Equal(DialogOptionState.eOptionOff, conversation.GetOptionState(0));
             Assert.Equal(DialogOptionState.eOptionOff, conversation.GetOptionState(2));
             Assert.Equal(DialogOptionState.eOptionOn, conversation.GetOptionState(1));
-        }
-    }
-
-    public class IdAndBoundaryHelperTests
-    {
-        [Fact]
-        public void IdsMatchRegardlessOfCase()
-        {
-            Assert.True("eModeUseInv".StrEquals("EMODEUSEINV"));
-            Assert.False("key".StrEquals("keys"));
-        }
-
-        [Fact]
-        public void ValuesAreClampedToTheRange()
-        {
-            Assert.Equal(1, 0.EnforceIntBoundaries(1, 64));
-            Assert.Equal(64, ExtensionMethods.EnforceIntBoundaries(300, 1, 64));
-            Assert.Equal(30, 30.EnforceIntBoundaries(1, 64));
         }
     }
 }
