@@ -3,6 +3,7 @@ using Awakener;
 using Awakener.Base;
 using Mivivex.XAGE.dll;
 using Mivivex.XAGE.Global;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Tests
@@ -76,8 +77,38 @@ namespace Tests
             GameRunner.PlayInTown(game =>
             {
                 int mode = Game1.CURSOR.cursorMode;
-                Assert.True(Game1.GR.PreProcessClick(MouseButton.eMouseRight));
+                InputState input = new InputState();
+                input.CurrentMouseStates[0] = new MouseState(game.GraphicsDevice.Viewport.Width / 2, game.GraphicsDevice.Viewport.Height / 2, 0, ButtonState.Released, ButtonState.Released, ButtonState.Pressed, ButtonState.Released, ButtonState.Released);
+                Game1.GR.HandleInput(input);
+                game.RunOneFrame();
                 Assert.NotEqual(mode, Game1.CURSOR.cursorMode);
+            });
+        }
+
+        [Fact]
+        public void ClickingAnItemInTheBarSelectsItForUseOnAThing()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GameRunner.Click(Town("oSalt"), CursorMode.eModeInteract);
+                GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0);
+
+                GUI bar = Game1.GC.GETGUI("gGuibar");
+                GUIControl window = bar.controls.First(c => c.id == "InventoryWindow1");
+                Game1.CURSOR.x = bar.x + window.x + 1;
+                Game1.CURSOR.y = bar.y + window.y + 1;
+                Assert.True(Game1.GR.PreProcessClick(MouseButton.eMouseLeftInv));
+                Assert.Equal("iSalt", Game1.PLAYER.activeInventoryObj.id);
+                Assert.Equal((int)CursorMode.eModeUseinv, Game1.CURSOR.cursorMode);
+
+                GameRunner.Click(Town("cGuard"), CursorMode.eModeUseinv);
+                Assert.Equal("That doesn't work.", Said(Game1.PLAYER));
+                GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0);
+
+                Game1.CURSOR.x = bar.x + window.x + 1;
+                Game1.CURSOR.y = bar.y + window.y + 1;
+                Assert.True(Game1.GR.PreProcessClick(MouseButton.eMouseLeftInv));
+                Assert.Null(Game1.PLAYER.activeInventoryObj);
             });
         }
 

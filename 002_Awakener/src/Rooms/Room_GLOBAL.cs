@@ -32,6 +32,7 @@ namespace Awakener
 
         /// <summary>
         /// Left click: runs the click at the mouse in the current mode. Right click: next mode.
+        /// Left click on an item in the inventory bar: it becomes the active item, or stops being it.
         /// </summary>
         public override void on_mouse_click(MouseButton button)
         {
@@ -42,6 +43,18 @@ namespace Awakener
             else if (button == eMouseRight)
             {
                 mouse.SelectNextMode();
+            }
+            else if (button == eMouseLeftInv)
+            {
+                IInventoryItem item = InventoryItem.engine.GetInventoryAtScreenXY(mouse.xProp, mouse.yProp);
+                if (player.ActiveInventory == item)
+                {
+                    DeSelectInventory();
+                }
+                else
+                {
+                    SelectInventory(item);
+                }
             }
         }
 

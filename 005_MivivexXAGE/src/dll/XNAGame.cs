@@ -92,6 +92,8 @@ namespace Mivivex.XAGE.dll
             graphics.PreferredBackBufferWidth = GS.screenWidth;
             graphics.PreferredBackBufferHeight = GS.screenHeight;
             Window.Title = GS.gameID;
+            // The engine draws no cursor of its own, so the system pointer shows where the mouse is.
+            IsMouseVisible = true;
 
             screenManager = new ScreenManager(this);
             Components.Add(screenManager);
