@@ -522,14 +522,14 @@ namespace Mivivex.XAGE.dll
 		
 		private static string GetActualFileName(string filename)
 		{
-			// Only backslash separators are stripped here.
-			int nextChar = filename.LastIndexOf('\\');
+			// Backslash and slash separators are stripped here.
+			int nextChar = filename.LastIndexOfAny(new[]{'\\', '/'});
 			
 			// No path
 			if (nextChar < 0)
 				return filename;
 			
-			return filename.Substring(nextChar).Trim(new[]{'\\'});
+			return filename.Substring(nextChar).Trim(new[]{'\\', '/'});
 		}
 	} // Save Game IO
 
