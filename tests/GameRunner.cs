@@ -31,6 +31,18 @@ namespace Tests
         /// </summary>
         internal static void Play(Action<XNAGame> test)
         {
+            Start(game =>
+            {
+                Step(game, () => InRoom("Intro"));
+                test(game);
+            });
+        }
+
+        /// <summary>
+        /// Runs the test with a new game from its first frame, then ends the game.
+        /// </summary>
+        internal static void Start(Action<XNAGame> test)
+        {
             TaskCompletionSource done = new TaskCompletionSource();
             gameThreadWork.Add(() =>
             {
@@ -40,7 +52,6 @@ namespace Tests
                     Game1.GR = null;
                     using (XNAGame game = new XNAGame(new ScriptDelegates(CSharpScript.Load, CSharpScript.Serialize, CSharpScript.Deserialize, typeof(CSharpScript))))
                     {
-                        Step(game, () => InRoom("Intro"));
                         test(game);
                     }
                     done.SetResult();

@@ -1,3 +1,4 @@
+using System.Linq;
 using Awakener;
 using Awakener.Base;
 using Mivivex.XAGE.dll;
@@ -20,6 +21,25 @@ namespace Tests
                 GameRunner.Step(game, () => GameRunner.InRoom("Town"));
                 Assert.Equal("Town", Game1.PLAYER.inRoom);
             });
+        }
+
+        [Fact]
+        public void AGameOfAnotherVersionShowsAnErrorInsteadOfTheGame()
+        {
+            float version = XNAGame.version;
+            XNAGame.version = version + 1;
+            try
+            {
+                GameRunner.Start(game =>
+                {
+                    GameRunner.Step(game, () => game.screenManager.GetScreens().Any(screen => screen is ErrorMessageBoxScreen));
+                    GameRunner.Step(game, () => !game.screenManager.GetScreens().Any(screen => screen is Game1));
+                });
+            }
+            finally
+            {
+                XNAGame.version = version;
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -9,9 +10,9 @@ namespace Mivivex.XAGE.dll
 {
     /// <summary>
     /// Base of the engine's own menus: a title over a column of entries, drawn with the screen
-    /// manager's font at the largest whole scale of the game height that fits. Up and Down (keys
-    /// or pad) or the mouse pointer select an entry; Enter, Space, pad A or a tap (a mouse click
-    /// on the desktop) chooses it; Escape, pad B or Back cancels.
+    /// manager's font at the largest whole scale of the game height at which every line fits. Up
+    /// and Down (keys or pad) or the mouse pointer select an entry; Enter, Space, pad A or a tap (a
+    /// mouse click on the desktop) chooses it; Escape, pad B or Back cancels.
     /// </summary>
     public abstract class MenuScreen : GameScreen
     {
@@ -100,9 +101,23 @@ namespace Mivivex.XAGE.dll
             spriteBatch.DrawString(font, text, new Vector2((int)x, (int)y), colour, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
         }
 
+        /// <summary>
+        /// The largest whole scale of the game height at which the widest line, title or entry,
+        /// still fits the width; never below 1.
+        /// </summary>
         private float Scale
         {
-            get { return Math.Max(1, ScreenManager.GraphicsDevice.Viewport.Height / XNAGame.GS.gameScreenHeight); }
+            get
+            {
+                int scale = Math.Max(1, ScreenManager.GraphicsDevice.Viewport.Height / XNAGame.GS.gameScreenHeight);
+                float widest = 0;
+                if (ScreenManager.Font != null)
+                    foreach (string line in entries.Append(title))
+                        widest = Math.Max(widest, ScreenManager.Font.MeasureString(line).X);
+                while (scale > 1 && widest * scale > ScreenManager.GraphicsDevice.Viewport.Width)
+                    scale--;
+                return scale;
+            }
         }
 
         private float RowHeight
