@@ -130,14 +130,36 @@ namespace Tests
         }
 
         [Fact]
-        public void ThePauseButtonPausesAndUnpauses()
+        public void ThePauseButtonOpensTheMenuWhichPausesUntilCancelled()
         {
             GameRunner.PlayInTown(game =>
             {
-                ClickButton(GameRunner.Scripts.room_GLOBAL.ButtonPause, "ButtonPause_OnClick");
-                Assert.Equal(1, Game1.GR.IsGamePaused());
-                ClickButton(GameRunner.Scripts.room_GLOBAL.ButtonPause, "ButtonPause_OnClick");
-                Assert.Equal(0, Game1.GR.IsGamePaused());
+                AutoRoom_GLOBAL global = GameRunner.Scripts.room_GLOBAL;
+                ClickButton(global.ButtonPause, "ButtonPause_OnClick");
+                Assert.True(global.gMenu.Visible);
+                GameRunner.Step(game, () => Game1.GR.IsGamePaused() == 1);
+
+                ClickButton(global.btnCancel, "btnCancel_OnClick");
+                Assert.False(global.gMenu.Visible);
+                GameRunner.Step(game, () => Game1.GR.IsGamePaused() == 0);
+            });
+        }
+
+        [Fact]
+        public void TheDisplayButtonsChangeTheSettingAndTheLabelThatShowsIt()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                AutoRoom_GLOBAL global = GameRunner.Scripts.room_GLOBAL;
+                DisplayStyle style = XNAGame.GS.DisplayStyle;
+                ClickButton(global.btnDisplayMode, "btnDisplayMode_OnClick");
+                Assert.NotEqual(style, XNAGame.GS.DisplayStyle);
+                Assert.Equal(XNAGame.GS.DisplayStyle.ToString(), global.lblDisplayMode.Text);
+
+                bool fullScreen = XNAGame.GS.FullScreen;
+                ClickButton(global.btnToggleFullScreen, "btnToggleFullScreen_OnClick");
+                Assert.NotEqual(fullScreen, XNAGame.GS.FullScreen);
+                Assert.Equal(fullScreen ? "Windowed" : "Full screen", global.lblFullScreen.Text);
             });
         }
 
@@ -159,6 +181,7 @@ namespace Tests
             GameRunner.PlayInTown(game =>
             {
                 ClickButton(GameRunner.Scripts.room_GLOBAL.btnSave, "btnSave_OnClick");
+                Assert.Equal("Saved game", Game1.GR.AGSGame.GetSaveSlotDescription(Room_GLOBAL.SaveSlot));
 
                 GameRunner.Click(Town("oSalt"), CursorMode.eModeInteract);
                 GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0);

@@ -67,16 +67,14 @@ namespace Awakener
         public override void UpdateFullScreenDisplay() { lblFullScreen.Text = GetFullScreen() ? "Full screen" : "Windowed"; }
         public override void UpdateDisplayStyleDisplay() { lblDisplayMode.Text = GetDisplayStyle().ToString(); }
 
+        /// <summary>
+        /// Opens the menu, a modal popup: the engine pauses play while it shows.
+        /// </summary>
         public override void ButtonPause_OnClick(IGUIControl control, MouseButton button)
         {
-            if (IsGamePaused() == 1)
-            {
-                UnPauseGame();
-            }
-            else
-            {
-                PauseGame();
-            }
+            UpdateFullScreenDisplay();
+            UpdateDisplayStyleDisplay();
+            gMenu.Visible = true;
         }
 
         public override void btnLoad_OnClick(IGUIControl control, MouseButton button) { RestoreGameSlot(SaveSlot); }
