@@ -1,9 +1,12 @@
 using System.Linq;
+using System.Reflection;
 using Awakener;
 using Awakener.Base;
 using Mivivex.XAGE.dll;
 using Mivivex.XAGE.Global;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
 
 namespace Tests
@@ -119,8 +122,27 @@ namespace Tests
             {
                 GObject salt = Town("oSalt");
                 int scale = (int)XNAGame.GS.universalScale;
-                Microsoft.Xna.Framework.Input.Mouse.SetPosition((salt.x1 + salt.x2) / 2 * scale + Game1.GR.localScreenOffsetX * scale, (salt.y1 + salt.y2) / 2 * scale + Game1.GR.localScreenOffsetY * scale);
+                int x = (salt.x1 + salt.x2) / 2 * scale + Game1.GR.localScreenOffsetX * scale, y = (salt.y1 + salt.y2) / 2 * scale + Game1.GR.localScreenOffsetY * scale;
+                Microsoft.Xna.Framework.Input.Mouse.SetPosition(x, y);
                 GameRunner.Step(game, () => GameRunner.Scripts.room_GLOBAL.HotspotLabel.Text == "salt");
+
+                // A left click to look, with the mouse held still, its button fed to the touch panel as the desktop does.
+                Game1.CURSOR.cursorMode = (int)CursorMode.eModeLookat;
+                var addTouchEvent = (System.Action<int, TouchLocationState, Vector2, bool>)typeof(XNAGame).GetField("addTouchEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                InputState input = new InputState();
+                foreach (ButtonState left in new[] { ButtonState.Pressed, ButtonState.Released })
+                {
+                    addTouchEvent(0, left == ButtonState.Pressed ? TouchLocationState.Pressed : TouchLocationState.Released, new Vector2(x, y), true);
+                    input.LastMouseStates[0] = input.CurrentMouseStates[0];
+                    input.CurrentMouseStates[0] = new MouseState(x, y, 0, left, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
+                    Game1.GR.HandleInput(input);
+                    game.RunOneFrame();
+                }
+                Assert.Equal("It's salt.", Said(Game1.PLAYER));
+                GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0);
+                for (int frame = 0; frame < 30; frame++)
+                    game.RunOneFrame();
+                Assert.Equal("salt", GameRunner.Scripts.room_GLOBAL.HotspotLabel.Text);
             });
         }
 

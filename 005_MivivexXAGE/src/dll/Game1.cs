@@ -2311,10 +2311,6 @@ namespace Mivivex.XAGE.dll
                     currentInputType = Global.UserInputType.Controller;
                 }
 
-                // A mouse that moves or clicks with no touch (the left button) drives the cursor again.
-                if (mouseState != LastMouse && mouseState.LeftButton == ButtonState.Released)
-                    currentInputType = Global.UserInputType.Mouse;
-
                 // This mouse mapping equals mouse/scale - offset, the same as the touch mapping.
                 // Mouse x 500 with scale 3 and offset 53 gives (500 - 159)/3 = 113.67.
                 if (currentInputType == Global.UserInputType.Mouse)
@@ -2344,6 +2340,11 @@ namespace Mivivex.XAGE.dll
                 INPUT_altClick = mouseState.RightButton == ButtonState.Pressed && LastMouse.RightButton == ButtonState.Released;
 
                 HandleTouchInput();
+
+                // A mouse that moves or clicks with no touch (the left button) drives the cursor again.
+                // After the touch input, so the release of the left button, which ends its touch, hands it back.
+                if (mouseState != LastMouse && mouseState.LeftButton == ButtonState.Released)
+                    currentInputType = Global.UserInputType.Mouse;
             }
         }
 
