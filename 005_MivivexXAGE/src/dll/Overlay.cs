@@ -118,16 +118,16 @@ namespace Mivivex.XAGE.dll
                 case TextAlignment.MiddleLeft:
                 case TextAlignment.MiddleCentre:
                 case TextAlignment.MiddleRight:
-                    // Middle places the block at Y plus half of (block height minus Height); with
-                    // yMod 54 and Height 100 that is Y - 23.
-                    yChange = Y + ((yMod - Height) / 2); // centers the text in the space given by height var
+                    // Middle places the block at Y plus half of (Height minus block height); with
+                    // yMod 54 and Height 100 that is Y + 23.
+                    yChange = Y + ((Height - yMod) / 2); // centers the text in the space given by height var
                     break;
                 case TextAlignment.BottomLeft:
                 case TextAlignment.BottomCentre:
                 case TextAlignment.BottomRight:
-                    // Bottom places the block at Y plus (block height minus Height); with yMod 54
-                    // and Height 100 that is Y - 46.
-                    yChange = Y + (yMod - Height);
+                    // Bottom places the block at Y plus (Height minus block height); with yMod 54
+                    // and Height 100 that is Y + 46.
+                    yChange = Y + (Height - yMod);
                     break;
             }
             // Lines were laid out from 0, so this single shift moves the whole block to its
@@ -172,9 +172,9 @@ namespace Mivivex.XAGE.dll
                 int index = remaining.LastIndexOf(" ");
                 last = index;
 
-                // With no space to break at, the word is cut where it fits and a hyphen is
-                // appended to this line.
-                if (index == -1)
+                // With no space to break at past the leading indent, the word is cut where it
+                // fits and a hyphen is appended to this line.
+                if (index == -1 || string.IsNullOrWhiteSpace(remaining.Substring(0, index)))
                 {
                     index = remaining.Length;
                     remaining += "-";
