@@ -28,7 +28,8 @@ namespace Mivivex.XAGE.dll
 				fontlist.CopyTo(barr);
 				return barr;
 			}
-			// Replacing Fonts leaves the tags as they are, so the lists can stop lining up.
+			// Replacing Fonts gives the new fonts the tags in order; tags past the new font count
+			// are dropped, so every tag still has a font.
 			set
 			{
 				if (value == null) return;
@@ -38,6 +39,8 @@ namespace Mivivex.XAGE.dll
 				{
 					fontlist.Add(b);
 				}
+				if (stringlist.Count > fontlist.Count)
+					stringlist.RemoveRange(fontlist.Count, stringlist.Count - fontlist.Count);
 			}
 		}
 		public void AddFont(string tag, SpriteFont item)
