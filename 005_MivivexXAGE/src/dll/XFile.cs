@@ -157,13 +157,13 @@ namespace Mivivex.XAGE.dll
         }
 
         /// <summary>
-        /// Appends the platform newline if missing so ReadStringBack finds its terminator; writes
-        /// raw chars with no length prefix.
+        /// Appends a carriage return and line feed if missing so ReadStringBack finds its
+        /// terminator on every platform; writes raw chars with no length prefix.
         /// </summary>
         public void WriteString(string text)
         {
-            if (!text.EndsWith(Environment.NewLine))
-                text += Environment.NewLine;
+            if (!text.EndsWith("\r\n"))
+                text += "\r\n";
 
             bw.Write(text.ToCharArray());
         }
