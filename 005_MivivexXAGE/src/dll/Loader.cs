@@ -492,6 +492,7 @@ namespace Mivivex.XAGE.dll
                 return null;
             }
             Stream returnStream = GetStreamFromZip(entryID, fileStream, GetPasswordForZipEntry(entryID), zipFileName, forceCopyToMemoryStream);
+            fileStream.Close ();
             return returnStream;
         }
 
@@ -552,6 +553,7 @@ namespace Mivivex.XAGE.dll
                 return;
             }
             MemoryStream memStr = GetStreamAsMemoryStream (infileStream);
+            infileStream.Close ();
             // The memory copy stays alive for as long as the cache entry does. Preloading the same
             // name twice adds a duplicate, and the first one wins.
             ZipFile zip = new ZipFile (memStr);
