@@ -199,6 +199,10 @@ namespace Mivivex.XAGE.dll
 			
 			string fileID = null;
 
+			// No container gives no list, and so no file ID.
+			if (SavedFiles == null)
+				return fileID;
+
 			foreach (string file in SavedFiles)
 			{
 				// STRIP PATH IF IT EXISTS
@@ -246,6 +250,8 @@ namespace Mivivex.XAGE.dll
 				// A file that is already gone is ignored.
 				if (container.FileExists(saveFileName))
 					container.DeleteFile(saveFileName);
+
+				container.Dispose();
 			}
 			else
 				return;
@@ -339,6 +345,7 @@ namespace Mivivex.XAGE.dll
 				// container can be opened.
 				badFilenames = container.GetFileNames();
 				allSavedFilenames = new List<string>(badFilenames);
+				container.Dispose();
 				
 				return allSavedFilenames;
 			}
@@ -464,9 +471,10 @@ namespace Mivivex.XAGE.dll
 
             Stream foundFile = Loader.GetStreamFromZip(fileID, zipPointer, desiredPassword, zipFileName, true);
 
-            // The container file is closed before returning, so the returned stream must be
-            // readable on its own.
+            // The container file and the container are closed before returning, so the returned
+            // stream must be readable on its own.
             zipPointer.Close();
+            container.Dispose();
 
             return foundFile;
         }
@@ -479,6 +487,7 @@ namespace Mivivex.XAGE.dll
 				{
 					// Only .zip files are listed here, unlike GetSavedFileNames.
 					string[] files = container.GetFileNames("*.zip");
+					container.Dispose();
 					return GetSaveIDFromFiles(files, savePos);
 				}
 				else
