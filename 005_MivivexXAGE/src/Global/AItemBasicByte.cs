@@ -53,9 +53,9 @@ namespace Mivivex.XAGE.Global
 						{
 							if (GlobalStringHelper.IsNumeric(bByte2Str.str))
 							{
-								// Convert.ToByte throws for numbers outside 0 to 255, such as
-								// "300", and for ones with a fraction, such as "2.5".
-								return GetNextFromPool(Convert.ToByte(bByte2Str.str));
+								// Read as a float and narrowed as a float item is: "2.5" becomes 2, and
+								// "300" becomes 44, as the int 300 does.
+								return GetNextFromPool((byte)Convert.ToSingle(bByte2Str.str));
 							}
 							else
 							{
