@@ -90,7 +90,9 @@ namespace Mivivex.XAGE.Global
                 int bic = br.ReadInt32();
                 switch (bic)
                 {
-                        
+                    case Mivivex.XAGE.Global.AItemBasicBool.BIC:
+                        paramaters.Add(new Mivivex.XAGE.Global.AItemBasicBool(br));
+                        break;
                     case Mivivex.XAGE.Global.AItemBasicByte.BIC:
                         paramaters.Add(new Mivivex.XAGE.Global.AItemBasicByte(br));
                         break;
@@ -163,9 +165,8 @@ namespace Mivivex.XAGE.Global
                     case Mivivex.XAGE.Global.AItemXY.BIC:
                         paramaters.Add(new Mivivex.XAGE.Global.AItemXY(br));
                         break;
-                    // A list code is consumed but no list payload is read, so any following bytes
-                    // are taken as the next type code.
                     case AItemList.BIC:
+                        paramaters.Add(new Mivivex.XAGE.Global.AItemList(br));
                         break;
                     
                     case 99999:

@@ -88,8 +88,8 @@ public class ActionRunScript : GAction
 		scriptRunner = (AItemObject)AItem.CreateFromBinary(br);
 		clear = (AItemBasicBool)AItem.CreateFromBinary(br);
 		script = (AItemScript)AItem.CreateFromBinary(br);
-		// Each parameter is read by its tag; tag 16 and unknown tags add nothing and read no body,
-		// and 99999 ends the list.
+		// Each parameter is read by its tag; unknown tags add nothing and read no body, and 99999
+		// ends the list.
 		paramaters = new();
 		var flag = false;
 		while (!flag)
@@ -98,6 +98,9 @@ public class ActionRunScript : GAction
 			var num2 = num;
 			switch (num2)
 			{
+				case 2:
+					paramaters.Add(new AItemBasicBool(br));
+					break;
 				case 3:
 					paramaters.Add(new AItemBasicByte(br));
 					break;
@@ -138,6 +141,7 @@ public class ActionRunScript : GAction
 					paramaters.Add(new AItemGUIControl(br));
 					break;
 				case 16:
+					paramaters.Add(new AItemList(br));
 					break;
 				case 17:
 					paramaters.Add(new AItemObject(br));
