@@ -257,7 +257,7 @@ namespace Mivivex.XAGE.Global
 					default:
 						Console.Write("ACTION.CS - LoadFromBinary WTF is " + bic);
 						int cnt = actionList.Count;
-						String str = actionList[cnt - 1].type;
+						String str = cnt > 0 ? actionList[cnt - 1].type : null;
 						exit_collection = true;
 						break;
 				}
@@ -292,10 +292,12 @@ namespace Mivivex.XAGE.Global
 			get 
 			{
 				string id;
-				// The boundary and value fields are read here without the null checks that the
-				// other descriptions use.
-				string bStr = this.boundary.str;
-				string vStr = this.value.fVal.ToString();
+				string bStr = "<boundary>";
+				if (this.boundary != null)
+					bStr = this.boundary.str;
+				string vStr = "?";
+				if (this.value != null)
+					vStr = this.value.fVal.ToString();
 				id = "Camera's " + bStr + " boundary changes to " + vStr;
 				
 				return id;
@@ -1306,9 +1308,9 @@ namespace Mivivex.XAGE.Global
 				string facerStr = "<character>";
 				if (this.facer != null)
 					facerStr = this.facer.objectID;
-				// direction is read without a null check, unlike facer, so it must be set before
-				// the description is requested.
-				string directStr = this.direction.str;
+				string directStr = "<direction>";
+				if (this.direction != null)
+					directStr = this.direction.str;
 				string direct = directStr.ToLower();
 				
 				id = facerStr + " faces " + direct;
