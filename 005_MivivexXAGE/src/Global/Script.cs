@@ -394,7 +394,7 @@ namespace Mivivex.XAGE.Global
         /// IE, from binary data
         /// </summary>
         /// <param name="br"></param>
-        public Script(BinaryReader br)
+        public Script(BinaryReader br) : this()
         {
             BIN_EOF = LoadFromBinary(br);
         }
