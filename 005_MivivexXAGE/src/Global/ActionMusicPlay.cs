@@ -32,9 +32,8 @@ public class ActionMusicPlay : GAction
 		get
 		{
 			var text = "music";
-			// musicID must be set; an instance read from data without it, or built without it,
-			// throws here.
-			var text2 = musicID.str;
+			// An unset musicID shows as the "<music>" placeholder, as an empty one does.
+			var text2 = musicID != null ? musicID.str : string.Empty;
 			if (text2 == string.Empty)
 				text2 = "<" + text + ">";
 

@@ -25,13 +25,13 @@ public class ActionReach : GAction
 			if (reacher != null)
 				str = reacher.objectID;
 
-			// height and pause are not null-checked; the default constructor leaves them null, so
-			// the summary throws until both are set or the step has been saved once.
-			var text = height.str;
+			// The default constructor leaves height and pause null; unset, they show as "?".
+			var text = height != null ? height.str : string.Empty;
 			if (text == string.Empty)
 				text = "?";
 
-			return str + " reaches " + text.ToLower() + " for " + GlobalStringHelper.GetSecondsString(pause.fVal.ToString());
+			var seconds = pause != null ? pause.fVal.ToString() : "?";
+			return str + " reaches " + text.ToLower() + " for " + GlobalStringHelper.GetSecondsString(seconds);
 		}
 	}
 

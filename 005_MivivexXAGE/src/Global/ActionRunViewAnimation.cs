@@ -87,9 +87,9 @@ namespace Mivivex.XAGE.Global
                 if (performer != null)
                     characterID = performer.objectID;
 
-                // viewAnimNum is not null-checked here, so getID relies on it having been set or
-                // loaded.
-                string viewAnimNumStr = viewAnimNum.ToString();
+                string viewAnimNumStr = String.Empty;
+                if (viewAnimNum != null)
+                    viewAnimNumStr = viewAnimNum.ToString();
 
                 if (viewAnimNumStr == String.Empty)
                     viewAnimNumStr = "<view anim>";

@@ -76,9 +76,10 @@ namespace Mivivex.XAGE.Global
                 string rVal = null;
 
                 string sound = "sound";
-                // Unlike the other fields read here, soundID is dereferenced without a null check,
-                // so getID needs it set.
-                string soundString = soundID.str;
+                // An unset soundID shows as the "<sound>" placeholder, as an empty one does.
+                string soundString = String.Empty;
+                if (soundID != null)
+                    soundString = soundID.str;
 
                 if (soundString == String.Empty)
                     soundString = "<" + sound + ">";

@@ -68,15 +68,17 @@ namespace Mivivex.XAGE.Global
                 if (setter != null)
                     desiredVarObj = setter.objectID;
 
-                // variable and desiredVar are dereferenced without null checks, so getID needs
-                // both set.
-                string desiredVar = Variable.GetReadableVariable(variable.str);
+                string desiredVar = "<variable>";
+                if (variable != null)
+                    desiredVar = Variable.GetReadableVariable(variable.str);
 
                 string desiredObj = "<object/character>";
                 if (this.desiredObj != null)
                     desiredObj = this.desiredObj.objectID;
 
-                string desiredObjVar = Variable.GetReadableVariable(this.desiredVar.str);
+                string desiredObjVar = "<variable>";
+                if (this.desiredVar != null)
+                    desiredObjVar = Variable.GetReadableVariable(this.desiredVar.str);
 
                 // For example: "hero's gold is set to chest's gold".
                 rVal = "" + desiredVarObj + "'s " + desiredVar + " is set to " + desiredObj + "'s " + desiredObjVar;
