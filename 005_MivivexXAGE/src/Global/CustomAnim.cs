@@ -140,11 +140,13 @@ namespace Mivivex.XAGE.Global {
     }
 
     /// <summary>
-    /// Copies only tag and pause; sound and flip keep their field defaults of null and false.
+    /// Copies tag, pause, sound and flip.
     /// </summary>
     public CustomAnimStep( CustomAnimStep t ) {
       this.animTag = t.animTag;
       this.pauseLength = t.pauseLength;
+      this.sound = t.sound;
+      this.flip = t.flip;
     }
 
     public string getID( int num ) {
