@@ -80,7 +80,7 @@ namespace Mivivex.XAGE.Global {
             get {
                 if (controls.Count == 0) return null;
 				int index = (cursorMode < 0) ? 0 : cursorMode;
-				return Game1.GC.GETGUIControlByIntID("CURSOR", cursorMode) as GUIControlCursor;
+				return Game1.GC.GETGUIControlByIntID("CURSOR", index) as GUIControlCursor;
 			}
         }
 
