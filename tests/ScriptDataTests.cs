@@ -43,6 +43,7 @@ namespace Tests
             Assert.True(new AItemBasicByte(44).CompareWith(new AItemBasicString("300"), "=="));
             Assert.True(new AItemBasicByte(255).CompareWith(new AItemBasicString("-1"), "=="));
             Assert.True(new AItemBasicByte(2).CompareWith(new AItemBasicString("2.5"), "=="));
+            Assert.True(new AItemBasicInt(2).CompareWith(new AItemBasicString("2.5"), "=="));
         }
 
         [Fact]
@@ -52,11 +53,14 @@ namespace Tests
             {
                 new AItemScriptCall(new AItemScript(), Paramaters()).WriteToBinary(bw);
                 new ActionRunScript { paramaters = Paramaters() }.WriteToBinary(bw);
+                new ActionRunScriptFAF { paramaters = Paramaters() }.WriteToBinary(bw);
                 bw.Write(GAction.BIC_ExitCollection);
             });
 
             AssertParamaters(Assert.IsType<AItemScriptCall>(AItem.CreateFromBinary(br)).paramaters);
-            AssertParamaters(Assert.IsType<ActionRunScript>(Assert.Single(GAction.LoadFromBinary(br))).paramaters);
+            List<GAction> actions = GAction.LoadFromBinary(br);
+            AssertParamaters(Assert.IsType<ActionRunScript>(actions[0]).paramaters);
+            AssertParamaters(Assert.IsType<ActionRunScriptFAF>(actions[1]).paramaters);
             Assert.Equal("END", br.ReadString());
         }
 

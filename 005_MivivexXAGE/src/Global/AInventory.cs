@@ -244,7 +244,7 @@ namespace Mivivex.XAGE.Global
             {
                 if (GlobalStringHelper.IsNumeric(s2.str) == true)
                 {
-                    return GetNextFromPool(Convert.ToInt32(s2.str));
+                    return GetNextFromPool((int)Convert.ToDouble(s2.str));
                 }
                 else
                 {

@@ -31,10 +31,10 @@ namespace Mivivex.XAGE.Global
             while (exit == false)
             {
                 int bic_ = br.ReadInt32();
-                // An unknown code is skipped with no payload read, so the stream goes out of step;
-                // code 16 is treated the same way.
+                // An unknown code is skipped with no payload read, so the stream goes out of step.
                 switch (bic_)
                 {
+                    case 2: paramaters.Add(new AItemBasicBool(br)); break;
                     case 3: paramaters.Add(new AItemBasicByte(br)); break;
                     case 4: paramaters.Add(new AItemBasicFloat(br)); break;
                     case 5: paramaters.Add(new AItemBasicInt(br)); break;
@@ -60,7 +60,7 @@ namespace Mivivex.XAGE.Global
                     case 26: paramaters.Add(new AItemXY(br)); break;
 
                     case 99999: exit = true; break;
-                    case 16: break;
+                    case 16: paramaters.Add(new AItemList(br)); break;
                 }
             }
 
