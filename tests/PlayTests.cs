@@ -5,6 +5,7 @@ using Awakener.Base;
 using Mivivex.XAGE.dll;
 using Mivivex.XAGE.Global;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
@@ -143,6 +144,44 @@ namespace Tests
                 for (int frame = 0; frame < 30; frame++)
                     game.RunOneFrame();
                 Assert.Equal("salt", GameRunner.Scripts.room_GLOBAL.HotspotLabel.Text);
+            });
+        }
+
+        /// <summary>
+        /// Draws the thing alone on a clear room-sized target and counts the columns it covers.
+        /// </summary>
+        private static int DrawnWidth(XNAGame game, GObject thing)
+        {
+            GraphicsDevice device = game.GraphicsDevice;
+            int width = Game1.CURRENT_ROOM.width, height = Game1.CURRENT_ROOM.height;
+            using RenderTarget2D target = new RenderTarget2D(device, width, height);
+            using SpriteBatch batch = new SpriteBatch(device);
+            device.SetRenderTarget(target);
+            device.Clear(Color.Transparent);
+            batch.Begin();
+            thing.Draw(batch, device, false, false);
+            batch.End();
+            device.SetRenderTarget(null);
+            Color[] pixels = new Color[width * height];
+            target.GetData(pixels);
+            return Enumerable.Range(0, width).Count(x => Enumerable.Range(0, height).Any(y => pixels[y * width + x].A > 0));
+        }
+
+        [Fact]
+        public void AHiddenThingIsNotDrawnAndHalfScalingDrawsAtHalfSize()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GObject salt = Town("oSalt");
+                Assert.True(DrawnWidth(game, salt) > 0);
+                salt.Visible = false;
+                Assert.Equal(0, DrawnWidth(game, salt));
+
+                GObject guard = Town("cGuard");
+                int full = DrawnWidth(game, guard);
+                guard.ManualScaling = true;
+                guard.Scaling = 50;
+                Assert.InRange(DrawnWidth(game, guard), full / 2 - 1, full / 2 + 1);
             });
         }
 

@@ -3844,10 +3844,10 @@ namespace Mivivex.XAGE.Global
 		public void ReScaleCharacter(bool fireWbEvents, bool forceCharacterIntoWB)
 		{
 			forceCharacterIntoWB = false;
-			// With walk-box scaling off, the walk-box factor simply mirrors the manual scale.
+			// With walk-box scaling off, the walk-box factor is 1, so only the manual scale applies.
 			if (ScaleAffectedByWalkbox == false)
 			{
-				objectScaleWB = objectScale;
+				objectScaleWB = 1.0f;
 				return;
 			}
 
@@ -4326,7 +4326,7 @@ namespace Mivivex.XAGE.Global
 					}
 				}
 			}
-			else
+			else if (isCharacter)
 			{
 				#endregion
 				#region Draw Character
