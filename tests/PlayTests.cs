@@ -185,6 +185,24 @@ namespace Tests
             });
         }
 
+        [Fact]
+        public void AThingWithoutViewsSpeaksAndFallsSilentAlsoWithALoopSet()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GObject salt = Town("oSalt");
+                int frame = salt.BodyAnimNum;
+                foreach (int loop in new[] { -1, 0 })
+                {
+                    salt.Loop = loop;
+                    salt.Say("Salty.");
+                    Assert.Equal("Salty.", Said(salt));
+                    GameRunner.Step(game, () => !salt.Speaking);
+                    Assert.Equal(frame, salt.BodyAnimNum);
+                }
+            });
+        }
+
         private static void ClickButton(IButton button, string script)
         {
             Game1.GR.csScript.RunExternalClickMethod(Game1.GLOBAL_ROOM, script, (GUIControlButton)button, MouseButton.eMouseLeft);

@@ -3348,7 +3348,7 @@ namespace Mivivex.XAGE.Global
 
 			// An explicit loop number picks the talk animation from the talk view's loop list,
 			// overriding the facing-based choice.
-			if (LoopNoExplicit >= 0)
+			if (LoopNoExplicit >= 0 && viewTalk != null)
 			{
 				foreach (ViewAnim va in viewTalk.ViewAnims)
 				{
@@ -3380,9 +3380,10 @@ namespace Mivivex.XAGE.Global
 			Walking = false;
 			CurrentDisplay.StepPosition = 0;
 
-			// The still frame is rebuilt only if the walk animation was in use or a rebuild is
-			// forced. Otherwise the current frame stays as it was.
-			if (useWalkAnimation || forceUpdateStillFrame)
+			// The still frame is rebuilt from the walk view only if the walk animation was in use
+			// or a rebuild is forced. Otherwise, or without a walk view, the current frame stays as
+			// it was.
+			if ((useWalkAnimation || forceUpdateStillFrame) && viewWalk != null)
 			{
 				GView fView = viewWalk;
 				bool flip = false;
