@@ -4,6 +4,8 @@ using Awakener;
 using Awakener.Base;
 using Mivivex.XAGE.dll;
 using Mivivex.XAGE.Global;
+using Mivivex.XAGE.Pathfinding;
+using Mivivex.XAGE.Pathfinding.Math;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -200,6 +202,35 @@ namespace Tests
                     GameRunner.Step(game, () => !salt.Speaking);
                     Assert.Equal(frame, salt.BodyAnimNum);
                 }
+            });
+        }
+
+        [Fact]
+        public void AWalkAtNoSpeedArrivesAndAPathPastAHoleKeepsToItsLine()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GObject player = Game1.PLAYER;
+                player.SetWalkSpeed(0, 0);
+                player.Walk(100, 170, BlockingStyle.eNoBlock);
+                GameRunner.Step(game, () => !player.Walking);
+                Assert.Equal(new Vector2(100, 170), player.Position);
+
+                // The line from (100, 110) to (180, 190) touches the hole only at two corners, so
+                // the path takes it, but its steps between them fall inside the hole.
+                Polygon floor = new Polygon { ID = "Floor" };
+                floor.Polygons.Add(new Vertices { Vectors = { new Vector2(0, 0), new Vector2(319, 0), new Vector2(319, 199), new Vector2(0, 199) } });
+                floor.Polygons.Add(new Vertices { Hole = true, Vectors = { new Vector2(110, 120), new Vector2(130, 120), new Vector2(130, 140), new Vector2(110, 140) } });
+                Game1.CURRENT_ROOM.CurrentFloor = new Floor { Polygon = floor };
+                player.SetWalkSpeed(9, 9);
+                player.SetPosition(100, 110);
+                player.Walk(180, 190, BlockingStyle.eNoBlock);
+                GameRunner.Step(game, () =>
+                {
+                    Assert.Equal(player.Position.X + 10, player.Position.Y);
+                    return !player.Walking;
+                });
+                Assert.Equal(new Vector2(180, 190), player.Position);
             });
         }
 

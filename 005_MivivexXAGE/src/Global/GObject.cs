@@ -3575,7 +3575,8 @@ namespace Mivivex.XAGE.Global
 				if (!safe)
 				{
 					walkSteps = new List<WalkStep>();
-					walkSteps.Add(prevDiscardedStep);
+					if (i > 0)
+						walkSteps.Add(prevDiscardedStep);
 					walkSteps.AddRange(GetWalkStepsLine(startDirection, path[i], path[i + 1], lastPath, out newStart, out discardedStep, out safe));
 				}
 
@@ -3789,10 +3790,10 @@ namespace Mivivex.XAGE.Global
 			// next multiple would reach or pass the end. For example, with a distance of 20 and a
 			// speed of 9, steps land at 9 and 18. The true end point (20) is added only on the
 			// last segment; otherwise it is handed back as discardedStep, and the next segment
-			// starts from newStartPoint (18).
+			// starts from newStartPoint (18). A speed of 0 lays no steps before the end.
 			while (!reachedEnd)
 			{
-				if (vDiff.Length() > moveSpeed * stepNum)
+				if (moveSpeed > 0 && vDiff.Length() > moveSpeed * stepNum)
 				{
 					WalkStep Step = new WalkStep();
 					Step.StepPos = startPoint + (v * moveSpeed * stepNum);
