@@ -234,6 +234,20 @@ namespace Tests
             });
         }
 
+        [Fact]
+        public void WalkingAnywhereInARoomWithoutAFloorArrives()
+        {
+            GameRunner.Play(game =>
+            {
+                GObject player = Game1.PLAYER;
+                int x = player.x + 40;
+                Assert.Null(Game1.CURRENT_ROOM.CurrentFloor);
+                player.Walk(x, player.y, BlockingStyle.eNoBlock, WalkWhere.eAnywhere);
+                GameRunner.Step(game, () => !player.Walking);
+                Assert.Equal(x, player.x);
+            });
+        }
+
         private static void ClickButton(IButton button, string script)
         {
             Game1.GR.csScript.RunExternalClickMethod(Game1.GLOBAL_ROOM, script, (GUIControlButton)button, MouseButton.eMouseLeft);

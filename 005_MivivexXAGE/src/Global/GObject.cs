@@ -3802,7 +3802,7 @@ namespace Mivivex.XAGE.Global
 					newStartPoint = Step.StepPos;
 					// Any step outside the current floor polygon marks the whole segment unsafe;
 					// the caller then rebuilds it from the real path vertex.
-					if (!currentFloor.Polygon.Inside(Step.StepPos))
+					if (currentFloor != null && !currentFloor.Polygon.Inside(Step.StepPos))
 					{
 						safe = false;
 					}
