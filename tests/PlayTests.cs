@@ -248,6 +248,29 @@ namespace Tests
             });
         }
 
+        [Fact]
+        public void ChangingRoomInHalfSizeCoordinatesKeepsTheOmittedCoordinate()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GObject guard = Town("cGuard");
+                Vector2 at = guard.Position;
+                int town = Game1.GC.GETRoom("Town").IntIndex;
+                XNAGame.GS.useHalfSizeCoords = true;
+                try
+                {
+                    guard.ChangeRoom(town, 50);
+                    Assert.Equal(new Vector2(100, at.Y), guard.Position);
+                    guard.ChangeRoom(town, GObject.NoIntValue, 60);
+                    Assert.Equal(new Vector2(100, 120), guard.Position);
+                }
+                finally
+                {
+                    XNAGame.GS.useHalfSizeCoords = false;
+                }
+            });
+        }
+
         private static void ClickButton(IButton button, string script)
         {
             Game1.GR.csScript.RunExternalClickMethod(Game1.GLOBAL_ROOM, script, (GUIControlButton)button, MouseButton.eMouseLeft);

@@ -1851,13 +1851,13 @@ namespace Mivivex.XAGE.Global
 				return;
 
 			// NoIntValue marks an argument that was not given; that coordinate is kept.
+			// The x and y setters convert script coordinates to room pixels themselves.
 			if (newX != NoIntValue)
-				x = GObject.AdjustCoordinateUp(newX);
+				x = newX;
 
 			if (newY != NoIntValue)
-				y = GObject.AdjustCoordinateUp(newY);
+				y = newY;
 
-			Position = new Vector2(x, y);
 			inRoom = targetRoom.id;
 
 			// Only the player's move loads the room on screen.
