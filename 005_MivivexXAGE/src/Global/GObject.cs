@@ -1512,7 +1512,7 @@ namespace Mivivex.XAGE.Global
 			get { return Game1.PLAYER.activeInventoryObj; }
 			set
 			{
-				Game1.PLAYER.activeInventoryObj = (GObject)value;
+				Game1.PLAYER.activeInventoryObj = value as GObject;
 				GObject item = value as GObject;
 
 				if (item == null)
@@ -3271,13 +3271,14 @@ namespace Mivivex.XAGE.Global
 				if (VoiceSound != null)
 				{
 					// Only one voice line per character plays at a time; a line still playing is
-					// stopped before the new one starts.
+					// stopped, and the old instance released, before the new one starts.
 					if (voiceInstance != null)
 					{
 						if (voiceInstance.State == SoundState.Playing)
 						{
 							voiceInstance.Stop(true);
 						}
+						voiceInstance.Dispose();
 					}
 
 					voiceInstance = VoiceSound.CreateInstance();
