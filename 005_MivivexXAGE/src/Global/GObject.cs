@@ -3753,10 +3753,10 @@ namespace Mivivex.XAGE.Global
 			mod = 0;
 			float moveSpeed = currentMoveSpeed - mod;
 
-			// The step length scales with the walk-area scale, so distant, smaller characters
-			// cover fewer pixels per tick. For example, with a speed of 9 and objectScaleWB of
-			// 0.5, each step is 4.5 px.
-			moveSpeed *= objectScaleWB;
+			// The step length scales with the walk-area scale, or the manual scale when that is
+			// on, so distant, smaller characters cover fewer pixels per tick. For example, with a
+			// speed of 9 and objectScaleWB of 0.5, each step is 4.5 px.
+			moveSpeed *= ScaleAffectedByWalkbox ? objectScaleWB : objectScale;
 
 			// In half-size mode, room pixels are twice the script units, so the step is doubled to
 			// keep the same apparent speed.
