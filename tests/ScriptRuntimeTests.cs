@@ -46,9 +46,17 @@ namespace Tests
             }
         }
 
-        private static TestTown UseTestTown()
+        private class ClickingTown : TestTown
         {
-            TestTown town = new TestTown();
+            public void on_mouse_click(MouseButton button)
+            {
+                Log.Add("click " + button);
+            }
+        }
+
+        private static TestTown UseTestTown(TestTown town = null)
+        {
+            town = town ?? new TestTown();
             GameRunner.Scripts.room_Town = town;
             town.Setup(Game1.GR, Game1.GC);
             return town;
@@ -112,6 +120,19 @@ namespace Tests
                 Assert.False(Game1.GR.csScript.RunExternalMouseClickMethod(Game1.CURRENT_ROOM, "on_mouse_click", MouseButton.eMouseLeft));
                 game.RunOneFrame();
                 Assert.True(GameRunner.InRoom("Town"));
+            });
+        }
+
+        [Fact]
+        public void ARoomThatHandlesAClickKeepsItFromTheGlobalScript()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                TestTown town = UseTestTown(new ClickingTown());
+                int mode = Game1.CURSOR.cursorMode;
+                Assert.True(Game1.GR.PreProcessClick(MouseButton.eMouseRight));
+                Assert.Equal("click eMouseRight", Assert.Single(town.Log));
+                Assert.Equal(mode, Game1.CURSOR.cursorMode);
             });
         }
 

@@ -4681,9 +4681,8 @@ namespace Mivivex.XAGE.dll
 
         public bool PreProcessClick(Global.MouseButton button)
         {
-            bool didSomething = false;
             bool handled = csScript.RunExternalMouseClickMethod(CURRENT_ROOM, "on_mouse_click", button);
-            if (!handled || !didSomething)
+            if (!handled)
             {
                 handled = csScript.RunExternalMouseClickMethod(GLOBAL_ROOM, "on_mouse_click", button);
             }
