@@ -44,6 +44,11 @@ namespace Tests
             {
                 player.Say("tick");
             }
+
+            public override void room_Load()
+            {
+                Log.Add("load");
+            }
         }
 
         private class ClickingTown : TestTown
@@ -133,6 +138,19 @@ namespace Tests
                 Assert.True(Game1.GR.PreProcessClick(MouseButton.eMouseRight));
                 Assert.Equal("click eMouseRight", Assert.Single(town.Log));
                 Assert.Equal(mode, Game1.CURSOR.cursorMode);
+            });
+        }
+
+        [Fact]
+        public void ARestoredRoomEnteredFromAnotherThreadRunsNoEntryScript()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                TestTown town = UseTestTown();
+                Game1.PLAYER.previousRoomIntIndex = -1;
+                System.Threading.Tasks.Task.Run(() => Game1.GR.ChangeRoom1("Town", true, true)).Wait();
+                GameRunner.Step(game, () => Game1.PLAYER.previousRoomIntIndex != -1);
+                Assert.Empty(town.Log);
             });
         }
 

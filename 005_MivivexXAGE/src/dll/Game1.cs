@@ -1325,7 +1325,7 @@ namespace Mivivex.XAGE.dll
                 if (GameRoomFade == FadeDirection.None)
                 {
                     changeRoomSignal = false;
-                    ChangeRoom2(changeRoomSignalRoomTag, false);
+                    ChangeRoom2(changeRoomSignalRoomTag, changeRoomSignalResumingSavedGame);
 
                     if (CURRENT_ROOM != null)
                         ResetRoomStatics(CURRENT_ROOM.id);
