@@ -78,6 +78,24 @@ namespace Tests
         }
 
         [Fact]
+        public void APerPixelThingIsFoundOnlyOverItsOpaquePixels()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GObject salt = Town("oSalt");
+                salt.selectionType = GObject.selectionTypePerPixel;
+                Texture2D texture = new Texture2D(game.GraphicsDevice, salt.Texture.Width, salt.Texture.Height);
+                salt.Texture = texture;
+                Game1.CURSOR.roomX = (salt.x1 + salt.x2) / 2;
+                Game1.CURSOR.roomY = (salt.y1 + salt.y2) / 2;
+                Assert.NotSame(salt, Game1.GR.GetObjectAtRoomXY(Game1.CURSOR.roomX, Game1.CURSOR.roomY, true));
+
+                texture.SetData(Enumerable.Repeat(Color.White, texture.Width * texture.Height).ToArray());
+                Assert.Same(salt, Game1.GR.GetObjectAtRoomXY(Game1.CURSOR.roomX, Game1.CURSOR.roomY, true));
+            });
+        }
+
+        [Fact]
         public void RightClickSelectsTheNextCursorMode()
         {
             GameRunner.PlayInTown(game =>

@@ -1790,7 +1790,7 @@ namespace Mivivex.XAGE.dll
                             }
                         case "Per-pixel":
                             {
-                                renderOrderDone = true;
+                                renderOrderDone = OverPixel(selectionTestTarget);
                                 if (renderOrderDone)
                                     return selectionTestTarget;
                                 break;
