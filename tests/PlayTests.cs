@@ -96,6 +96,28 @@ namespace Tests
         }
 
         [Fact]
+        public void ConversationOptionsFitInsideTheirGuiWhereverItStands()
+        {
+            GameRunner.PlayInTown(game =>
+            {
+                GUI gui = Game1.GC.GETGUI("gDialogs");
+                gui.x = 40;
+                GameRunner.Click(Town("cGuard"), CursorMode.eModeInteract);
+                GameRunner.Step(game, () => Game1.GUIButtonsDialogue.Count == 3);
+                Assert.All(Game1.GUIButtonsDialogue, b => Assert.True(gui.GetRectangle().Contains(new Rectangle(b.x, b.y, b.width, b.height))));
+
+                Game1.GC.convRoomRef = "GLOBAL";
+                Game1.GC.convObjectRef = "cGuard";
+                Game1.GC.convRef = "dGuard";
+                Game1.GR.InitSetupConversation(0);
+                Assert.Equal(3, Game1.GUIButtonsDialogue.Count);
+                Assert.All(Game1.GUIButtonsDialogue, b => Assert.True(gui.GetRectangle().Contains(new Rectangle(b.x, b.y, b.width, b.height))));
+                // The list is static: the next game would take these options for its own.
+                Game1.GUIButtonsDialogue.Clear();
+            });
+        }
+
+        [Fact]
         public void RightClickSelectsTheNextCursorMode()
         {
             GameRunner.PlayInTown(game =>

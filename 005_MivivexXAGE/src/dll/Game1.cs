@@ -3506,7 +3506,7 @@ namespace Mivivex.XAGE.dll
             {
                 GUI_CONVERSATION.visible = true;
                 GUI_CONVERSATION.show = true;
-                dialogueWindow = new Rectangle(GUI_CONVERSATION.x + borderThingyness, GUI_CONVERSATION.y + borderThingyness, GUI_CONVERSATION.Right - borderThingyness, GUI_CONVERSATION.Bottom - borderThingyness);
+                dialogueWindow = new Rectangle(GUI_CONVERSATION.x + borderThingyness, GUI_CONVERSATION.y + borderThingyness, GUI_CONVERSATION.width - 2 * borderThingyness, GUI_CONVERSATION.height - 2 * borderThingyness);
             }
             else
                 dialogueWindow = new Rectangle(0, 0, localScreenWidth, localScreenHeight);
@@ -3596,7 +3596,7 @@ namespace Mivivex.XAGE.dll
                                     tempY += (int)(VerbFont.MeasureString(s).Y);
                                 }
                                 g.width = dialogueWindow.Width;
-                                g.height = tempY - 1;
+                                g.height = tempY - 1 - g.y;
                                 g.lines = lines;
                                 g.positions = positions;
 
@@ -3693,7 +3693,7 @@ namespace Mivivex.XAGE.dll
             {
                 GUI_CONVERSATION.visible = true;
                 GUI_CONVERSATION.show = true;
-                dialogueWindow = new Rectangle(GUI_CONVERSATION.x + borderThingyness, GUI_CONVERSATION.y + borderThingyness, GUI_CONVERSATION.Right - borderThingyness, GUI_CONVERSATION.Bottom - borderThingyness);
+                dialogueWindow = new Rectangle(GUI_CONVERSATION.x + borderThingyness, GUI_CONVERSATION.y + borderThingyness, GUI_CONVERSATION.width - 2 * borderThingyness, GUI_CONVERSATION.height - 2 * borderThingyness);
             }
             else
                 dialogueWindow = new Rectangle(0, 0, localScreenWidth, localScreenHeight);
@@ -3809,7 +3809,7 @@ namespace Mivivex.XAGE.dll
 
                     if (centralise)
                     {
-                        int totalTextHeight = tempY;
+                        int totalTextHeight = tempY - dialogueWindow.Y;
                         int yOffset = dialogueWindow.Height - totalTextHeight;
 
                         foreach (GUIControlButtonDialogueOption g in GUIButtonsDialogue)
