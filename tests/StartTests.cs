@@ -33,6 +33,7 @@ namespace Tests
                 GameRunner.Start(game =>
                 {
                     GameRunner.Step(game, () => game.screenManager.GetScreens().Any(screen => screen is ErrorMessageBoxScreen));
+                    Assert.Null(Game1.CURRENT_ROOM);
                     GameRunner.Step(game, () => !game.screenManager.GetScreens().Any(screen => screen is Game1));
                 });
             }

@@ -852,6 +852,7 @@ namespace Mivivex.XAGE.dll
                 var messageBox = new ErrorMessageBoxScreen(data);
                 this.ScreenManager.AddScreen(messageBox, ControllingPlayer);
                 ExitScreen();
+                return;
             }
 
             // Only an empty verb gets the default; a null verb is left as it is.
@@ -1305,8 +1306,9 @@ namespace Mivivex.XAGE.dll
 
             Initialize();
 
-            // Needs PLAYER, which Initialize sets.
-            SetUpInventory();
+            // Needs PLAYER, which Initialize sets unless it gave up on the content.
+            if (PLAYER != null)
+                SetUpInventory();
 
             ScreenManager.Game.ResetElapsedTime();
         }
