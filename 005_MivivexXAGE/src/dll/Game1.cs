@@ -686,11 +686,12 @@ namespace Mivivex.XAGE.dll
         }
 
         /// <summary>
-        /// Only forgets the playing song ID; MediaPlayer keeps running. Because the ID no longer
-        /// matches, the next PlayMusic restarts playback even for the same song.
+        /// Stops MediaPlayer and forgets the playing song ID. Because the ID no longer matches,
+        /// the next PlayMusic restarts playback even for the same song.
         /// </summary>
         public void StopMusic()
         {
+            MediaPlayer.Stop();
             GC.currentPlayingSongID = null;
         }
 
