@@ -706,6 +706,9 @@ namespace Mivivex.XAGE.dll
             if (GC.cutSceneSkip)
                 return;
 
+            // Final volume is call volume × global volume × master music volume, as for sounds.
+            MediaPlayer.Volume = volume * globalvol * gcvol;
+
             // Playback restarts when the ID differs from the current one or MediaPlayer is not
             // playing. Repeated calls with the same ID leave the song running.
             if (GC.currentXnbSong != null)
