@@ -1292,7 +1292,8 @@ namespace Mivivex.XAGE.dll
             EnsureZiploaderCreated();
 
             // Fonts load before Initialize, because setting up objects and conversations measures
-            // text with them. DebugFont and VerbFont are required; VerbBorderFont may be missing.
+            // text with them. DebugFont, VerbFont and DefaultGuiFont are required; VerbBorderFont
+            // may be missing.
             DebugFont       = Loader.LoadSpriteFont<SpriteFont>("Art/Fonts/default_dialogue", content);
             DebugFont.Spacing = -1;
             VerbFont        = Loader.LoadSpriteFont<SpriteFont>("Art/Fonts/default_verb" , content);
@@ -1302,7 +1303,7 @@ namespace Mivivex.XAGE.dll
             if (VerbBorderFont != null)
                 VerbBorderFont.Spacing = -1;
             DefaultGuiFont  = Loader.LoadSpriteFont<SpriteFont>("Art/Fonts/" + XNAGame.GS.defaultGuiFont, content);
-            DebugFont.Spacing = -1;
+            DefaultGuiFont.Spacing = -1;
 
             // A 1x1 white texture, tinted and stretched to draw solid rectangles.
             Blank           = new Texture2D(this.ScreenManager.GraphicsDevice, 1, 1);
