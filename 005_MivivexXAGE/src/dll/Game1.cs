@@ -808,6 +808,7 @@ namespace Mivivex.XAGE.dll
                     System.IO.FileStream file = new System.IO.FileStream(str2, System.IO.FileMode.Open);
                     GC = null;
                     GC = (GameContent)reader.Deserialize(file);
+                    file.Close();
                     SaveGameIO.DebugSaveGameContent(GC, "GC.Init.MainGame.SavedAndReloaded");
                 }
 
