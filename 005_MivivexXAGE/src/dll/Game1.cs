@@ -3132,7 +3132,7 @@ namespace Mivivex.XAGE.dll
         public static void DrawText(SpriteBatch sb, string text, Vector2 position, Vector2 offset, Color fontColour, SpriteFont normalFont, SpriteFont borderFont)
         {
             if (borderFont != null)
-                DrawTextWithBorderFont(sb, text, position, fontColour, VerbFont, VerbBorderFont);
+                DrawTextWithBorderFont(sb, text, position, fontColour, normalFont, borderFont);
             else
                 DrawTextWithManualBorder(sb, text, normalFont, position, offset, fontColour);
         }
