@@ -5324,6 +5324,12 @@ namespace Mivivex.XAGE.dll
                                     objectCount++;
                                     break;
                                 }
+                            case '\0':  // a lone '%' at the end stays as it is
+                                {
+                                    sb.Append("%");
+                                    s = s.Substring(1);
+                                    break;
+                                }
                             default:
                                 {
                                     sb.Append("{");
