@@ -102,15 +102,17 @@ namespace Tests
             {
                 GUI gui = Game1.GC.GETGUI("gDialogs");
                 gui.x = 40;
-                GameRunner.Click(Town("cGuard"), CursorMode.eModeInteract);
-                GameRunner.Step(game, () => Game1.GUIButtonsDialogue.Count == 3);
+                // Snacks has the game's longest dialog: all five options show.
+                GameRunner.Click(Town("cSnacks"), CursorMode.eModeInteract);
+                GameRunner.Step(game, () => Game1.GUIButtonsDialogue.Count > 0);
+                Assert.Equal(5, Game1.GUIButtonsDialogue.Count);
                 Assert.All(Game1.GUIButtonsDialogue, b => Assert.True(gui.GetRectangle().Contains(new Rectangle(b.x, b.y, b.width, b.height))));
 
                 Game1.GC.convRoomRef = "GLOBAL";
-                Game1.GC.convObjectRef = "cGuard";
-                Game1.GC.convRef = "dGuard";
+                Game1.GC.convObjectRef = "cSnacks";
+                Game1.GC.convRef = "dSnacks";
                 Game1.GR.InitSetupConversation(0);
-                Assert.Equal(3, Game1.GUIButtonsDialogue.Count);
+                Assert.Equal(5, Game1.GUIButtonsDialogue.Count);
                 Assert.All(Game1.GUIButtonsDialogue, b => Assert.True(gui.GetRectangle().Contains(new Rectangle(b.x, b.y, b.width, b.height))));
                 // The list is static: the next game would take these options for its own.
                 Game1.GUIButtonsDialogue.Clear();
