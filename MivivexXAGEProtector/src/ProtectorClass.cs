@@ -12,35 +12,32 @@ namespace Mivivex.XAGE.Protector
         /// </summary>
         public static string GetAssetKey(string originalKey)
         {
-            string key = EncDecString(originalKey);
-
-            return key;
+            return EncDecString(originalKey);
         }
 
         private static string EncDecString(string strValue)
 
         {
-            int i, chrvar, var;
-            string lcresult = "";
-            char[] rotvar = strValue.ToCharArray();
-            for (i = 0; i <= rotvar.Length - 1; i++)
+            int i, code;
+            string result = "";
+            char[] chars = strValue.ToCharArray();
+            for (i = 0; i <= chars.Length - 1; i++)
             {
-                chrvar = rotvar[i];
-                var = chrvar;
+                code = chars[i];
                 // Rotates ASCII letters by 13 within their own case: 97-109 and 65-77 move up, the
                 // rest move down, so 'a' becomes 'n' and 'N' becomes 'A'. Applying it twice gives
                 // back the input.
-                if (var >= 97 && var <= 109)
-                    var = var + 13;
-                else if (var >= 110 && var <= 122)
-                    var = var - 13;
-                else if (var >= 65 && var <= 77)
-                    var = var + 13;
-                else if (var >= 78 && var <= 90)
-                    var = var - 13;
-                lcresult = lcresult + (char)var;
+                if (code >= 97 && code <= 109)
+                    code = code + 13;
+                else if (code >= 110 && code <= 122)
+                    code = code - 13;
+                else if (code >= 65 && code <= 77)
+                    code = code + 13;
+                else if (code >= 78 && code <= 90)
+                    code = code - 13;
+                result = result + (char)code;
             }
-            return lcresult;
+            return result;
         }
     }
 }
