@@ -38,12 +38,12 @@ namespace Mivivex.XAGE.dll
             // The activity must be set before XNAGame is constructed, since the game binds to it
             // on creation.
             Game.Activity = this;
-            var g = new XNAGame(scriptDelegates);
-            g.Run();
+            var game = new XNAGame(scriptDelegates);
+            game.Run();
 
             // The game's view is fetched from its services only after Run, and becomes the
             // activity's content.
-            SetContentView((Android.Views.View)g.Services.GetService(typeof(View)));
+            SetContentView((View)game.Services.GetService(typeof(View)));
         }
     }
 }
