@@ -91,12 +91,12 @@ namespace Mivivex.XAGE.Global
         /// length is counted in game cycles.
         /// </summary>
         void Wait(int length);
-        void FadeIn(int no);
-        void FadeOut(int no);
+        void FadeIn(int speed);
+        void FadeOut(int speed);
         /// <summary>
         /// Parameters are in the order of the AGS PlayAmbientSound call.
         /// </summary>
-        void PlayAmbientSound(int one, int two, int three, int four, int five);
+        void PlayAmbientSound(int channel, int sound, int volume, int x, int y);
         /// <summary>
         /// Runs the click as if the player clicked at x, y in the given cursor mode; adjustCoords
         /// says whether to convert the coordinates.
@@ -326,7 +326,7 @@ namespace Mivivex.XAGE.Global
         int GetGlobalInt(int globalInt);
         void FlipScreen(int way);
         void SkipUntilCharacterStops(int CHARID);
-        void StartCutscene(CutsceneSkipType custSceneSkupType);
+        void StartCutscene(CutsceneSkipType cutSceneSkipType);
         /// <summary>
         /// Counterpart of StartCutscene; returns an int result.
         /// </summary>
