@@ -427,8 +427,8 @@ namespace Mivivex.XAGE.Global
         /// The music track must first be imported as a music resource with the AGS editor.
         /// Scripts can play only one tune at a time. Use this function before playing a tune.
         /// </summary>
-        /// <param name="i">1-relative index of music resource to play.</param>
-        void PlayMusic(int i);
+        /// <param name="musicNumber">1-relative index of music resource to play.</param>
+        void PlayMusic(int musicNumber);
         /// <summary>
         /// Immediately stops any music tune playback.
         /// </summary>
@@ -436,27 +436,27 @@ namespace Mivivex.XAGE.Global
         /// <summary>
         /// Enables or disables background music looping.
         /// </summary>
-        /// <param name="i">Nonzero (true) to enable music loop. 0 (false) to disable loop. File will continue to play if looping is disabled at the end of the track.</param>
-        void SetMusicRepeat(int i);
+        /// <param name="repeat">Nonzero (true) to enable music loop. 0 (false) to disable loop. File will continue to play if looping is disabled at the end of the track.</param>
+        void SetMusicRepeat(int repeat);
         /// <summary>
         /// Sets an overall volume limit for music playback.
         /// </summary>
-        /// <param name="i">0 - 100.</param>
-        void SetMusicMasterVolume(int i);
+        /// <param name="volume">0 - 100.</param>
+        void SetMusicMasterVolume(int volume);
         /// <summary>
         /// Sets the current volume of currently playing music.
         /// The volume level is subject to limiting by SetMusicMasterVolume.
         /// Different music tracks may be encoded at slightly different volume levels,
         /// so this function can be useful if a track is much louder or softer than the other tracks.
         /// </summary>
-        /// <param name="i">0 - 100.</param>
-        void SetMusicVolume(int i);
+        /// <param name="volume">0 - 100.</param>
+        void SetMusicVolume(int volume);
         /// <summary>
         /// Sets the current volume of all sound. This is mostly useful for when an external multimedia file is playing,
         /// and has no soundtrack. However it does also affect sound or music that are playing,
         /// subject to limiting by the MP3MasterVolume.
         /// </summary>
-        /// <param name="i">0 - 100. The default sound setting for AGS video files is 60.</param>
-        void SetSoundVolume(int i);
+        /// <param name="volume">0 - 100. The default sound setting for AGS video files is 60.</param>
+        void SetSoundVolume(int volume);
     }
 }
