@@ -86,7 +86,7 @@ namespace Mivivex.XAGE.Global
         /// <summary>
         /// Formats a string in the AGS manner with up to five arguments.
         /// </summary>
-        string FormatStringAGS(string s, object obj1 = null, object obj2 = null, object obj3 = null, object obj4 = null, object obj5 = null);
+        string FormatStringAGS(string format, object arg1 = null, object arg2 = null, object arg3 = null, object arg4 = null, object arg5 = null);
         /// <summary>
         /// length is counted in game cycles.
         /// </summary>
