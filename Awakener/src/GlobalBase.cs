@@ -294,17 +294,17 @@ namespace Awakener
       XE.FadeOut(speed);
     }
 
-    public void FadeIn(int n)
+    public void FadeIn(int speed)
     {
-      XE.FadeIn(n);
+      XE.FadeIn(speed);
     }
 
     /// <summary>
     /// Up to five arguments; formatting follows the engine's AGS-style rules, not string.Format.
     /// </summary>
-    public string StringFormatAGS(string str, object obj1 = null, object obj2 = null, object obj3 = null, object obj4 = null, object obj5 = null)
+    public string StringFormatAGS(string str, object arg1 = null, object arg2 = null, object arg3 = null, object arg4 = null, object arg5 = null)
     {
-      return XE.FormatStringAGS(str, obj1, obj2, obj3, obj4, obj5);
+      return XE.FormatStringAGS(str, arg1, arg2, arg3, arg4, arg5);
     }
 
     public void Display(string message)
@@ -718,9 +718,9 @@ namespace Awakener
     /// Pair each call with EndCutscene; the engine's return value from EndCutscene is passed back
     /// unchanged.
     /// </summary>
-    public void StartCutscene(CutsceneSkipType cutSceneSkupType)
+    public void StartCutscene(CutsceneSkipType cutSceneSkipType)
     {
-      XE.StartCutscene(cutSceneSkupType);
+      XE.StartCutscene(cutSceneSkipType);
     }
 
     public int EndCutscene()
@@ -738,9 +738,9 @@ namespace Awakener
       XE.SetTextWindowGUI(gui);
     }
 
-    public void PlayAmbientSound(int one, int two, int three, int four, int five)
+    public void PlayAmbientSound(int channel, int sound, int volume, int x, int y)
     {
-      XE.PlayAmbientSound(one, two, three, four, five);
+      XE.PlayAmbientSound(channel, sound, volume, x, y);
     }
 
     public void PlaySound(int soundNo)
@@ -849,9 +849,9 @@ namespace Awakener
       return XE.IntToFloat(value);
     }
 
-    public void PlayMusic(int i)
+    public void PlayMusic(int musicNumber)
     {
-      XE.PlayMusic(i);
+      XE.PlayMusic(musicNumber);
     }
 
     public void StopMusic()
@@ -859,24 +859,24 @@ namespace Awakener
       XE.StopMusic();
     }
 
-    public void SetMusicRepeat(int i)
+    public void SetMusicRepeat(int repeat)
     {
-      XE.SetMusicRepeat(i);
+      XE.SetMusicRepeat(repeat);
     }
 
-    public void SetMusicMasterVolume(int i)
+    public void SetMusicMasterVolume(int volume)
     {
-      XE.SetMusicMasterVolume(i);
+      XE.SetMusicMasterVolume(volume);
     }
 
-    public void SetMusicVolume(int i)
+    public void SetMusicVolume(int volume)
     {
-      XE.SetMusicVolume(i);
+      XE.SetMusicVolume(volume);
     }
 
-    public void SetSoundVolume(int i)
+    public void SetSoundVolume(int volume)
     {
-      XE.SetSoundVolume(i);
+      XE.SetSoundVolume(volume);
     }
 
     public DisplayStyle GetDisplayStyle()
