@@ -213,15 +213,14 @@ namespace Awakener
 		}
 
 		/// <summary>
-		/// The cast goes through object because Mouse is not statically an IMouse; if Mouse does
-		/// not implement IMouse at runtime this throws InvalidCastException.
+		/// The same instance as Mouse and mouse, handed out as the IMouse that Mouse implements.
 		/// </summary>
 		[XmlIgnore]
 		public IMouse AGSMouse
 		{
 			get
 			{
-				return (IMouse)(object)_mouse;
+				return _mouse;
 			}
 		}
 
