@@ -76,8 +76,7 @@ namespace Awakener {
 		public static CSharpScript Deserialize(Stream stream)
 		{
 			XmlSerializer serializer = new XmlSerializer( typeof( CSharpScript ) );
-			CSharpScript script = (CSharpScript)serializer.Deserialize( stream );
-			return script;
+			return (CSharpScript)serializer.Deserialize( stream );
 		}
 	}
 }

@@ -102,8 +102,7 @@ namespace Awakener
     /// </summary>
     public void SetFloor(Enum floor)
     {
-      int floorInt = Convert.ToInt32(floor);
-      XE.SetFloor(floorInt);
+      XE.SetFloor(Convert.ToInt32(floor));
     }
 	}
 }
