@@ -7,8 +7,8 @@ namespace Awakener.Base
 	using System.Xml.Serialization;
 	
 	/// <summary>
-	/// Every member hides a GlobalBase member with new and forwards to one shared Room_GLOBAL, so
-	/// all script objects see the same characters, items, GUIs and flags.
+	/// Every member forwards to one shared Room_GLOBAL, so all script objects see the same
+	/// characters, items, GUIs and flags.
 	/// </summary>
 	[ProtoContract(ImplicitFields=ImplicitFields.AllFields)]public class GlobalCatcher : GlobalBase
 	{
@@ -33,388 +33,387 @@ namespace Awakener.Base
 		{
 		}
 		/// <summary>
-		/// These hide rather than override, so a call through a GlobalBase-typed reference reaches
-		/// the base member, not this forwarder.
+		/// Read-only forwarders to the fields of the same name on the shared Room_GLOBAL.
 		/// </summary>
-		public new ICharacter AGS_GlobalVariables
+		public ICharacter AGS_GlobalVariables
 		{
 			get
 			{
 				return GLI.AGS_GlobalVariables;
 			}
 		}
-		public new ICharacter cFadi
+		public ICharacter cFadi
 		{
 			get
 			{
 				return GLI.cFadi;
 			}
 		}
-		public new ICharacter cGuard
+		public ICharacter cGuard
 		{
 			get
 			{
 				return GLI.cGuard;
 			}
 		}
-		public new ICharacter cPigeon
+		public ICharacter cPigeon
 		{
 			get
 			{
 				return GLI.cPigeon;
 			}
 		}
-		public new ICharacter cSnacks
+		public ICharacter cSnacks
 		{
 			get
 			{
 				return GLI.cSnacks;
 			}
 		}
-		public new ICharacter cAunt
+		public ICharacter cAunt
 		{
 			get
 			{
 				return GLI.cAunt;
 			}
 		}
-		public new ICharacter cAssassin
+		public ICharacter cAssassin
 		{
 			get
 			{
 				return GLI.cAssassin;
 			}
 		}
-		public new ICharacter cMerchant
+		public ICharacter cMerchant
 		{
 			get
 			{
 				return GLI.cMerchant;
 			}
 		}
-		public new ICharacter cCleric
+		public ICharacter cCleric
 		{
 			get
 			{
 				return GLI.cCleric;
 			}
 		}
-		public new ICharacter cSleeper
+		public ICharacter cSleeper
 		{
 			get
 			{
 				return GLI.cSleeper;
 			}
 		}
-		public new ICharacter cStatue
+		public ICharacter cStatue
 		{
 			get
 			{
 				return GLI.cStatue;
 			}
 		}
-		public new ICharacter cPoron
+		public ICharacter cPoron
 		{
 			get
 			{
 				return GLI.cPoron;
 			}
 		}
-		public new ICharacter cImp
+		public ICharacter cImp
 		{
 			get
 			{
 				return GLI.cImp;
 			}
 		}
-		public new ICharacter cDeity
+		public ICharacter cDeity
 		{
 			get
 			{
 				return GLI.cDeity;
 			}
 		}
-		public new ICharacter cBarrel
+		public ICharacter cBarrel
 		{
 			get
 			{
 				return GLI.cBarrel;
 			}
 		}
-		public new ICharacter cWraith
+		public ICharacter cWraith
 		{
 			get
 			{
 				return GLI.cWraith;
 			}
 		}
-		public new ICharacter cNar
+		public ICharacter cNar
 		{
 			get
 			{
 				return GLI.cNar;
 			}
 		}
-		public new IInventoryItem iSalt
+		public IInventoryItem iSalt
 		{
 			get
 			{
 				return GLI.iSalt;
 			}
 		}
-		public new IInventoryItem iFlag
+		public IInventoryItem iFlag
 		{
 			get
 			{
 				return GLI.iFlag;
 			}
 		}
-		public new IInventoryItem iHalberd
+		public IInventoryItem iHalberd
 		{
 			get
 			{
 				return GLI.iHalberd;
 			}
 		}
-		public new IInventoryItem iChip
+		public IInventoryItem iChip
 		{
 			get
 			{
 				return GLI.iChip;
 			}
 		}
-		public new IInventoryItem iCola
+		public IInventoryItem iCola
 		{
 			get
 			{
 				return GLI.iCola;
 			}
 		}
-		public new IInventoryItem iPennies
+		public IInventoryItem iPennies
 		{
 			get
 			{
 				return GLI.iPennies;
 			}
 		}
-		public new IInventoryItem iDollar
+		public IInventoryItem iDollar
 		{
 			get
 			{
 				return GLI.iDollar;
 			}
 		}
-		public new IInventoryItem iSpirit
+		public IInventoryItem iSpirit
 		{
 			get
 			{
 				return GLI.iSpirit;
 			}
 		}
-		public new IInventoryItem iDagger
+		public IInventoryItem iDagger
 		{
 			get
 			{
 				return GLI.iDagger;
 			}
 		}
-		public new IInventoryItem iNote
+		public IInventoryItem iNote
 		{
 			get
 			{
 				return GLI.iNote;
 			}
 		}
-		public new IGUI CURSOR
+		public IGUI CURSOR
 		{
 			get
 			{
 				return GLI.CURSOR;
 			}
 		}
-		public new IGUI gHotspot
+		public IGUI gHotspot
 		{
 			get
 			{
 				return GLI.gHotspot;
 			}
 		}
-		public new ILabel HotspotLabel
+		public ILabel HotspotLabel
 		{
 			get
 			{
 				return GLI.HotspotLabel;
 			}
 		}
-		public new IGUI gGuibar
+		public IGUI gGuibar
 		{
 			get
 			{
 				return GLI.gGuibar;
 			}
 		}
-		public new IInvWindow InventoryWindow1
+		public IInvWindow InventoryWindow1
 		{
 			get
 			{
 				return GLI.InventoryWindow1;
 			}
 		}
-		public new IButton ButtonPause
+		public IButton ButtonPause
 		{
 			get
 			{
 				return GLI.ButtonPause;
 			}
 		}
-		public new IGUI gDialogs
+		public IGUI gDialogs
 		{
 			get
 			{
 				return GLI.gDialogs;
 			}
 		}
-		public new IGUI gMenu
+		public IGUI gMenu
 		{
 			get
 			{
 				return GLI.gMenu;
 			}
 		}
-		public new IButton btnLoad
+		public IButton btnLoad
 		{
 			get
 			{
 				return GLI.btnLoad;
 			}
 		}
-		public new IButton btnSave
+		public IButton btnSave
 		{
 			get
 			{
 				return GLI.btnSave;
 			}
 		}
-		public new IButton btnNewGame
+		public IButton btnNewGame
 		{
 			get
 			{
 				return GLI.btnNewGame;
 			}
 		}
-		public new IButton btnDisplayMode
+		public IButton btnDisplayMode
 		{
 			get
 			{
 				return GLI.btnDisplayMode;
 			}
 		}
-		public new IButton btnToggleFullScreen
+		public IButton btnToggleFullScreen
 		{
 			get
 			{
 				return GLI.btnToggleFullScreen;
 			}
 		}
-		public new IButton btnAccept
+		public IButton btnAccept
 		{
 			get
 			{
 				return GLI.btnAccept;
 			}
 		}
-		public new IButton btnCancel
+		public IButton btnCancel
 		{
 			get
 			{
 				return GLI.btnCancel;
 			}
 		}
-		public new ILabel lblDisplayMode
+		public ILabel lblDisplayMode
 		{
 			get
 			{
 				return GLI.lblDisplayMode;
 			}
 		}
-		public new IButton btnQuit
+		public IButton btnQuit
 		{
 			get
 			{
 				return GLI.btnQuit;
 			}
 		}
-		public new ILabel lblFullScreen
+		public ILabel lblFullScreen
 		{
 			get
 			{
 				return GLI.lblFullScreen;
 			}
 		}
-		public new IDialog dGuard
+		public IDialog dGuard
 		{
 			get
 			{
 				return GLI.dGuard;
 			}
 		}
-		public new IDialog dSnacks
+		public IDialog dSnacks
 		{
 			get
 			{
 				return GLI.dSnacks;
 			}
 		}
-		public new IDialog dAunt1
+		public IDialog dAunt1
 		{
 			get
 			{
 				return GLI.dAunt1;
 			}
 		}
-		public new IDialog dAunt2
+		public IDialog dAunt2
 		{
 			get
 			{
 				return GLI.dAunt2;
 			}
 		}
-		public new IDialog dAssassin
+		public IDialog dAssassin
 		{
 			get
 			{
 				return GLI.dAssassin;
 			}
 		}
-		public new IDialog dChanter
+		public IDialog dChanter
 		{
 			get
 			{
 				return GLI.dChanter;
 			}
 		}
-		public new IDialog dCleric
+		public IDialog dCleric
 		{
 			get
 			{
 				return GLI.dCleric;
 			}
 		}
-		public new IDialog dStatue
+		public IDialog dStatue
 		{
 			get
 			{
 				return GLI.dStatue;
 			}
 		}
-		public new IDialog dPoron
+		public IDialog dPoron
 		{
 			get
 			{
 				return GLI.dPoron;
 			}
 		}
-		public new IDialog dImp
+		public IDialog dImp
 		{
 			get
 			{
@@ -425,42 +424,42 @@ namespace Awakener.Base
 		/// Room accessors hand back whatever instance GLI holds; nothing here creates or caches
 		/// rooms.
 		/// </summary>
-		public new Room_GLOBAL GLOBAL
+		public Room_GLOBAL GLOBAL
 		{
 			get
 			{
 				return GLI.GLOBAL;
 			}
 		}
-		public new Room_CM_Inventory CM_Inventory
+		public Room_CM_Inventory CM_Inventory
 		{
 			get
 			{
 				return GLI.CM_Inventory;
 			}
 		}
-		public new Room_CM_HotSpotLabel CM_HotSpotLabel
+		public Room_CM_HotSpotLabel CM_HotSpotLabel
 		{
 			get
 			{
 				return GLI.CM_HotSpotLabel;
 			}
 		}
-		public new Room_Town Town
+		public Room_Town Town
 		{
 			get
 			{
 				return GLI.Town;
 			}
 		}
-		public new Room_Intro Intro
+		public Room_Intro Intro
 		{
 			get
 			{
 				return GLI.Intro;
 			}
 		}
-		public new Room_Outro Outro
+		public Room_Outro Outro
 		{
 			get
 			{
@@ -471,15 +470,15 @@ namespace Awakener.Base
 		/// Runs against GLI, so an inventory selection changed here is visible to every script
 		/// object.
 		/// </summary>
-		public new void InventoryGraphicSelect()
+		public void InventoryGraphicSelect()
 		{
 			GLI.InventoryGraphicSelect();
 		}
-		public new void SelectInventory(IInventoryItem item)
+		public void SelectInventory(IInventoryItem item)
 		{
 			GLI.SelectInventory(item);
 		}
-		public new void DeSelectInventory()
+		public void DeSelectInventory()
 		{
 			GLI.DeSelectInventory();
 		}
@@ -487,31 +486,31 @@ namespace Awakener.Base
 		/// Returns whatever position GLI reports, with no range check or fallback added for an
 		/// empty inventory.
 		/// </summary>
-		public new int GetActiveInventoryPosition()
+		public int GetActiveInventoryPosition()
 		{
 			return GLI.GetActiveInventoryPosition();
 		}
-		public new void SelectNextInventoryItem()
+		public void SelectNextInventoryItem()
 		{
 			GLI.SelectNextInventoryItem();
 		}
-		public new void SelectPreviousInventoryItem()
+		public void SelectPreviousInventoryItem()
 		{
 			GLI.SelectPreviousInventoryItem();
 		}
-		public new void TransitionInventoryVisible()
+		public void TransitionInventoryVisible()
 		{
 			GLI.TransitionInventoryVisible();
 		}
-		public new void TransitionInventoryInvisible()
+		public void TransitionInventoryInvisible()
 		{
 			GLI.TransitionInventoryInvisible();
 		}
-		public new void HotspotLabelTextSetter()
+		public void HotspotLabelTextSetter()
 		{
 			GLI.HotspotLabelTextSetter();
 		}
-		public new void UpdateHotSpotLabel()
+		public void UpdateHotSpotLabel()
 		{
 			GLI.UpdateHotSpotLabel();
 		}
@@ -521,7 +520,7 @@ namespace Awakener.Base
 		/// overwrite GLI's value on load.
 		/// </summary>
 		[XmlIgnore()]
-		public new bool guardtalking
+		public bool guardtalking
 		{
 			get
 			{
@@ -533,7 +532,7 @@ namespace Awakener.Base
 			}
 		}
 		[XmlIgnore()]
-		public new bool girltalking
+		public bool girltalking
 		{
 			get
 			{
@@ -545,7 +544,7 @@ namespace Awakener.Base
 			}
 		}
 		[XmlIgnore()]
-		public new bool chipsalted
+		public bool chipsalted
 		{
 			get
 			{
@@ -557,7 +556,7 @@ namespace Awakener.Base
 			}
 		}
 		[XmlIgnore()]
-		public new bool pigeonfed
+		public bool pigeonfed
 		{
 			get
 			{
@@ -573,7 +572,7 @@ namespace Awakener.Base
 		/// unchecked.
 		/// </summary>
 		[XmlIgnore()]
-		public new int assassinmessage
+		public int assassinmessage
 		{
 			get
 			{
@@ -585,7 +584,7 @@ namespace Awakener.Base
 			}
 		}
 		[XmlIgnore()]
-		public new bool clotheswanted
+		public bool clotheswanted
 		{
 			get
 			{
@@ -597,7 +596,7 @@ namespace Awakener.Base
 			}
 		}
 		[XmlIgnore()]
-		public new bool impmana
+		public bool impmana
 		{
 			get
 			{
@@ -609,7 +608,7 @@ namespace Awakener.Base
 			}
 		}
 		[XmlIgnore()]
-		public new bool password
+		public bool password
 		{
 			get
 			{
@@ -621,7 +620,7 @@ namespace Awakener.Base
 			}
 		}
 		[XmlIgnore()]
-		public new bool assassintalk
+		public bool assassintalk
 		{
 			get
 			{
@@ -633,7 +632,7 @@ namespace Awakener.Base
 			}
 		}
 		[XmlIgnore()]
-		public new bool saltychip
+		public bool saltychip
 		{
 			get
 			{
@@ -645,7 +644,7 @@ namespace Awakener.Base
 			}
 		}
 		[XmlIgnore()]
-		public new bool guardloser
+		public bool guardloser
 		{
 			get
 			{
