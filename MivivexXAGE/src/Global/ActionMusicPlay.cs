@@ -31,38 +31,38 @@ public class ActionMusicPlay : GAction
 	{
 		get
 		{
-			var text = "music";
+			var kind = "music";
 			// An unset musicID shows as the "<music>" placeholder, as an empty one does.
-			var text2 = musicID != null ? musicID.str : string.Empty;
-			if (text2 == string.Empty)
-				text2 = "<" + text + ">";
+			var musicName = musicID != null ? musicID.str : string.Empty;
+			if (musicName == string.Empty)
+				musicName = "<" + kind + ">";
 
-			var text3 = "Play " + text + " '" + text2 + "'";
-			var text4 = volume.fVal.ToString();
-			var text5 = pitch.fVal.ToString();
-			var text6 = pan.fVal.ToString();
+			var summary = "Play " + kind + " '" + musicName + "'";
+			var volumeText = volume.fVal.ToString();
+			var pitchText = pitch.fVal.ToString();
+			var panText = pan.fVal.ToString();
 			// Float ToString never returns empty, so the bracket is always added, for example
 			// "Play music 'theme' (volume 1, pitch 0, pan 0, looped)".
-			if (text4 != string.Empty || text5 != string.Empty || text6 != string.Empty || loop.bVal)
+			if (volumeText != string.Empty || pitchText != string.Empty || panText != string.Empty || loop.bVal)
 			{
-				var text7 = "";
-				if (text4 != string.Empty)
-					text7 = text7 + "volume " + text4;
+				var details = "";
+				if (volumeText != string.Empty)
+					details = details + "volume " + volumeText;
 
-				if (text5 != string.Empty)
-					text7 = text7 + ", pitch " + text5;
+				if (pitchText != string.Empty)
+					details = details + ", pitch " + pitchText;
 
-				if (text6 != string.Empty)
-					text7 = text7 + ", pan " + text6;
+				if (panText != string.Empty)
+					details = details + ", pan " + panText;
 
 				if (loop.bVal)
-					text7 += ", looped";
+					details += ", looped";
 
 				// Removes the leading comma left when the volume part is absent.
-				text7 = text7.Trim().Trim([',']);
-				text3 = text3 + " (" + text7 + ")";
+				details = details.Trim().Trim([',']);
+				summary = summary + " (" + details + ")";
 			}
-			return text3;
+			return summary;
 		}
 	}
 
