@@ -26,35 +26,35 @@ public class ActionIF_OO : GAction
 	{
 		get
 		{
-			var text = "<room>";
-			var text2 = "<object/character>";
+			var room1 = "<room>";
+			var object1 = "<object/character>";
 			if (obj1 != null)
 			{
-				text = obj1.roomID;
-				text2 = obj1.objectID;
+				room1 = obj1.roomID;
+				object1 = obj1.objectID;
 			}
-			var text3 = "<variable>";
+			var variable1 = "<variable>";
 			if (var1 != null)
-				text3 = Variable.GetReadableVariable(var1.str);
+				variable1 = Variable.GetReadableVariable(var1.str);
 
-			var text4 = "<condition>";
+			var conditionText = "<condition>";
 			if (condition != null)
-				text4 = Variable.GetReadableCondition(condition.str);
+				conditionText = Variable.GetReadableCondition(condition.str);
 
-			var text5 = "<room>";
-			var text6 = "<object/character>";
+			var room2 = "<room>";
+			var object2 = "<object/character>";
 			if (obj2 != null)
 			{
-				text5 = obj2.roomID;
-				text6 = obj2.objectID;
+				room2 = obj2.roomID;
+				object2 = obj2.objectID;
 			}
-			var text7 = "<variable>";
+			var variable2 = "<variable>";
 			if (var2 != null)
-				text7 = Variable.GetReadableVariable(var2.str);
+				variable2 = Variable.GetReadableVariable(var2.str);
 
 			// Example: "IF hero (room1) 's health is greater than guard (room2)'s health", with
 			// readable names from Variable.
-			return "IF " + text2 + " (" + text + ") 's " + text3 + " is " + text4 + " " + text6 + " (" + text5 + ")'s " + text7;
+			return "IF " + object1 + " (" + room1 + ") 's " + variable1 + " is " + conditionText + " " + object2 + " (" + room2 + ")'s " + variable2;
 		}
 	}
 

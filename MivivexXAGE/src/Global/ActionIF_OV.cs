@@ -23,23 +23,23 @@ public class ActionIF_OV : GAction
 	{
 		get
 		{
-			var text = "<room>";
-			var text2 = "<object/character>";
+			var room1 = "<room>";
+			var object1 = "<object/character>";
 			if (obj1 != null)
 			{
-				text = obj1.roomID;
-				text2 = obj1.objectID;
+				room1 = obj1.roomID;
+				object1 = obj1.objectID;
 			}
-			var text3 = "<variable>";
+			var variable1 = "<variable>";
 			if (var1 != null)
-				text3 = Variable.GetReadableVariable(var1.str);
+				variable1 = Variable.GetReadableVariable(var1.str);
 
-			var text4 = "<condition>";
+			var conditionText = "<condition>";
 			if (condition != null)
-				text4 = Variable.GetReadableCondition(condition.str);
+				conditionText = Variable.GetReadableCondition(condition.str);
 
 			// The value is appended via its ToString, and a null value adds nothing.
-			return "IF " + text2 + " (" + text + ") 's " + text3 + " is " + text4 + " " + value;
+			return "IF " + object1 + " (" + room1 + ") 's " + variable1 + " is " + conditionText + " " + value;
 		}
 	}
 
