@@ -23,19 +23,19 @@ public class ActionFaceXY : GAction
 	{
 		get
 		{
-			var str = "<character>";
+			var facerID = "<character>";
 			if (facer != null)
-				str = facer.objectID;
+				facerID = facer.objectID;
 
-			var str2 = "<value>";
+			var xText = "<value>";
 			if (x != null)
-				str2 = x.ToString();
+				xText = x.ToString();
 
-			var str3 = "<value>";
+			var yText = "<value>";
 			if (y != null)
-				str3 = y.ToString();
+				yText = y.ToString();
 
-			return str + " faces " + str2 + "," + str3;
+			return facerID + " faces " + xText + "," + yText;
 		}
 	}
 

@@ -18,18 +18,18 @@ public class ActionIF : GAction
 	{
 		get
 		{
-			var text = "IF (";
+			var summary = "IF (";
 			foreach (var aitemCondition in conditions)
 			{
 				// The first condition normally has no join word, so the text starts "IF (" without
 				// a leading operator.
 				if (aitemCondition.joinType != null && aitemCondition.joinType != string.Empty)
-					text = text + " " + aitemCondition.joinType + " ";
+					summary = summary + " " + aitemCondition.joinType + " ";
 
-				text += aitemCondition.ToString();
+				summary += aitemCondition.ToString();
 			}
-			text += ")";
-			return text;
+			summary += ")";
+			return summary;
 		}
 	}
 

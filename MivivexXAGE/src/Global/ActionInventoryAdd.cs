@@ -20,15 +20,15 @@ public class ActionInventoryAdd : GAction
 	{
 		get
 		{
-			var str = "<character>";
+			var characterID = "<character>";
 			if (adder != null)
-				str = adder.objectID;
+				characterID = adder.objectID;
 
-			var str2 = "<inventory>";
+			var inventoryID = "<inventory>";
 			if (inventory != null)
-				str2 = inventory.objectID;
+				inventoryID = inventory.objectID;
 
-			return str + " gets " + str2;
+			return characterID + " gets " + inventoryID;
 		}
 	}
 

@@ -20,15 +20,15 @@ public class ActionInventoryRemove : GAction
 	{
 		get
 		{
-			var str = "<character>";
+			var characterID = "<character>";
 			if (remover != null)
-				str = remover.objectID;
+				characterID = remover.objectID;
 
-			var str2 = "<inventory>";
+			var inventoryID = "<inventory>";
 			if (inventory != null)
-				str2 = inventory.objectID;
+				inventoryID = inventory.objectID;
 
-			return str + " loses " + str2;
+			return characterID + " loses " + inventoryID;
 		}
 	}
 

@@ -17,11 +17,11 @@ public class ActionIoLoadGame : GAction
 	{
 		get
 		{
-			var str = "<Slot>";
+			var slotText = "<Slot>";
 			if (slot != null)
-				str = slot.ToString();
+				slotText = slot.ToString();
 
-			return "Load Game (pos. " + str + ")";
+			return "Load Game (pos. " + slotText + ")";
 		}
 	}
 

@@ -19,15 +19,15 @@ public class ActionIoSaveGame : GAction
 	{
 		get
 		{
-			var str = "<Slot>";
+			var slotText = "<Slot>";
 			if (slot != null)
-				str = slot.ToString();
+				slotText = slot.ToString();
 
-			var str2 = "<SaveID>";
+			var saveIDText = "<SaveID>";
 			if (saveID != null)
-				str2 = saveID.ToString();
+				saveIDText = saveID.ToString();
 
-			return "Save Game (pos. " + str + " with ID " + str2 + ")";
+			return "Save Game (pos. " + slotText + " with ID " + saveIDText + ")";
 		}
 	}
 

@@ -53,12 +53,12 @@ public class ActionMove : GAction
 				y = "?";
 
 			result = result + x + "," + y;
-			var text = "";
+			var directionText = "";
 			if (direction != null && direction.str != string.Empty)
-				text = direction.str;
+				directionText = direction.str;
 
-			if (text != string.Empty)
-				result = result + ", faces " + text;
+			if (directionText != string.Empty)
+				result = result + ", faces " + directionText;
 
 			// A pause is shown only when it is above zero; zero and negative values are treated as
 			// no pause.

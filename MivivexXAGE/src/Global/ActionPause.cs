@@ -20,11 +20,11 @@ public class ActionPause : GAction
 	{
 		get
 		{
-			var text = pause.fVal.ToString();
-			if (text == string.Empty)
-				text = "?";
+			var pauseText = pause.fVal.ToString();
+			if (pauseText == string.Empty)
+				pauseText = "?";
 
-			return GlobalStringHelper.GetPauseString(text, false);
+			return GlobalStringHelper.GetPauseString(pauseText, false);
 		}
 	}
 

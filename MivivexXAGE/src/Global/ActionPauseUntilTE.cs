@@ -21,11 +21,11 @@ public class ActionPauseUntilTE : GAction
 	{
 		get
 		{
-			var str = "<timerID>";
+			var timerText = "<timerID>";
 			if (timerID != null && timerID.ToString() != string.Empty)
-				str = timerID.ToString();
+				timerText = timerID.ToString();
 
-			return "Pauses until timer " + str + " has expired";
+			return "Pauses until timer " + timerText + " has expired";
 		}
 	}
 

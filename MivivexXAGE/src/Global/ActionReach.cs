@@ -21,17 +21,17 @@ public class ActionReach : GAction
 	{
 		get
 		{
-			var str = "<character>";
+			var characterID = "<character>";
 			if (reacher != null)
-				str = reacher.objectID;
+				characterID = reacher.objectID;
 
 			// The default constructor leaves height and pause null; unset, they show as "?".
-			var text = height != null ? height.str : string.Empty;
-			if (text == string.Empty)
-				text = "?";
+			var heightText = height != null ? height.str : string.Empty;
+			if (heightText == string.Empty)
+				heightText = "?";
 
 			var seconds = pause != null ? pause.fVal.ToString() : "?";
-			return str + " reaches " + text.ToLower() + " for " + GlobalStringHelper.GetSecondsString(seconds);
+			return characterID + " reaches " + heightText.ToLower() + " for " + GlobalStringHelper.GetSecondsString(seconds);
 		}
 	}
 

@@ -17,11 +17,11 @@ public class ActionResumePreviousScript : GAction
 	{
 		get
 		{
-			var str = "<character>";
+			var runnerID = "<character>";
 			if (scriptRunner != null)
-				str = scriptRunner.objectID;
+				runnerID = scriptRunner.objectID;
 
-			return str + " resumes previous script";
+			return runnerID + " resumes previous script";
 		}
 	}
 

@@ -31,11 +31,11 @@ public class ActionRunCustomAnimation : GAction
 
 			// GetValue is used instead of .str, so a missing ID is handled by that helper rather
 			// than here.
-			var text = AItemBasicString.GetValue(customAnimID);
-			if (text == string.Empty)
-				text = "<custom anim>";
+			var animID = AItemBasicString.GetValue(customAnimID);
+			if (animID == string.Empty)
+				animID = "<custom anim>";
 
-			result = result + " performs " + text;
+			result = result + " performs " + animID;
 			// Any delay item, even a default one, adds the delay clause; after a save the delay is
 			// never null, so the clause always appears.
 			if (delay != null)

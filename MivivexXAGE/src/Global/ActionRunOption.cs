@@ -19,25 +19,25 @@ public class ActionRunOption : GAction
 	{
 		get
 		{
-			var str = "<character>";
+			var characterID = "<character>";
 			if (character != null)
 			{
 				var roomID = character.roomID;
-				str = character.objectID;
+				characterID = character.objectID;
 			}
-			var str2 = "<conversation>";
-			var str3 = "<option>";
+			var conversationID = "<conversation>";
+			var optionID = "<option>";
 			if (option != null)
 			{
 				// A null or empty conversation or option ID keeps the placeholder text.
 				if (!string.IsNullOrEmpty(option.conversationID))
-					str2 = option.conversationID;
+					conversationID = option.conversationID;
 
 				if (!string.IsNullOrEmpty(option.optionID))
-					str3 = option.optionID;
+					optionID = option.optionID;
 			}
 
-			return "Run " + str + "'s conversation " + str2 + " option " + str3;
+			return "Run " + characterID + "'s conversation " + conversationID + " option " + optionID;
 		}
 	}
 

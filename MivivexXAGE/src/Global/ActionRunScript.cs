@@ -29,37 +29,37 @@ public class ActionRunScript : GAction
 	{
 		get
 		{
-			var str = "<character>";
+			var runnerID = "<character>";
 			if (scriptRunner != null)
 			{
 				var roomID = scriptRunner.roomID;
-				str = scriptRunner.objectID;
+				runnerID = scriptRunner.objectID;
 			}
-			var str2 = "<script>";
+			var scriptID = "<script>";
 			if (script != null)
 			{
 				var roomID2 = script.roomID;
-				str2 = script.scriptID;
+				scriptID = script.scriptID;
 			}
-			var str3 = string.Empty;
+			var newText = string.Empty;
 			if (clear != null && clear.bVal)
-				str3 = " new";
+				newText = " new";
 
-			var text = str + " runs" + str3 + " script " + str2;
+			var summary = runnerID + " runs" + newText + " script " + scriptID;
 			// paramaters starts as an empty list, so "()" is always appended unless it is set to
 			// null.
 			if (paramaters != null)
 			{
-				text += "(";
+				summary += "(";
 				foreach (var aitem in paramaters)
-					text = text + aitem + ", ";
+					summary = summary + aitem + ", ";
 
 				// Trim first removes the trailing space, then the comma; for "a, b, " the result
 				// is "a, b".
-				text = text.Trim().Trim([',']);
-				text += ")";
+				summary = summary.Trim().Trim([',']);
+				summary += ")";
 			}
-			return text;
+			return summary;
 		}
 	}
 
@@ -76,11 +76,11 @@ public class ActionRunScript : GAction
 
 	public static string GetParametersString(List<AItem> paramaters)
 	{
-		var text = string.Empty;
+		var joined = string.Empty;
 		foreach (var aitem in paramaters)
-			text = text + aitem + ", ";
+			joined = joined + aitem + ", ";
 
-		return text.Trim().Trim([',']);
+		return joined.Trim().Trim([',']);
 	}
 
 	public ActionRunScript(BinaryReader br)
