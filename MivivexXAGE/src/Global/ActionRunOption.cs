@@ -22,7 +22,6 @@ public class ActionRunOption : GAction
 			var characterID = "<character>";
 			if (character != null)
 			{
-				var roomID = character.roomID;
 				characterID = character.objectID;
 			}
 			var conversationID = "<conversation>";

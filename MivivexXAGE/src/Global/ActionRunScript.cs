@@ -32,13 +32,11 @@ public class ActionRunScript : GAction
 			var runnerID = "<character>";
 			if (scriptRunner != null)
 			{
-				var roomID = scriptRunner.roomID;
 				runnerID = scriptRunner.objectID;
 			}
 			var scriptID = "<script>";
 			if (script != null)
 			{
-				var roomID2 = script.roomID;
 				scriptID = script.scriptID;
 			}
 			var newText = string.Empty;
