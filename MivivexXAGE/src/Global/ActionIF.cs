@@ -38,16 +38,15 @@ public class ActionIF : GAction
 		// Reads records until the end marker; tag 10 is a condition and any other unknown tag is
 		// skipped without consuming its body.
 		conditions = new List<AItemCondition>();
-		var flag = false;
-		while (!flag)
+		var done = false;
+		while (!done)
 		{
-			var num = br.ReadInt32();
-			var num2 = num;
-			if (10 == num2)
+			var tag = br.ReadInt32();
+			if (AItemCondition.BIC == tag)
 				conditions.Add(new AItemCondition(br));
 
-			else if (99999 == num2)
-				flag = true;
+			else if (BIC_ExitCollection == tag)
+				done = true;
 		}
 		type = br.ReadString();
 	}

@@ -89,90 +89,89 @@ public class ActionRunScript : GAction
 		// Each parameter is read by its tag; unknown tags add nothing and read no body, and 99999
 		// ends the list.
 		paramaters = new();
-		var flag = false;
-		while (!flag)
+		var done = false;
+		while (!done)
 		{
-			var num = br.ReadInt32();
-			var num2 = num;
-			switch (num2)
+			var tag = br.ReadInt32();
+			switch (tag)
 			{
-				case 2:
+				case AItemBasicBool.BIC:
 					paramaters.Add(new AItemBasicBool(br));
 					break;
-				case 3:
+				case AItemBasicByte.BIC:
 					paramaters.Add(new AItemBasicByte(br));
 					break;
-				case 4:
+				case AItemBasicFloat.BIC:
 					paramaters.Add(new AItemBasicFloat(br));
 					break;
-				case 5:
+				case AItemBasicInt.BIC:
 					paramaters.Add(new AItemBasicInt(br));
 					break;
-				case 6:
+				case AItemBasicRGBA.BIC:
 					paramaters.Add(new AItemBasicRGBA(br));
 					break;
-				case 7:
+				case AItemBasicString.BIC:
 					paramaters.Add(new AItemBasicString(br));
 					break;
-				case 9:
+				case AItemBracketOpen.BIC:
 					paramaters.Add(new AItemBracketOpen(br));
 					break;
-				case 8:
+				case AItemBracketClose.BIC:
 					paramaters.Add(new AItemBracketClose(br));
 					break;
-				case 10:
+				case AItemCondition.BIC:
 					paramaters.Add(new AItemCondition(br));
 					break;
-				case 11:
+				case AItemConversation.BIC:
 					paramaters.Add(new AItemConversation(br));
 					break;
-				case 12:
+				case AItemConversationOption.BIC:
 					paramaters.Add(new AItemConversationOption(br));
 					break;
-				case 13:
+				case AItemExpression.BIC:
 					paramaters.Add(new AItemExpression(br));
 					break;
-				case 14:
+				case AItemGUI.BIC:
 					paramaters.Add(new AItemGUI(br));
 					break;
-				case 15:
+				case AItemGUIControl.BIC:
 					paramaters.Add(new AItemGUIControl(br));
 					break;
-				case 16:
+				case AItemList.BIC:
 					paramaters.Add(new AItemList(br));
 					break;
-				case 17:
+				case AItemObject.BIC:
 					paramaters.Add(new AItemObject(br));
 					break;
-				case 18:
+				case AItemOperator.BIC:
 					paramaters.Add(new AItemOperator(br));
 					break;
-				case 19:
+				case AItemRoom.BIC:
 					paramaters.Add(new AItemRoom(br));
 					break;
-				case 20:
+				case AItemScript.BIC:
 					paramaters.Add(new AItemScript(br));
 					break;
-				case 21:
+				case AItemScriptCall.BIC:
 					paramaters.Add(new AItemScriptCall(br));
 					break;
-				case 22:
+				case AItemVariable.BIC:
 					paramaters.Add(new AItemVariable(br));
 					break;
-				case 23:
+				case AItemVariablePos.BIC:
 					paramaters.Add(new AItemVariablePos(br));
 					break;
-				case 24:
+				case AItemVarRef.BIC:
 					paramaters.Add(new AItemVarRef(br));
 					break;
-				case 25:
+				case AItemWalkBox.BIC:
 					paramaters.Add(new AItemWalkBox(br));
 					break;
-				case 26:
+				case AItemXY.BIC:
 					paramaters.Add(new AItemXY(br));
 					break;
-				case 99999:
-					flag = true;
+				case BIC_ExitCollection:
+					done = true;
 					break;
 			}
 		}

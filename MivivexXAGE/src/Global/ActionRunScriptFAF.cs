@@ -34,33 +34,33 @@ namespace Mivivex.XAGE.Global
                 // An unknown code is skipped with no payload read, so the stream goes out of step.
                 switch (bic_)
                 {
-                    case 2: paramaters.Add(new AItemBasicBool(br)); break;
-                    case 3: paramaters.Add(new AItemBasicByte(br)); break;
-                    case 4: paramaters.Add(new AItemBasicFloat(br)); break;
-                    case 5: paramaters.Add(new AItemBasicInt(br)); break;
-                    case 6: paramaters.Add(new AItemBasicRGBA(br)); break;
-                    case 7: paramaters.Add(new AItemBasicString(br)); break;
-                    case 9: paramaters.Add(new AItemBracketOpen(br)); break;
-                    case 8: paramaters.Add(new AItemBracketClose(br)); break;
-                    case 10: paramaters.Add(new AItemCondition(br)); break;
-                    case 11: paramaters.Add(new AItemConversation(br)); break;
-                    case 12: paramaters.Add(new AItemConversationOption(br)); break;
-                    case 13: paramaters.Add(new AItemExpression(br)); break;
-                    case 14: paramaters.Add(new AItemGUI(br)); break;
-                    case 15: paramaters.Add(new AItemGUIControl(br)); break;
-                    case 17: paramaters.Add(new AItemObject(br)); break;
-                    case 18: paramaters.Add(new AItemOperator(br)); break;
-                    case 19: paramaters.Add(new AItemRoom(br)); break;
-                    case 20: paramaters.Add(new AItemScript(br)); break;
-                    case 21: paramaters.Add(new AItemScriptCall(br)); break;
-                    case 22: paramaters.Add(new AItemVariable(br)); break;
-                    case 23: paramaters.Add(new AItemVariablePos(br)); break;
-                    case 24: paramaters.Add(new AItemVarRef(br)); break;
-                    case 25: paramaters.Add(new AItemWalkBox(br)); break;
-                    case 26: paramaters.Add(new AItemXY(br)); break;
+                    case AItemBasicBool.BIC: paramaters.Add(new AItemBasicBool(br)); break;
+                    case AItemBasicByte.BIC: paramaters.Add(new AItemBasicByte(br)); break;
+                    case AItemBasicFloat.BIC: paramaters.Add(new AItemBasicFloat(br)); break;
+                    case AItemBasicInt.BIC: paramaters.Add(new AItemBasicInt(br)); break;
+                    case AItemBasicRGBA.BIC: paramaters.Add(new AItemBasicRGBA(br)); break;
+                    case AItemBasicString.BIC: paramaters.Add(new AItemBasicString(br)); break;
+                    case AItemBracketOpen.BIC: paramaters.Add(new AItemBracketOpen(br)); break;
+                    case AItemBracketClose.BIC: paramaters.Add(new AItemBracketClose(br)); break;
+                    case AItemCondition.BIC: paramaters.Add(new AItemCondition(br)); break;
+                    case AItemConversation.BIC: paramaters.Add(new AItemConversation(br)); break;
+                    case AItemConversationOption.BIC: paramaters.Add(new AItemConversationOption(br)); break;
+                    case AItemExpression.BIC: paramaters.Add(new AItemExpression(br)); break;
+                    case AItemGUI.BIC: paramaters.Add(new AItemGUI(br)); break;
+                    case AItemGUIControl.BIC: paramaters.Add(new AItemGUIControl(br)); break;
+                    case AItemObject.BIC: paramaters.Add(new AItemObject(br)); break;
+                    case AItemOperator.BIC: paramaters.Add(new AItemOperator(br)); break;
+                    case AItemRoom.BIC: paramaters.Add(new AItemRoom(br)); break;
+                    case AItemScript.BIC: paramaters.Add(new AItemScript(br)); break;
+                    case AItemScriptCall.BIC: paramaters.Add(new AItemScriptCall(br)); break;
+                    case AItemVariable.BIC: paramaters.Add(new AItemVariable(br)); break;
+                    case AItemVariablePos.BIC: paramaters.Add(new AItemVariablePos(br)); break;
+                    case AItemVarRef.BIC: paramaters.Add(new AItemVarRef(br)); break;
+                    case AItemWalkBox.BIC: paramaters.Add(new AItemWalkBox(br)); break;
+                    case AItemXY.BIC: paramaters.Add(new AItemXY(br)); break;
 
-                    case 99999: exit = true; break;
-                    case 16: paramaters.Add(new AItemList(br)); break;
+                    case BIC_ExitCollection: exit = true; break;
+                    case AItemList.BIC: paramaters.Add(new AItemList(br)); break;
                 }
             }
 

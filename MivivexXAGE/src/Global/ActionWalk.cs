@@ -238,16 +238,16 @@ namespace Mivivex.XAGE.Global {
     /// </summary>
     public ActionWHILE( BinaryReader br ) {
       this.conditions = new List<AItemCondition>();
-      bool going = false;
-      while( !going ) {
-        int temp = br.ReadInt32();
-        switch( temp ) {
-          case 10: {
+      bool done = false;
+      while( !done ) {
+        int tag = br.ReadInt32();
+        switch( tag ) {
+          case AItemCondition.BIC: {
               this.conditions.Add( new AItemCondition( br ) );
               break;
             }
-          case 99999: {
-              going = true;
+          case BIC_ExitCollection: {
+              done = true;
               break;
             }
         }
