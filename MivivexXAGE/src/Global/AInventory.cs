@@ -815,7 +815,7 @@ namespace Mivivex.XAGE.Global
                     case AItemXY.BIC: items.Add(new AItemXY(br)); break;
 
                     // ending tag
-                    case 99999: finished = true; break;
+                    case GAction.BIC_ExitCollection: finished = true; break;
                 }
             }
         }
@@ -828,7 +828,7 @@ namespace Mivivex.XAGE.Global
                 item.WriteToBinary(bw);
             }
             // This terminator is the only end marker; the item count is not stored.
-            bw.Write(99999);
+            bw.Write(GAction.BIC_ExitCollection);
         }
     }
 
@@ -984,7 +984,7 @@ namespace Mivivex.XAGE.Global
                     case AItemXY.BIC: items.Add(new AItemXY(br)); break;
 
                     // ending tag
-                    case 99999: finished = true; break;
+                    case GAction.BIC_ExitCollection: finished = true; break;
                 }
             }
         }
@@ -1001,7 +1001,7 @@ namespace Mivivex.XAGE.Global
             {
                 item.WriteToBinary(bw);
             }
-            bw.Write(99999);
+            bw.Write(GAction.BIC_ExitCollection);
         }
     }
 

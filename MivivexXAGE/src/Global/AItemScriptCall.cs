@@ -169,7 +169,7 @@ namespace Mivivex.XAGE.Global
                         paramaters.Add(new Mivivex.XAGE.Global.AItemList(br));
                         break;
                     
-                    case 99999:
+                    case GAction.BIC_ExitCollection:
                         EOL = true;
                         break;
                     // Unknown codes are skipped as four bytes only, with no payload read.
@@ -197,7 +197,7 @@ namespace Mivivex.XAGE.Global
             }
 
             // Terminator must match the value the reader loop stops on.
-            bw.Write((int)99999);
+            bw.Write(GAction.BIC_ExitCollection);
         }
 
 

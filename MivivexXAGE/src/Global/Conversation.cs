@@ -288,7 +288,7 @@ namespace Mivivex.XAGE.Global
 				{
 					oper.WriteToBinary(bw);
 				}
-				bw.Write(99999);
+				bw.Write(GAction.BIC_ExitCollection);
 			}
 			bw.Write("BIN_EOC");
 		}

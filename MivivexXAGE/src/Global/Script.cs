@@ -424,7 +424,7 @@ namespace Mivivex.XAGE.Global
                     a.WriteToBinary(bw);
             }
 
-            bw.Write(99999);
+            bw.Write(GAction.BIC_ExitCollection);
         }
     }
 
