@@ -150,8 +150,8 @@ namespace Mivivex.XAGE.Global
 
             // Must run after gameScreenWidth, gameScreenScale and universalScale are set. With the
             // defaults this gives 320 * 1 * 1 = 320, and 200 for height.
-            screenWidth = (int)((float)gameScreenWidth * gameScreenScale * universalScale);
-            screenHeight = (int)((float)gameScreenHeight * gameScreenScale * universalScale);
+            screenWidth = (int)(gameScreenWidth * gameScreenScale * universalScale);
+            screenHeight = (int)(gameScreenHeight * gameScreenScale * universalScale);
 
             useIntro = false;
             useMenu = false;
