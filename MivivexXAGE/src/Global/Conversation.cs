@@ -204,15 +204,14 @@ namespace Mivivex.XAGE.Global
 		[XmlElement("COptions")]
 		public COption[] COptions {
 			get {
-				COption[] barr = new COption[optionlist.Count];
-				optionlist.CopyTo(barr);
-				return barr;
+				COption[] options = new COption[optionlist.Count];
+				optionlist.CopyTo(options);
+				return options;
 			}
 			set {
 				if (value == null) return;
-				COption[] barr = (COption[])value;
 				optionlist.Clear();
-				foreach (COption b in barr) optionlist.Add(b);
+				foreach (COption option in value) optionlist.Add(option);
 			}
 		}   
 
