@@ -246,9 +246,8 @@ namespace Mivivex.XAGE.Global
             set
             {
                 if (value == null) return;
-                Sound[] sounds = value;
                 soundlist.Clear();
-                foreach (Sound sound in sounds)
+                foreach (Sound sound in value)
                     soundlist.Add(sound);
             }
         }
@@ -315,9 +314,8 @@ namespace Mivivex.XAGE.Global
                 // XmlSerializer hands over the whole element array, and null is ignored so that a
                 // missing element keeps the current list.
                 if (value == null) return;
-                Room[] rooms = value;
                 roomlist.Clear();
-                foreach (Room room in rooms)
+                foreach (Room room in value)
                     roomlist.Add(room);
             }
         }
@@ -939,8 +937,7 @@ namespace Mivivex.XAGE.Global
             attrs.XmlIgnore = false;
             ovrs.Add(typeof(GObject), "Views", attrs);
 
-            XmlSerializer XmlContentSerializer = new XmlSerializer(typeof(GameContent), ovrs);
-            return XmlContentSerializer;
+            return new XmlSerializer(typeof(GameContent), ovrs);
         }
 
         #region Backup
