@@ -258,13 +258,13 @@ namespace Mivivex.XAGE.Global {
 			GUIControl controlToModify = Game1.GC.GETGUIControlByIntID("CURSOR", cursorMode);
 			GUIControlCursor cursorControl = controlToModify as GUIControlCursor;
 			if (cursorControl != null){
-				AnimFrame kill = null;
+				AnimFrame matchingFrame = null;
             foreach (AnimFrame af in controlToModify.Anims) {
-					if (af.intID == slot) kill = af;
+					if (af.intID == slot) matchingFrame = af;
 				}
 
-				if (kill != null) {
-					cursorControl.normalFrame = kill.tag;			    
+				if (matchingFrame != null) {
+					cursorControl.normalFrame = matchingFrame.tag;			    
 				}
 
 				if (this.cursorMode == cursorMode)
