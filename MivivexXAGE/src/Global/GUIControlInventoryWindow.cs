@@ -99,8 +99,7 @@ namespace Mivivex.XAGE.Global {
 			// 2; itemWidth must be non-zero or this divides by zero.
 			int relX = (checkX - parentGUI.x - this.x);
 			int relY = (checkY - parentGUI.y - this.y);
-			int invItemX = relX / this.itemWidth;
-			int index = invItemX;
+			int index = relX / this.itemWidth;
 			// Cells past the last item are inside the control but hold nothing, so the index is
 			// checked against the given player's inventory, not this window's character.
 			if (index >= 0 && index < player.inventory.Count)
