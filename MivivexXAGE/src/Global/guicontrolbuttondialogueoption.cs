@@ -31,7 +31,6 @@ namespace Mivivex.XAGE.Global
                 String tmpCutSceneStatus = GC.cutSceneStatus;
                 GC.cutSceneStatus = "CUTSCENESTART";
                 
-                bool coSay = co.say;
                 string sayText = string.Empty;
                 
                 
