@@ -42,14 +42,14 @@ namespace Mivivex.XAGE.Global
         /// Expressions are returned unchanged rather than converted. Every other item goes through
         /// CastToFloat, so the result can be null.
         /// </summary>
-        public static AItem TryCast(AItem item2)
+        public static AItem TryCast(AItem item)
         {
-            if (item2 as AItemExpression != null)
+            if (item as AItemExpression != null)
             {
-                return item2;
+                return item;
             }
 
-            return CastToFloat(item2);
+            return CastToFloat(item);
         }
 
         /// <summary>
@@ -57,27 +57,27 @@ namespace Mivivex.XAGE.Global
         /// or pooled float. A byte or int widens to float, and a numeric string is parsed. A
         /// non-numeric string becomes 0. Any other type, or null, gives null.
         /// </summary>
-        public static AItemBasicFloat CastToFloat(AItem item2)
+        public static AItemBasicFloat CastToFloat(AItem item)
         {
-            AItemBasicFloat iNew = item2 as AItemBasicFloat;
+            AItemBasicFloat iNew = item as AItemBasicFloat;
             if (iNew != null)
             {
                 return iNew;
             }
 
-            AItemBasicByte bNew = item2 as AItemBasicByte;
+            AItemBasicByte bNew = item as AItemBasicByte;
             if (bNew != null)
             {
                 return GetNextFromPool(bNew.bVal);
             }
 
-            AItemBasicInt iiNew = item2 as AItemBasicInt;
+            AItemBasicInt iiNew = item as AItemBasicInt;
             if (iiNew != null)
             {
                 return GetNextFromPool(iiNew.iVal);
             }
 
-            AItemBasicString s2 = item2 as AItemBasicString;
+            AItemBasicString s2 = item as AItemBasicString;
             if (s2 != null)
             {
                 if (GlobalStringHelper.IsNumeric(s2.str) == true)
@@ -101,9 +101,9 @@ namespace Mivivex.XAGE.Global
         /// The other item is first converted to float, so comparing 3.0 with the string "3" for
         /// "==" gives true. An unconvertible item or an unknown operator string gives false.
         /// </summary>
-        public override bool CompareWith(AItem item2, string condition)
+        public override bool CompareWith(AItem other, string condition)
         {
-            AItemBasicFloat iNew = CastToFloat(item2);
+            AItemBasicFloat iNew = CastToFloat(other);
 
             if (iNew != null)
             {
@@ -217,29 +217,29 @@ namespace Mivivex.XAGE.Global
         /// 2 and -2.9 gives -2. The error flag is set only for non-numeric text, and that case
         /// still returns 0. An unknown type gives null with error left false.
         /// </summary>
-        public static AItemBasicInt CastToInt(AItem item2, ref bool error)
+        public static AItemBasicInt CastToInt(AItem item, ref bool error)
         {
             // The flag is reset on entry, so a caller can reuse one variable across several calls.
             error = false;
-            AItemBasicInt iNew = item2 as AItemBasicInt;
+            AItemBasicInt iNew = item as AItemBasicInt;
             if (iNew != null)
             {
                 return iNew;
             }
 
-            AItemBasicByte bNew = item2 as AItemBasicByte;
+            AItemBasicByte bNew = item as AItemBasicByte;
             if (bNew != null)
             {
                 return GetNextFromPool(bNew.bVal);
             }
 
-            AItemBasicFloat fNew = item2 as AItemBasicFloat;
+            AItemBasicFloat fNew = item as AItemBasicFloat;
             if (fNew != null)
             {
                 return GetNextFromPool((int)fNew.fVal);
             }
 
-            AItemBasicString s2 = item2 as AItemBasicString;
+            AItemBasicString s2 = item as AItemBasicString;
             if (s2 != null)
             {
                 if (GlobalStringHelper.IsNumeric(s2.str) == true)
@@ -259,19 +259,19 @@ namespace Mivivex.XAGE.Global
         /// <summary>
         /// Convenience overload for callers that do not need to tell 0 from unparseable text.
         /// </summary>
-        public static AItemBasicInt CastToInt(AItem item2)
+        public static AItemBasicInt CastToInt(AItem item)
         {
             bool error = false;
-            return CastToInt(item2, ref error);
+            return CastToInt(item, ref error);
         }
 
         /// <summary>
         /// Compares after converting the other item to int, so a float operand is truncated first:
         /// 5 compared with 5.7 using "==" is true.
         /// </summary>
-        public override bool CompareWith(AItem item2, string condition)
+        public override bool CompareWith(AItem other, string condition)
         {
-            AItemBasicInt iNew = CastToInt(item2);
+            AItemBasicInt iNew = CastToInt(other);
 
             if (iNew != null)
             {
@@ -1039,9 +1039,9 @@ namespace Mivivex.XAGE.Global
         /// Only another object item can match. Room and object IDs are compared without regard to
         /// letter case, and both must agree for "==". Any other operator gives false.
         /// </summary>
-        public override bool CompareWith(AItem item2, string condition)
+        public override bool CompareWith(AItem other, string condition)
         {
-            AItemObject iNew = item2 as AItemObject;
+            AItemObject iNew = other as AItemObject;
             if (iNew == null)
             {
                 return false;
@@ -1198,15 +1198,15 @@ namespace Mivivex.XAGE.Global
         /// A plain string is taken as a room ID and wrapped in a new room item. Other types, or
         /// null, give null.
         /// </summary>
-        public static AItemRoom CastToRoom(AItem item2)
+        public static AItemRoom CastToRoom(AItem item)
         {
-            AItemRoom aItemRoom = item2 as AItemRoom;
+            AItemRoom aItemRoom = item as AItemRoom;
             if (aItemRoom != null)
             {
                 return aItemRoom;
             }
 
-            AItemBasicString aItemString = item2 as AItemBasicString;
+            AItemBasicString aItemString = item as AItemBasicString;
             if (aItemString != null)
             {
                 return new AItemRoom(aItemString.str);

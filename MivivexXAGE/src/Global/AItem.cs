@@ -47,9 +47,9 @@ namespace Mivivex.XAGE.Global
         public const int BIC_Null = 88888;
 
         #region CreateFromBinary, CompareWith
-        public virtual bool CompareWith(AItem item2, string condition)
+        public virtual bool CompareWith(AItem other, string condition)
         {
-            throw new NotImplementedException(this.ToString()+" vs "+item2.ToString());
+            throw new NotImplementedException(this.ToString()+" vs "+other.ToString());
         }
 
         /// <summary>

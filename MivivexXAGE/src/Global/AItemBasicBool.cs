@@ -26,19 +26,19 @@ namespace Mivivex.XAGE.Global
 		/// <summary>
 		/// Returns this as a boolean
 		/// </summary>
-		/// <param name="item2">Item2.</param>
-		public static AItemBasicBool CastToBool(AItem item2)
+		/// <param name="item">Item.</param>
+		public static AItemBasicBool CastToBool(AItem item)
 		{
 			// A bool item is returned as is, not copied. Strings match TRUE or FALSE in any case.
 			// Anything else, including null, gives false, so the result is never null.
-			AItemBasicBool bBool2 = item2 as AItemBasicBool;
+			AItemBasicBool bBool2 = item as AItemBasicBool;
 			if (bBool2 != null)
 			{
 				return bBool2;
 			}
 			else
 			{
-				AItemBasicString bBool2Str = item2 as AItemBasicString;
+				AItemBasicString bBool2Str = item as AItemBasicString;
 				if (bBool2Str != null)
 				{
 					if (String.Compare(bBool2Str.str, "TRUE", StringComparison.OrdinalIgnoreCase) == 0)
@@ -55,10 +55,10 @@ namespace Mivivex.XAGE.Global
 			}
 		}	
 		
-		public override bool CompareWith(AItem item2, string condition)
+		public override bool CompareWith(AItem other, string condition)
 		{
 			// Conditions other than == and != return false.
-			bool sBool2 = CastToBool(item2).bVal;
+			bool sBool2 = CastToBool(other).bVal;
 			switch (condition)
 			{
 				case "==":

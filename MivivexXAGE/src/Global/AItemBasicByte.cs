@@ -22,16 +22,16 @@ namespace Mivivex.XAGE.Global
 			return bVal.ToString();
 		}
 
-		public static AItemBasicByte CastToByte(AItem item2)
+		public static AItemBasicByte CastToByte(AItem item)
 		{
-			AItemBasicByte bByte2 = item2 as AItemBasicByte;
+			AItemBasicByte bByte2 = item as AItemBasicByte;
 			if (bByte2 != null)
 			{
 				return bByte2;
 			}
 			else
 			{		
-				AItemBasicInt bByte2Int = item2 as AItemBasicInt;
+				AItemBasicInt bByte2Int = item as AItemBasicInt;
 				if (bByte2Int != null)
 				{
 					// Unless compiled with overflow checking, narrowing keeps the low 8 bits: 300
@@ -40,7 +40,7 @@ namespace Mivivex.XAGE.Global
 				}
 				else
 				{
-					AItemBasicFloat bByte2Float = item2 as AItemBasicFloat;
+					AItemBasicFloat bByte2Float = item as AItemBasicFloat;
 					if (bByte2Float != null)
 					{
 						// Fractions are dropped toward zero: 2.9 becomes 2.
@@ -48,7 +48,7 @@ namespace Mivivex.XAGE.Global
 					}
 					else
 					{					
-						AItemBasicString bByte2Str = item2 as AItemBasicString;
+						AItemBasicString bByte2Str = item as AItemBasicString;
 						if (bByte2Str != null)
 						{
 							if (GlobalStringHelper.IsNumeric(bByte2Str.str))
@@ -71,9 +71,9 @@ namespace Mivivex.XAGE.Global
 			return null;
 		}	
 
-		public override bool CompareWith(AItem item2, string condition)
+		public override bool CompareWith(AItem other, string condition)
 		{
-			AItemBasicByte sByte2 = CastToByte(item2);
+			AItemBasicByte sByte2 = CastToByte(other);
 			// A null cast makes every condition false, as does any condition not listed.
 			if (sByte2 != null)
 			{				

@@ -34,17 +34,17 @@ namespace Mivivex.XAGE.Global
 		/// <summary>
 		/// Returns this as a string
 		/// </summary>
-		/// <param name="item2">Item2.</param>
-		public static string CastToString(AItem item2)
+		/// <param name="item">Item.</param>
+		public static string CastToString(AItem item)
 		{
-			AItemBasicString itemStr = item2 as AItemBasicString;
+			AItemBasicString itemStr = item as AItemBasicString;
 			if (itemStr != null)
 			{
 				return itemStr.str;
 			}
 			else
 			{
-				AItemBasicBool itemBool = item2 as AItemBasicBool;
+				AItemBasicBool itemBool = item as AItemBasicBool;
 				if (itemBool != null)
 				{
 					// Booleans come out as True or False, not the lower-case form of
@@ -53,20 +53,20 @@ namespace Mivivex.XAGE.Global
 				}
 				else
 				{
-					AItemBasicByte itemByte = item2 as AItemBasicByte;
+					AItemBasicByte itemByte = item as AItemBasicByte;
 					if (itemByte != null)
 					{
 						return itemByte.bVal.ToString();
 					}
 					else
 					{
-						AItemBasicInt itemInt = item2 as AItemBasicInt;
+						AItemBasicInt itemInt = item as AItemBasicInt;
 						if (itemInt != null)
 						{
 							return itemInt.iVal.ToString();
 						}
 						
-						AItemBasicFloat itemFloat = item2 as AItemBasicFloat;
+						AItemBasicFloat itemFloat = item as AItemBasicFloat;
 						if (itemFloat != null)
 						{
 							// Uses the current culture, so 1.5 can come out as 1,5.
@@ -74,7 +74,7 @@ namespace Mivivex.XAGE.Global
 						}
 						else
 						{
-							AItemGUIControl itemGUI = item2 as AItemGUIControl;
+							AItemGUIControl itemGUI = item as AItemGUIControl;
 							if (itemGUI != null)
 							{
 								return itemGUI.controlID;
@@ -89,9 +89,9 @@ namespace Mivivex.XAGE.Global
 		}
 	
 		
-		public override bool CompareWith(AItem item2, string condition)
+		public override bool CompareWith(AItem other, string condition)
 		{
-			string str2 = CastToString(item2);
+			string str2 = CastToString(other);
 			switch (condition)
 			{
 				case "==":

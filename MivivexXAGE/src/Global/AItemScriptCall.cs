@@ -17,7 +17,7 @@ namespace Mivivex.XAGE.Global
         /// <summary>
         /// Runs the script for its side effect and always reports the comparison as false.
         /// </summary>
-        public override bool CompareWith(AItem item2, string condition)
+        public override bool CompareWith(AItem other, string condition)
         {
             this.GetScriptCallResult();
 

@@ -129,12 +129,12 @@ namespace Mivivex.XAGE.Global
 		
 		#endregion
 
-		static public AItem CastToVariable(string variableStr, AItem item2)
+		static public AItem CastToVariable(string variableStr, AItem item)
 		{
 			// Expressions are passed through uncast, since their value is only known when they are
 			// evaluated.
-			if (item2 is AItemExpression)
-				return item2;
+			if (item is AItemExpression)
+				return item;
 
 			switch (variableStr)
 			{
@@ -145,7 +145,7 @@ namespace Mivivex.XAGE.Global
 				case Variable.vYPos:
 					// Position properties are coerced to ints, so a value like "12" becomes an int
 					// item.
-					return AItemBasicInt.CastToInt(item2);
+					return AItemBasicInt.CastToInt(item);
 
 				case Variable.vColourRed:
 				case Variable.vColourGreen:
@@ -153,20 +153,20 @@ namespace Mivivex.XAGE.Global
 				case Variable.vColourAlpha:
 					// Colour channels are coerced to bytes, one per red, green, blue and alpha
 					// component.
-					return AItemBasicByte.CastToByte(item2);
+					return AItemBasicByte.CastToByte(item);
 
 				case Variable.vCurrentFrame:
-					// The frame is always stored as a string item, even when item2 is numeric.
-					return new AItemBasicString(AItemBasicString.CastToString(item2));
+					// The frame is always stored as a string item, even when item is numeric.
+					return new AItemBasicString(AItemBasicString.CastToString(item));
 				#endregion
 
 			}
 
-			// Prefixed names and unknown codes alike return item2 unchanged.
+			// Prefixed names and unknown codes alike return item unchanged.
 			if (variableStr.StartsWith(prefix))
-				return item2;
+				return item;
 				
-			return item2;
+			return item;
 
 		}
 
