@@ -24,20 +24,19 @@ namespace Mivivex.XAGE.dll
 		{
 			get
 			{
-				var barr = new SpriteFont[fontlist.Count];
-				fontlist.CopyTo(barr);
-				return barr;
+				var fonts = new SpriteFont[fontlist.Count];
+				fontlist.CopyTo(fonts);
+				return fonts;
 			}
 			// Replacing Fonts gives the new fonts the tags in order; tags past the new font count
 			// are dropped, so every tag still has a font.
 			set
 			{
 				if (value == null) return;
-				SpriteFont[] barr = (SpriteFont[])value;
 				fontlist.Clear();
-				foreach (SpriteFont b in barr)
+				foreach (SpriteFont font in value)
 				{
-					fontlist.Add(b);
+					fontlist.Add(font);
 				}
 				if (stringlist.Count > fontlist.Count)
 					stringlist.RemoveRange(fontlist.Count, stringlist.Count - fontlist.Count);
@@ -54,24 +53,24 @@ namespace Mivivex.XAGE.dll
 			stringlist.RemoveAt(index);
 		}
 		/// <summary>
-		/// Returns the font for the first tag matching ID exactly, or null when none matches.
+		/// Returns the font for the first tag matching the given tag exactly, or null when none matches.
 		/// </summary>
-		public SpriteFont GetFont(string ID)
+		public SpriteFont GetFont(string tag)
 		{
-			SpriteFont[] cArray = new SpriteFont[fontlist.Count];
-			fontlist.CopyTo(cArray);
-			string[] sArray = new string[this.stringlist.Count];
-			this.stringlist.CopyTo(sArray);
-			int pos = 0;
-			foreach (string store in sArray)
+			SpriteFont[] fonts = new SpriteFont[fontlist.Count];
+			fontlist.CopyTo(fonts);
+			string[] tags = new string[this.stringlist.Count];
+			this.stringlist.CopyTo(tags);
+			int index = 0;
+			foreach (string fontTag in tags)
 			{
-				if (store == ID)
+				if (fontTag == tag)
 				{
-					return cArray[pos];
+					return fonts[index];
 				}
-				pos++;
+				index++;
 			}
-			//store was not found in the store array, return a NULL value
+			//tag was not found in the tag array, return a NULL value
 
 			return null;
 		}
