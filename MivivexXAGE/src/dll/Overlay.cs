@@ -63,10 +63,10 @@ namespace Mivivex.XAGE.dll
 
             TextLine line;
 
-            foreach (string l in lines)
+            foreach (string lineText in lines)
             {
                 pos = new Vector2();
-                measure = font.MeasureString(l);
+                measure = font.MeasureString(lineText);
                 // Horizontal position uses the Alignment value set before this call; changing
                 // Alignment later does not move existing lines.
                 switch (Alignment)
@@ -103,7 +103,7 @@ namespace Mivivex.XAGE.dll
                 // vertical alignment below.
                 yMod += (int)measure.Y - 2; // measure.Y returns total height of text when it, in the case of multi-line overlays, only means the height of one line so...
 
-                line = new TextLine(l, pos, measure);
+                line = new TextLine(lineText, pos, measure);
                 textLines.Add(line);
             }
 
@@ -132,9 +132,9 @@ namespace Mivivex.XAGE.dll
             }
             // Lines were laid out from 0, so this single shift moves the whole block to its
             // vertical place.
-            foreach (TextLine i in textLines)
+            foreach (TextLine textLine in textLines)
             {
-                i.Position.Y += yChange;
+                textLine.Position.Y += yChange;
             }
 
             NotImplemented.ReturnVoid("SetText(fontType)", true);

@@ -11,9 +11,9 @@ namespace Mivivex.XAGE.dll
         public Vector2 Position;
         public Vector2 Size;
 
-        public TextLine(string l, Vector2 pos, Vector2 measure)
+        public TextLine(string text, Vector2 pos, Vector2 measure)
         {
-            Text = l;
+            Text = text;
             Position = pos;
             Size = measure;
         }
