@@ -192,9 +192,7 @@ namespace Mivivex.XAGE.dll
         {
             filename = GetSafeFileName(filename);
 
-            XFile f = new XFile(filename,fileMode);
-
-            return f;
+            return new XFile(filename,fileMode);
         }
 
         /// <summary>
