@@ -36,14 +36,14 @@ namespace Mivivex.XAGE.dll
             {
                 fileID = "Code\\" + section + "\\" + section + ".xbs";
             }
-            Stream binaryReader = Load (fileID, zipGameContentFilename, false);
-            if (binaryReader != null)
+            Stream stream = Load (fileID, zipGameContentFilename, false);
+            if (stream != null)
             {
-    			using (BinaryReader br = new BinaryReader (binaryReader))
+    			using (BinaryReader br = new BinaryReader (stream))
     			{
     	            gc.PopulateStaticDataFromBinary (br);
     			}
-                binaryReader.Close ();
+                stream.Close ();
             }
         }
 
@@ -58,10 +58,10 @@ namespace Mivivex.XAGE.dll
             {
                 fileID = "Code\\" + section + "\\" + fileID;
             }
-            Stream binaryReader = Load (fileID, zipGameContentFilename, false);
-            if (binaryReader != null)
+            Stream stream = Load (fileID, zipGameContentFilename, false);
+            if (stream != null)
             {
-                using (BinaryReader br = new BinaryReader (binaryReader))
+                using (BinaryReader br = new BinaryReader (stream))
                 {
                     result = new List<Script> ();
                     // BIN_EOF is a shared static flag that the Script constructor sets. It must be
@@ -73,7 +73,7 @@ namespace Mivivex.XAGE.dll
                         result.Add (new Script (br));
                     }
                 }
-                binaryReader.Close ();
+                stream.Close ();
                 return result;
             }
             return result;
@@ -90,10 +90,10 @@ namespace Mivivex.XAGE.dll
             {
                 fileID = "Code\\" + section + "\\" + fileID;
             }
-            Stream binaryReader = Load (fileID, zipGameContentFilename, false);
-            if (binaryReader != null)
+            Stream stream = Load (fileID, zipGameContentFilename, false);
+            if (stream != null)
             {
-                using (BinaryReader br = new BinaryReader (binaryReader))
+                using (BinaryReader br = new BinaryReader (stream))
                 {
                     result = new List<Conversation> ();
                     Script.BIN_EOF = false;
@@ -102,7 +102,7 @@ namespace Mivivex.XAGE.dll
                         result.Add (new Conversation (br));
                     }
                 }
-                binaryReader.Close ();
+                stream.Close ();
             }
             return result;
         }
@@ -143,10 +143,10 @@ namespace Mivivex.XAGE.dll
         public static System.IO.MemoryStream GetStreamAsMemoryStream (Stream inputStream)
         {
             MemoryStream memStr = new MemoryStream ();
-            int num = 0;
-            while ((num = inputStream.Read (temp, 0, temp.Length)) > 0)
+            int bytesRead = 0;
+            while ((bytesRead = inputStream.Read (temp, 0, temp.Length)) > 0)
             {
-                memStr.Write (temp, 0, num);
+                memStr.Write (temp, 0, bytesRead);
             }
             memStr.Position = 0L;
             return memStr;
@@ -172,8 +172,8 @@ namespace Mivivex.XAGE.dll
             {
                 foreach (ZipEntry zEntry in zip)
                 {
-                    string s = zEntry.Name.Replace ("/", "\\");
-                    if (string.Compare (s, entryID, StringComparison.OrdinalIgnoreCase) == 0)
+                    string entryName = zEntry.Name.Replace ("/", "\\");
+                    if (string.Compare (entryName, entryID, StringComparison.OrdinalIgnoreCase) == 0)
                     {
                         entry = zEntry;
                         break;
@@ -187,10 +187,10 @@ namespace Mivivex.XAGE.dll
                 {
                     // 3) Here is the purpose of this force, we return to a memory stream always. Because of some platforms (i.e. Android),
                     //      require it. A better solution would be to check the platform and determine if it needs to be memory stream
-                    Stream s = zip.GetInputStream (entry);
-                    MemoryStream m = GetStreamAsMemoryStream (s);
-                    s.Close ();
-                    return m;
+                    Stream inputStream = zip.GetInputStream (entry);
+                    MemoryStream copy = GetStreamAsMemoryStream (inputStream);
+                    inputStream.Close ();
+                    return copy;
                 }
 
                 // 4) Not required, we get the zip entry input stream, IF it can be seeked then we return that stream, otherwise we
@@ -252,16 +252,16 @@ namespace Mivivex.XAGE.dll
         public static object LoadXML <T>(string section, string fileID)
         {
             T result = default(T);
-            XmlSerializer seralizer = GetXmlSerializer <T>();
+            XmlSerializer serializer = GetXmlSerializer <T>();
             if (!string.IsNullOrEmpty (section))
             {
                 fileID = "Code\\" + section + "\\" + fileID;
             }
-            Stream read = Load (fileID, zipGameContentFilename, false);
-            if (read != null)
+            Stream stream = Load (fileID, zipGameContentFilename, false);
+            if (stream != null)
             {
-                result = (T)seralizer.Deserialize (read);
-                read.Close ();
+                result = (T)serializer.Deserialize (stream);
+                stream.Close ();
             } else
             {
                 DebugInfo.OutputError ("Unable to locate XML " + fileID);
@@ -282,11 +282,11 @@ namespace Mivivex.XAGE.dll
             {
                 fileID = "Code\\" + section + "\\" + fileID;
             }
-            Stream read = Load (fileID, zipGameContentFilename, false);
-            if (read != null)
+            Stream stream = Load (fileID, zipGameContentFilename, false);
+            if (stream != null)
             {
-                result = Serializer.Deserialize <T>(read);
-                read.Close ();
+                result = Serializer.Deserialize <T>(stream);
+                stream.Close ();
             } else
             {
                 DebugInfo.OutputError ("Unable to locate XML " + fileID);
@@ -294,10 +294,10 @@ namespace Mivivex.XAGE.dll
             return result;
         }
 
-        public static Stream LoadStream (string musicID, string zipFileName)
+        public static Stream LoadStream (string fileID, string zipFileName)
         {
             bool forceCopyToMemoryStream = false;
-            return Load (musicID, zipFileName, forceCopyToMemoryStream);
+            return Load (fileID, zipFileName, forceCopyToMemoryStream);
         }
 
         public static Stream LoadStream (string musicID)
@@ -328,24 +328,24 @@ namespace Mivivex.XAGE.dll
         private static Texture2D LoadTexture2DGo (string fileID, GraphicsDevice gfxDevice, ZipLoader contentManager, bool forceCopyToMemoryStream)
         {
             Texture2D result = null;
-            Stream read = Load (fileID, zipTexturesFilename, forceCopyToMemoryStream);
-            if (read != null)
+            Stream stream = Load (fileID, zipTexturesFilename, forceCopyToMemoryStream);
+            if (stream != null)
             {
                 // XNB data goes through the ZipLoader, which reads from streamFromZip. That field
                 // is cleared afterwards so the next Load does not reuse a stream that has been
                 // closed.
                 if (fileID.EndsWith (".XNB", StringComparison.OrdinalIgnoreCase))
                 {
-                    contentManager.streamFromZip = read;
+                    contentManager.streamFromZip = stream;
                     result = contentManager.Load <Texture2D>(fileID);
                     contentManager.streamFromZip = null;
                 } else
                 if (fileID.EndsWith (".PNG", StringComparison.OrdinalIgnoreCase))
                 {
-                    result = Texture2D.FromStream (gfxDevice, read);
+                    result = Texture2D.FromStream (gfxDevice, stream);
                     result.Name = fileID;
                 }
-                read.Close ();
+                stream.Close ();
                 return result;
             }
             return null;
@@ -355,15 +355,15 @@ namespace Mivivex.XAGE.dll
         {
             SpriteFont result = null;
             fileID += ".xnb";
-            Stream read = Load (fileID, zipTexturesFilename, false);
-            if (read != null)
+            Stream stream = Load (fileID, zipTexturesFilename, false);
+            if (stream != null)
             {
                 if (fileID.ToUpper ().EndsWith (".XNB"))
                 {
-                    contentManager.streamFromZip = read;
+                    contentManager.streamFromZip = stream;
                     result = contentManager.Load <SpriteFont>(fileID);
                     contentManager.streamFromZip = null;
-                    read.Close ();
+                    stream.Close ();
                 }
                 return result;
             }
@@ -378,31 +378,29 @@ namespace Mivivex.XAGE.dll
         {
             fileID = fileID.Replace ("/", "\\");
             Loader.LoadType loadType = Loader.DetermineTypes (fileID, zipFileName);
-            Stream mem = null;
-            Loader.LoadType loadType2 = loadType;
-            switch (loadType2)
+            Stream stream = null;
+            switch (loadType)
             {
                 case Loader.LoadType.files:
-                    mem = LoadFromFile (fileID);
+                    stream = LoadFromFile (fileID);
                     break;
                 case Loader.LoadType.zip:
-                    mem = LoadFromZip (fileID, zipFileName, forceCopyToMemoryStream);
+                    stream = LoadFromZip (fileID, zipFileName, forceCopyToMemoryStream);
                     break;
             }
-            if (mem == null)
+            if (stream == null)
             {
-                Loader.LoadType loadType3 = loadType;
-                switch (loadType3)
+                switch (loadType)
                 {
                     case Loader.LoadType.files:
-                        mem = LoadFromZip (fileID, zipFileName, forceCopyToMemoryStream);
+                        stream = LoadFromZip (fileID, zipFileName, forceCopyToMemoryStream);
                         break;
                     case Loader.LoadType.zip:
-                        mem = LoadFromFile (fileID);
+                        stream = LoadFromFile (fileID);
                         break;
                 }
             }
-            return mem;
+            return stream;
         }
 
         /// <summary>
@@ -496,13 +494,13 @@ namespace Mivivex.XAGE.dll
             return returnStream;
         }
 
-        private static ZipFile GetStoredZipFile (string fileID)
+        private static ZipFile GetStoredZipFile (string zipFileName)
         {
-            foreach (StoredZipFile sz in storedZipFiles)
+            foreach (StoredZipFile stored in storedZipFiles)
             {
-                if (string.Compare (sz.zipName, fileID, StringComparison.OrdinalIgnoreCase) == 0)
+                if (string.Compare (stored.zipName, zipFileName, StringComparison.OrdinalIgnoreCase) == 0)
                 {
-                    return sz.zip;
+                    return stored.zip;
                 }
             }
             return null;
@@ -540,13 +538,13 @@ namespace Mivivex.XAGE.dll
         /// </summary>
         private static void PreLoadZipFile (string zipFileName)
         {
-            string zName = Path.Combine (XNAGame.TitleLocation, "Content\\" + zipFileName);
-            zName = FixFilename (zName);
-            DebugInfo.Output ("Preloading zip " + zName);
+            string zipPath = Path.Combine (XNAGame.TitleLocation, "Content\\" + zipFileName);
+            zipPath = FixFilename (zipPath);
+            DebugInfo.Output ("Preloading zip " + zipPath);
             FileStream infileStream = null;
-            if (File.Exists (zName))
+            if (File.Exists (zipPath))
             {
-                infileStream = File.OpenRead (zName);
+                infileStream = File.OpenRead (zipPath);
             }
             if (infileStream == null)
             {
