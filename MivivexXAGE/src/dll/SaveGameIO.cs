@@ -58,14 +58,13 @@ namespace Mivivex.XAGE.dll
 			
 			if (device.IsConnected)
 			{
-				IAsyncResult result1 = device.BeginOpenContainer(containerName, null, null);
+				IAsyncResult result = device.BeginOpenContainer(containerName, null, null);
 			
 				do
 				{
-				} while (!result1.IsCompleted);
+				} while (!result.IsCompleted);
 				
-				StorageContainer container = device.EndOpenContainer(result1);
-				return container;
+				return device.EndOpenContainer(result);
 			}			
 			else
 				return null;
@@ -131,19 +130,19 @@ namespace Mivivex.XAGE.dll
 			string passwordGameContent = GetPasswordForZipEntry(gameContentFilename);
 
 			MemoryStream zippedOutputStream;
-			var zipStream1  = zipWriter.CreateZipStream("Zipped by XAGE Engine", 9, string.Empty, passwordGameContent, out zippedOutputStream);
+			var zipStream  = zipWriter.CreateZipStream("Zipped by XAGE Engine", 9, string.Empty, passwordGameContent, out zippedOutputStream);
 			
-			zipWriter.AddZipEntry(zipStream1, gameContentStream, gameContentFilename, string.Empty);
+			zipWriter.AddZipEntry(zipStream, gameContentStream, gameContentFilename, string.Empty);
 			
 			// A null script stream leaves the zip holding only the game content.
 			if (scriptDataStream != null)
 			{
-				zipWriter.AddZipEntry(zipStream1, scriptDataStream, scriptFilename, string.Empty);
+				zipWriter.AddZipEntry(zipStream, scriptDataStream, scriptFilename, string.Empty);
 			}
 
 			// Finish writes the zip central directory but leaves the memory stream open, so it can
 			// still be copied to the file below.
-			zipStream1.Finish();
+			zipStream.Finish();
 				
 			// This replaces a file with the same slot and ID. A save in the same slot under
 			// another ID leaves the older file beside it.
@@ -195,15 +194,15 @@ namespace Mivivex.XAGE.dll
 		{
 			// Returns the first listed file whose name after the last separator starts with the
 			// slot and a dot, so slot 1 does not match 10.Castle.zip.
-			List<string> SavedFiles = GetSavedFileNames();
+			List<string> savedFiles = GetSavedFileNames();
 			
 			string fileID = null;
 
 			// No container gives no list, and so no file ID.
-			if (SavedFiles == null)
+			if (savedFiles == null)
 				return fileID;
 
-			foreach (string file in SavedFiles)
+			foreach (string file in savedFiles)
 			{
 				// STRIP PATH IF IT EXISTS
 				string actualFilename = string.Empty;
@@ -297,13 +296,13 @@ namespace Mivivex.XAGE.dll
 					}
 					
 					// Load the new game
-					PlayerIndex? p = null;
+					PlayerIndex? controllingPlayer = null;
 					// The controlling player carries over to the new game; with no running game it
 					// stays null.
 					if (Game1.GR != null)
-						p = Game1.GR.ControllingPlayer;
+						controllingPlayer = Game1.GR.ControllingPlayer;
 					
-					LoadingScreen.Load(XNAGame.XnaGameRef.screenManager, false, p, new Game1(desiredFileID, XNAGame.GCType.Game, true));
+					LoadingScreen.Load(XNAGame.XnaGameRef.screenManager, false, controllingPlayer, new Game1(desiredFileID, XNAGame.GCType.Game, true));
 				}
 			}
 		}
@@ -334,7 +333,7 @@ namespace Mivivex.XAGE.dll
 		public static List<string> GetSavedFileNames()
 		{
 			List<string> allSavedFilenames = new List<string>();
-			string[] badFilenames;
+			string[] fileNames;
 			string containerName = "";
 
 			// Open storage container
@@ -343,8 +342,8 @@ namespace Mivivex.XAGE.dll
 			{
 				// Lists every file in the container, not only .zip saves. Returns null when no
 				// container can be opened.
-				badFilenames = container.GetFileNames();
-				allSavedFilenames = new List<string>(badFilenames);
+				fileNames = container.GetFileNames();
+				allSavedFilenames = new List<string>(fileNames);
 				container.Dispose();
 				
 				return allSavedFilenames;
@@ -386,9 +385,9 @@ namespace Mivivex.XAGE.dll
 		/// <param name="containerName">Name of the container</param>
 		public static void GetStorageDeviceContainer(ref StorageDevice device, ref string containerName)
 		{
-			IAsyncResult result1 = StorageDevice.BeginShowSelector(null, null);
+			IAsyncResult result = StorageDevice.BeginShowSelector(null, null);
 
-			device = StorageDevice.EndShowSelector(result1);
+			device = StorageDevice.EndShowSelector(result);
 
 			// GET THE MODULE NAME WHICH SHOULD BE UNIQUE BETWEEN GAMES 
 			
@@ -433,13 +432,13 @@ namespace Mivivex.XAGE.dll
             // Try to read the file from a zip
             object data = null;
 
-            Stream xmlFile = LoadFromZipSaveStorage(fileID, zipFileName);
+            Stream entryStream = LoadFromZipSaveStorage(fileID, zipFileName);
 
-            if (xmlFile != null)
+            if (entryStream != null)
             {
-                data = ProtoBuf.Serializer.Deserialize<T>(xmlFile);
+                data = ProtoBuf.Serializer.Deserialize<T>(entryStream);
 
-                xmlFile.Close();
+                entryStream.Close();
             }
             else
             {
