@@ -1902,81 +1902,81 @@ namespace Mivivex.XAGE.dll
             GC.highlightalternative = string.Empty;
             overAnyGUI = false;
 
-            foreach (GUI a in GC.GUIs)
+            foreach (GUI gui in GC.GUIs)
             {
                 // A hidden POPUPMODAL GUI unpauses the game and a visible one pauses it, so a
                 // modal popup pauses play exactly while it is shown.
-                if (a.visible == false)
+                if (gui.visible == false)
                 {
-                    a.show = false;
-                    if ( string.Compare(a.visibleOption, "POPUPMODAL", true) == 0 && SoftPause == true)
+                    gui.show = false;
+                    if ( string.Compare(gui.visibleOption, "POPUPMODAL", true) == 0 && SoftPause == true)
                         UnPauseGame();
                 }
                 else
                 {   
-                    a.show = true;
-                    if (a.visibleOption != null)
+                    gui.show = true;
+                    if (gui.visibleOption != null)
                     {
                         // A MOUSEYPOS GUI shows only while the cursor is above popupYPos.
-                        if (string.Compare(a.visibleOption, "MOUSEYPOS", true) == 0)
+                        if (string.Compare(gui.visibleOption, "MOUSEYPOS", true) == 0)
                         {
-                            if (CURSOR.y < a.popupYPos)
-                                a.show = true;
+                            if (CURSOR.y < gui.popupYPos)
+                                gui.show = true;
                             else
-                                a.show = false;
+                                gui.show = false;
                         }
-                        if (string.Compare(a.visibleOption, "POPUPMODAL", true) == 0 && !SoftPause)
+                        if (string.Compare(gui.visibleOption, "POPUPMODAL", true) == 0 && !SoftPause)
                             PauseGame();
                     }
 
-                    foreach (GUIControl u in a.controls)
+                    foreach (GUIControl control in gui.controls)
                     {
-                        u.click = false;
-                        u.over = false;
+                        control.click = false;
+                        control.over = false;
                     }
 
-                    if (a.show && INPUT_cursorActive)
+                    if (gui.show && INPUT_cursorActive)
                     {
                         // The cursor GUI is never hit-tested against itself.
-                        if (!ReferenceEquals(a, CURSOR))
-                            a.checkOver(CURSOR.x, CURSOR.y);
+                        if (!ReferenceEquals(gui, CURSOR))
+                            gui.checkOver(CURSOR.x, CURSOR.y);
 
                         bool overPopUpGUI = false;
-                        foreach (GUIControl u in a.controls)
+                        foreach (GUIControl control in gui.controls)
                         {
-                            GUIControlButton b = u as GUIControlButton;
-                            if (b != null)
+                            GUIControlButton button = control as GUIControlButton;
+                            if (button != null)
                             {
                                 // Only the first button under the cursor in each GUI is handled.
                                 if (overPopUpGUI == true)
                                     continue;
                                 // Button rectangles are relative to their GUI and half-open.
-                                int minX = a.x + b.x;
-                                int minY = a.y + b.y;
-                                int maxX = minX + b.width;
-                                int maxY = minY + b.height;
+                                int minX = gui.x + button.x;
+                                int minY = gui.y + button.y;
+                                int maxX = minX + button.width;
+                                int maxY = minY + button.height;
 
                                 if (CURSOR.x >= minX && CURSOR.x < maxX && CURSOR.y >= minY && CURSOR.y < maxY)
                                 {
-                                    b.over = true;
+                                    button.over = true;
                                     overPopUpGUI = true;
                                     // primary touch
                                     if (INPUT_click)
                                     {
                                         SkipTalking = false;
-                                        b.click = true;
+                                        button.click = true;
                                         // A left click runs the button's click script and consumes
                                         // the input. An alternate click only marks the button
                                         // clicked.
-                                        if (b.clickScript != null)
+                                        if (button.clickScript != null)
                                         {
-                                            Script s = GC.GETScriptFAST(b.clickScript);
-                                            if (s != null)
+                                            Script script = GC.GETScriptFAST(button.clickScript);
+                                            if (script != null)
                                             {
                                                 overAnyGUI = true;
                                                 if (useCSharpScripts)
                                                 {
-                                                    csScript.RunExternalClickMethod(GLOBAL_ROOM, b.clickScript.scriptID, b, Global.MouseButton.eMouseLeft);
+                                                    csScript.RunExternalClickMethod(GLOBAL_ROOM, button.clickScript.scriptID, button, Global.MouseButton.eMouseLeft);
                                                     ResetInputFlags();
                                                 }
                                             }
@@ -1985,21 +1985,21 @@ namespace Mivivex.XAGE.dll
 
                                     if (INPUT_altClick)
                                     {
-                                        b.click = true;
+                                        button.click = true;
                                     }
                                 }
                             }
-                            GUIControlInventoryWindow i = u as GUIControlInventoryWindow;
-                            if (i != null)
+                            GUIControlInventoryWindow invWindow = control as GUIControlInventoryWindow;
+                            if (invWindow != null)
                             {
-                                i.over = false;
-                                GObject o;
-                                if (i.IsOver(a, CURSOR.x, CURSOR.y, PLAYER, out o))
+                                invWindow.over = false;
+                                GObject item;
+                                if (invWindow.IsOver(gui, CURSOR.x, CURSOR.y, PLAYER, out item))
                                 {
-                                    i.over = true;
-                                    if (o != null)
+                                    invWindow.over = true;
+                                    if (item != null)
                                     {
-                                        UpdateHighlight(o);
+                                        UpdateHighlight(item);
                                         if (INPUT_click)
                                         {
                                             overAnyGUI = true;
@@ -2009,10 +2009,10 @@ namespace Mivivex.XAGE.dll
                                             // clicking any other item makes that item active.
                                             if (!PreProcessClick(Global.MouseButton.eMouseLeftInv))
                                             {
-                                                if (PLAYER.activeInventory != null && PLAYER.activeInventory.objectID.StrEquals(o.id))
+                                                if (PLAYER.activeInventory != null && PLAYER.activeInventory.objectID.StrEquals(item.id))
                                                     LoseActiveInventory();
                                                 else
-                                                    SetActiveInventory(o.id);
+                                                    SetActiveInventory(item.id);
                                             }
                                         }
                                     }
@@ -2875,86 +2875,86 @@ namespace Mivivex.XAGE.dll
 
             // GUIs are sorted every frame for draw order.
             GC.GUIs.Sort(normalOrderGUIComparer);
-            foreach (GUI g in GC.GUIs)
+            foreach (GUI gui in GC.GUIs)
             {
-                if (g.visible && g.show && !ReferenceEquals(g, CURSOR))
+                if (gui.visible && gui.show && !ReferenceEquals(gui, CURSOR))
                 {
-                    if (g.id == "gTitle")
+                    if (gui.id == "gTitle")
                         Console.Write("");
 
-                    Vector2 dPos = new Vector2(g.x, g.y);
-                    if (g.currentFrame >= 0 && g.currentFrame < g.Anims.Count)
+                    Vector2 dPos = new Vector2(gui.x, gui.y);
+                    if (gui.currentFrame >= 0 && gui.currentFrame < gui.Anims.Count)
                     {
-                        dPos.X = dPos.X - g.Anims[g.currentFrame].xoff;
-                        dPos.Y = dPos.Y - g.Anims[g.currentFrame].yoff;
+                        dPos.X = dPos.X - gui.Anims[gui.currentFrame].xoff;
+                        dPos.Y = dPos.Y - gui.Anims[gui.currentFrame].yoff;
                     }
 
-                    byte alphaBYTE          = (g.colourAll).A;
+                    byte alphaBYTE          = (gui.colourAll).A;
                     // Premultiplied tint: full-alpha RGB scaled by alpha/255, so alpha 128 draws
                     // at about 50%.
-                    Color alphaOBJECT       = new Color(g.colourAll.R, g.colourAll.G, g.colourAll.B, (byte)255) * (float)(alphaBYTE / 255f);
+                    Color alphaOBJECT       = new Color(gui.colourAll.R, gui.colourAll.G, gui.colourAll.B, (byte)255) * (float)(alphaBYTE / 255f);
 
-                    if (g.Texture != null)
-                        spriteBatch.Draw(g.Texture, dPos, g.animRect, alphaOBJECT);
+                    if (gui.Texture != null)
+                        spriteBatch.Draw(gui.Texture, dPos, gui.animRect, alphaOBJECT);
 
-                    foreach (GUIControl gc in g.controls)
+                    foreach (GUIControl control in gui.controls)
                     {
-                        Vector2 ePos = new Vector2(gc.x, gc.y);
-                        ePos += new Vector2(g.x, g.y);
+                        Vector2 ePos = new Vector2(control.x, control.y);
+                        ePos += new Vector2(gui.x, gui.y);
 
-                        byte alphaBYTE2     = (gc.colourAll).A;
+                        byte alphaBYTE2     = (control.colourAll).A;
                         // Controls take the GUI's RGB with their own alpha.
-                        Color alphaOBJECT2  = new Color(g.colourAll.R, g.colourAll.G, g.colourAll.B, (byte)255) * (float)(alphaBYTE2 / 255f);
+                        Color alphaOBJECT2  = new Color(gui.colourAll.R, gui.colourAll.G, gui.colourAll.B, (byte)255) * (float)(alphaBYTE2 / 255f);
 
-                        GUIControlLabel l = gc as GUIControlLabel;
+                        GUIControlLabel label = control as GUIControlLabel;
 
-                        if (l != null)
-                            l.Draw(spriteBatch, g);
+                        if (label != null)
+                            label.Draw(spriteBatch, gui);
 
-                        GUIControlButton s = gc as GUIControlButton;
-                        if (s != null)
+                        GUIControlButton button = control as GUIControlButton;
+                        if (button != null)
                         {
                             // Frame is chosen by state, with click beating hover and hover beating
                             // normal. A button with no matching frame but with text is drawn as an
                             // outlined box with centred text.
-                            string animTag = s.normalFrame;
-                            if (s.over)
-                                animTag = s.overFrame;
-                            if (s.click)
-                                animTag = s.clickFrame;
+                            string animTag = button.normalFrame;
+                            if (button.over)
+                                animTag = button.overFrame;
+                            if (button.click)
+                                animTag = button.clickFrame;
 
-                            int frameNum = g.GetAnimIndex(animTag);
+                            int frameNum = gui.GetAnimIndex(animTag);
 
                             if (frameNum >= 0)
                             {
-                                if (s.currentFrame != frameNum)
-                                    s.currentFrame = frameNum;
+                                if (button.currentFrame != frameNum)
+                                    button.currentFrame = frameNum;
 
-                                if (g.Texture != null)
+                                if (gui.Texture != null)
                                 {
-                                    AnimFrame af = s.Anims[frameNum];
+                                    AnimFrame af = button.Anims[frameNum];
                                     ePos -= new Vector2(af.xoff, af.yoff);
 
-                                    spriteBatch.Draw(g.Texture, ePos, gc.animRect, alphaOBJECT2);
+                                    spriteBatch.Draw(gui.Texture, ePos, control.animRect, alphaOBJECT2);
                                 }
                             }
                             else
                             {
-                                Color test = Color.White;
-                                if (s.Text != null && s.Text != string.Empty)
+                                Color textColour = Color.White;
+                                if (button.Text != null && button.Text != string.Empty)
                                 {
-                                    DrawRectangleEmpty(spriteBatch, s.GetRectangle(g), Color.White);
-                                    DrawTextInBox(spriteBatch, s.Text, DefaultGuiFont, test, s.GetRectangle(g));
+                                    DrawRectangleEmpty(spriteBatch, button.GetRectangle(gui), Color.White);
+                                    DrawTextInBox(spriteBatch, button.Text, DefaultGuiFont, textColour, button.GetRectangle(gui));
                                 }
                             }
 
                         }
 
-                        GUIControlInventoryWindow a = gc as GUIControlInventoryWindow;
-                        if (a != null)
+                        GUIControlInventoryWindow invWindow = control as GUIControlInventoryWindow;
+                        if (invWindow != null)
                         {
                             if (PLAYER != null)
-                                DrawInventoryWindow(this.ScreenManager.GraphicsDevice, spriteBatch, PLAYER, g, a);
+                                DrawInventoryWindow(this.ScreenManager.GraphicsDevice, spriteBatch, PLAYER, gui, invWindow);
                         }
                     }
                 }
@@ -2995,37 +2995,37 @@ namespace Mivivex.XAGE.dll
                 o.Draw(sb);
         }
 
-        private void DrawInventoryWindow(GraphicsDevice graphics, SpriteBatch spriteBatch, GObject c, GUI parentGUI, GUIControlInventoryWindow InvWindow)
+        private void DrawInventoryWindow(GraphicsDevice graphics, SpriteBatch spriteBatch, GObject character, GUI parentGUI, GUIControlInventoryWindow invWindow)
         {
-            if (c == null || InvWindow == null)
+            if (character == null || invWindow == null)
                 return;
 
-            Vector2 dPos = new Vector2(parentGUI.x + InvWindow.x, parentGUI.y + InvWindow.y);
+            Vector2 dPos = new Vector2(parentGUI.x + invWindow.x, parentGUI.y + invWindow.y);
             bool fullCheck = false;
 
             // Items are drawn in the character's own inventory order, one itemWidth apart,
             // wrapping at the window's right edge. Drawing stops once a row starts at or below the
             // window's bottom. Ids not found in GLOBAL take no slot. Alpha comes from the parent
             // GUI.
-            foreach (string invRef in c.inventory)
+            foreach (string invRef in character.inventory)
             {
                 if (!fullCheck)
                 {
-                    GObject i = GC.GETObjCharFAST("GLOBAL", invRef);
-                    if (i != null)
+                    GObject item = GC.GETObjCharFAST("GLOBAL", invRef);
+                    if (item != null)
                     {
                         byte alphaBYTE = (parentGUI.colourAll).A;
-                        Color colour = new Color(i.colourRedByte, i.colourGreenByte, i.colourBlueByte, (byte)255) * (float)(alphaBYTE / 255f);
+                        Color colour = new Color(item.colourRedByte, item.colourGreenByte, item.colourBlueByte, (byte)255) * (float)(alphaBYTE / 255f);
 
-                        i.DrawInv(spriteBatch, dPos, true, colour);
+                        item.DrawInv(spriteBatch, dPos, true, colour);
 
-                        dPos.X = dPos.X + InvWindow.itemWidth;
+                        dPos.X = dPos.X + invWindow.itemWidth;
 
-                        if (dPos.X >= InvWindow.Right)
+                        if (dPos.X >= invWindow.Right)
                         {
                             dPos.X = 0;
-                            dPos.Y = dPos.Y + InvWindow.itemHeight;
-                            if (dPos.Y >= InvWindow.Bottom)
+                            dPos.Y = dPos.Y + invWindow.itemHeight;
+                            if (dPos.Y >= invWindow.Bottom)
                                 fullCheck = true;
                         }
                     }
@@ -3108,23 +3108,23 @@ namespace Mivivex.XAGE.dll
             // Colour: white when clicked, the conversation GUI colour on hover, otherwise the
             // player's dialogue colour. Line i is drawn at positions[i], so both lists must be the
             // same length.
-            foreach (GUIControlButtonDialogueOption g in GUIButtonsDialogue)
+            foreach (GUIControlButtonDialogueOption option in GUIButtonsDialogue)
             {
-                Color CCOut = Gray;
-                CCOut = GUI_CONVERSATION_COLOUR_NORMAL;
-                if (g.over)
+                Color colour = Gray;
+                colour = GUI_CONVERSATION_COLOUR_NORMAL;
+                if (option.over)
                 {
-                    CCOut = LightGray;
-                    CCOut = GUI_CONVERSATION_COLOUR_OVER;
+                    colour = LightGray;
+                    colour = GUI_CONVERSATION_COLOUR_OVER;
                 }
-                if (g.click)
-                    CCOut = Microsoft.Xna.Framework.Color.White;
+                if (option.click)
+                    colour = Microsoft.Xna.Framework.Color.White;
 
-                int inc = 0;
-                foreach (string s in g.lines)
+                int lineIndex = 0;
+                foreach (string line in option.lines)
                 {
-                    DrawText(sb, s.Trim(), g.positions[inc], Vector2.Zero, CCOut, VerbFont, VerbBorderFont);
-                    inc++;
+                    DrawText(sb, line.Trim(), option.positions[lineIndex], Vector2.Zero, colour, VerbFont, VerbBorderFont);
+                    lineIndex++;
                 }
             }
         }
@@ -3204,29 +3204,29 @@ namespace Mivivex.XAGE.dll
         private void DrawObjCharBoxes(GraphicsDevice graphics, SpriteBatch spriteBatch, bool showCharacter)
         {
             omniBrush.Colour = Color.White;
-            foreach (GObject a in ALL_IN_ROOM)
+            foreach (GObject obj in ALL_IN_ROOM)
             {
-                if (!String.IsNullOrEmpty(a.name) && a.isVisible)
-                    if (!showCharacter || (showCharacter && a.isCharacter))
-                        if (showCharacter || (!showCharacter && !a.isCharacter))
-                            if (CURRENT_ROOM != null && showCharacter && a.inRoom != CURRENT_ROOM.id) { }
+                if (!String.IsNullOrEmpty(obj.name) && obj.isVisible)
+                    if (!showCharacter || (showCharacter && obj.isCharacter))
+                        if (showCharacter || (!showCharacter && !obj.isCharacter))
+                            if (CURRENT_ROOM != null && showCharacter && obj.inRoom != CURRENT_ROOM.id) { }
                             else
                             {
-                                omniBrush.AddVector(new Vector2(a.x1 + GC.backgroundOffsetX, a.y1));
-                                omniBrush.AddVector(new Vector2(a.x2 + GC.backgroundOffsetX, a.y1));
-                                omniBrush.AddVector(new Vector2(a.x2 + GC.backgroundOffsetX, a.y2));
-                                omniBrush.AddVector(new Vector2(a.x1 + GC.backgroundOffsetX, a.y2));
-                                omniBrush.AddVector(new Vector2(a.x1 + GC.backgroundOffsetX, a.y1));
+                                omniBrush.AddVector(new Vector2(obj.x1 + GC.backgroundOffsetX, obj.y1));
+                                omniBrush.AddVector(new Vector2(obj.x2 + GC.backgroundOffsetX, obj.y1));
+                                omniBrush.AddVector(new Vector2(obj.x2 + GC.backgroundOffsetX, obj.y2));
+                                omniBrush.AddVector(new Vector2(obj.x1 + GC.backgroundOffsetX, obj.y2));
+                                omniBrush.AddVector(new Vector2(obj.x1 + GC.backgroundOffsetX, obj.y1));
                                 omniBrush.Render(spriteBatch);
                                 omniBrush.ClearVectors();
 
                                 if (DEBUG_ShowWalkToPoints)
                                 {
-                                    if (a.Position.X != 0f && a.Position.Y != 0f)
-                                        if (a.wx != 0 && a.wy != 0)
+                                    if (obj.Position.X != 0f && obj.Position.Y != 0f)
+                                        if (obj.wx != 0 && obj.wy != 0)
                                         {
-                                            omniBrush.AddVector(new Vector2(a.Position.X + GC.backgroundOffsetX, a.Position.Y));
-                                            omniBrush.AddVector(new Vector2(a.wx + GC.backgroundOffsetX, a.wy));
+                                            omniBrush.AddVector(new Vector2(obj.Position.X + GC.backgroundOffsetX, obj.Position.Y));
+                                            omniBrush.AddVector(new Vector2(obj.wx + GC.backgroundOffsetX, obj.wy));
 
                                             omniBrush.Render(spriteBatch);
                                             omniBrush.ClearVectors();
@@ -3238,26 +3238,26 @@ namespace Mivivex.XAGE.dll
 
         private void DrawGuiBoxes(GraphicsDevice graphics, SpriteBatch spriteBatch)
         {
-            foreach (GUI a in GC.GUIs)
+            foreach (GUI gui in GC.GUIs)
             {
                 omniBrush.Colour = Color.ForestGreen;
-                if (a.show)
+                if (gui.show)
                 {
-                    omniBrush.AddVector(new Vector2(a.Left, a.Top));
-                    omniBrush.AddVector(new Vector2(a.Right, a.Top));
-                    omniBrush.AddVector(new Vector2(a.Right, a.Bottom));
-                    omniBrush.AddVector(new Vector2(a.Left, a.Bottom));
-                    omniBrush.AddVector(new Vector2(a.Left, a.Top));
+                    omniBrush.AddVector(new Vector2(gui.Left, gui.Top));
+                    omniBrush.AddVector(new Vector2(gui.Right, gui.Top));
+                    omniBrush.AddVector(new Vector2(gui.Right, gui.Bottom));
+                    omniBrush.AddVector(new Vector2(gui.Left, gui.Bottom));
+                    omniBrush.AddVector(new Vector2(gui.Left, gui.Top));
                     omniBrush.Render(spriteBatch);
                     omniBrush.ClearVectors();
-                    foreach (GUIControl ag in a.controls)
+                    foreach (GUIControl control in gui.controls)
                     {
                         omniBrush.Colour = Color.LightGreen;
-                        omniBrush.AddVector(new Vector2(ag.Left, ag.Top));
-                        omniBrush.AddVector(new Vector2(ag.Right, ag.Top));
-                        omniBrush.AddVector(new Vector2(ag.Right, ag.Bottom));
-                        omniBrush.AddVector(new Vector2(ag.Left, ag.Bottom));
-                        omniBrush.AddVector(new Vector2(ag.Left, ag.Top));
+                        omniBrush.AddVector(new Vector2(control.Left, control.Top));
+                        omniBrush.AddVector(new Vector2(control.Right, control.Top));
+                        omniBrush.AddVector(new Vector2(control.Right, control.Bottom));
+                        omniBrush.AddVector(new Vector2(control.Left, control.Bottom));
+                        omniBrush.AddVector(new Vector2(control.Left, control.Top));
                         omniBrush.Render(spriteBatch);
                         omniBrush.ClearVectors();
                     }
@@ -3268,24 +3268,24 @@ namespace Mivivex.XAGE.dll
         private void DrawHotspots(GraphicsDevice graphics, SpriteBatch spriteBatch, bool showCharacter)
         {
             omniBrush.Colour = Red;
-            foreach (GObject a in ALL_IN_ROOM)
+            foreach (GObject obj in ALL_IN_ROOM)
             {
-                if (a.BodyAnimNum >= 0 && a.Anims.Count > 0 && a.isVisible)
-                    if (!showCharacter || (showCharacter && a.isCharacter))
-                        if (showCharacter || (!showCharacter && !a.isCharacter))
-                            if (CURRENT_ROOM != null && showCharacter && a.inRoom != CURRENT_ROOM.id) { }
+                if (obj.BodyAnimNum >= 0 && obj.Anims.Count > 0 && obj.isVisible)
+                    if (!showCharacter || (showCharacter && obj.isCharacter))
+                        if (showCharacter || (!showCharacter && !obj.isCharacter))
+                            if (CURRENT_ROOM != null && showCharacter && obj.inRoom != CURRENT_ROOM.id) { }
                             else
                             {
-                                int inccor = 3;
-                                int x1 = (int)a.Position.X + GC.backgroundOffsetX;
-                                int y1 = (int)a.Position.Y;
-                                omniBrush.AddVector(new Vector2(x1 - inccor, y1 - inccor));
-                                omniBrush.AddVector(new Vector2(x1 + inccor, y1 + inccor));
+                                int armLength = 3;
+                                int x = (int)obj.Position.X + GC.backgroundOffsetX;
+                                int y = (int)obj.Position.Y;
+                                omniBrush.AddVector(new Vector2(x - armLength, y - armLength));
+                                omniBrush.AddVector(new Vector2(x + armLength, y + armLength));
                                 omniBrush.Render(spriteBatch);
                                 omniBrush.ClearVectors();
 
-                                omniBrush.AddVector(new Vector2(x1 - inccor, y1 + inccor));
-                                omniBrush.AddVector(new Vector2(x1 + inccor, y1 - inccor));
+                                omniBrush.AddVector(new Vector2(x - armLength, y + armLength));
+                                omniBrush.AddVector(new Vector2(x + armLength, y - armLength));
                                 omniBrush.Render(spriteBatch);
                                 omniBrush.ClearVectors();
                             }
@@ -3294,20 +3294,20 @@ namespace Mivivex.XAGE.dll
 
         private void DrawWalkBoxes(GraphicsDevice graphics, SpriteBatch spriteBatch)
         {
-            foreach (WalkBox b in WALKBOXES)
+            foreach (WalkBox box in WALKBOXES)
             {
-                if (b.isWalkable)
+                if (box.isWalkable)
                     omniBrush.Colour = CornflowerBlue;
                 else
                     omniBrush.Colour = SlateBlue;
-                if (b.isEnabled == false)
+                if (box.isEnabled == false)
                     omniBrush.Colour = Red;
                 omniBrush.ClearVectors();
-                omniBrush.AddVector(new Vector2(b.x1 + GC.backgroundOffsetX, b.y1));
-                omniBrush.AddVector(new Vector2(b.x2 + GC.backgroundOffsetX, b.y2));
-                omniBrush.AddVector(new Vector2(b.x3 + GC.backgroundOffsetX, b.y3));
-                omniBrush.AddVector(new Vector2(b.x4 + GC.backgroundOffsetX, b.y4));
-                omniBrush.AddVector(new Vector2(b.x1 + GC.backgroundOffsetX, b.y1));
+                omniBrush.AddVector(new Vector2(box.x1 + GC.backgroundOffsetX, box.y1));
+                omniBrush.AddVector(new Vector2(box.x2 + GC.backgroundOffsetX, box.y2));
+                omniBrush.AddVector(new Vector2(box.x3 + GC.backgroundOffsetX, box.y3));
+                omniBrush.AddVector(new Vector2(box.x4 + GC.backgroundOffsetX, box.y4));
+                omniBrush.AddVector(new Vector2(box.x1 + GC.backgroundOffsetX, box.y1));
                 omniBrush.Render(spriteBatch);
                 omniBrush.ClearVectors();
             }
@@ -3365,17 +3365,17 @@ namespace Mivivex.XAGE.dll
         /// <summary>
         /// Index of the last frame with this tag, or -1.
         /// </summary>
-        private int GetFrameNum(GObject ch, string animtagstr)
+        private int GetFrameNum(GObject obj, string animTag)
         {
-            int num = -1;
-            int x = 0;
-            foreach (AnimFrame ob in ch.Anims)
+            int frameNum = -1;
+            int index = 0;
+            foreach (AnimFrame frame in obj.Anims)
             {
-                if (ob.tag == animtagstr)
-                    num = x;
-                x++;
+                if (frame.tag == animTag)
+                    frameNum = index;
+                index++;
             }
-            return num;
+            return frameNum;
         }
 
         /// <summary>
@@ -3453,10 +3453,10 @@ namespace Mivivex.XAGE.dll
         internal static GObject GetCharacterInCurrentRoom(string who, GObject thisObject)
         {
             if (CHARACTERS_IN_ROOM != null)
-                foreach (GObject ag in CHARACTERS_IN_ROOM)
+                foreach (GObject obj in CHARACTERS_IN_ROOM)
                 {
-                    if (ag.id == who)
-                        return ag;
+                    if (obj.id == who)
+                        return obj;
                 }
             return thisObject;
         }
@@ -3468,22 +3468,22 @@ namespace Mivivex.XAGE.dll
         internal static GObject GetAllInRoom(string who)
         {
             if (ALL_IN_ROOM != null)
-                foreach (GObject ag in ALL_IN_ROOM)
+                foreach (GObject obj in ALL_IN_ROOM)
                 {
-                    if (ag.id == who)
-                        return ag;
+                    if (obj.id == who)
+                        return obj;
                 }
             if (OBJECTS_IN_ROOM != null)
-                foreach (GObject ag in OBJECTS_IN_ROOM)
+                foreach (GObject obj in OBJECTS_IN_ROOM)
                 {
-                    if (ag.id == who)
-                        return ag;
+                    if (obj.id == who)
+                        return obj;
                 }
             if (INVENTORY != null)
-                foreach (GObject ag in INVENTORY)
+                foreach (GObject obj in INVENTORY)
                 {
-                    if (ag.id == who)
-                        return ag;
+                    if (obj.id == who)
+                        return obj;
                 }
 
             return null;
@@ -3494,10 +3494,10 @@ namespace Mivivex.XAGE.dll
         /// </summary>
         internal static GObject GetInventory(string who)
         {
-            foreach (GObject i in INVENTORY)
+            foreach (GObject item in INVENTORY)
             {
-                if (i.id == who)
-                    return i;
+                if (item.id == who)
+                    return item;
             }
             return null;
         }
