@@ -3559,14 +3559,14 @@ namespace Mivivex.XAGE.dll
             conversationTotal = 0;
             conversationNumberShown = 0;
             GUIButtonsDialogue = new List<GUIControlButtonDialogueOption>();
-            Conversation C = GC.GETConversation(roomID, characterID, conversationID);
-            if (C != null)
-                if (C.COptions != null)
+            Conversation conversation = GC.GETConversation(roomID, characterID, conversationID);
+            if (conversation != null)
+                if (conversation.COptions != null)
                 {
                     int tempX = dialogueWindow.X;
                     int tempY = dialogueWindow.Y;
 
-                    int numOfOptions = C.GetNumberOfVisibleOptions();
+                    int numOfOptions = conversation.GetNumberOfVisibleOptions();
                     // With one visible option and auto-select on, that option is chosen at once
                     // through a button that is never shown.
                     if(numOfOptions == 1 && XNAGame.GS.autoSelectSingleConversationOption)
@@ -3575,48 +3575,48 @@ namespace Mivivex.XAGE.dll
                         fake_gui.roomID = roomID;
                         fake_gui.characterID = characterID;
                         fake_gui.conversationID = conversationID;
-                        fake_gui.optionID = C.GetVisibleOptions()[0].id;
+                        fake_gui.optionID = conversation.GetVisibleOptions()[0].id;
                         fake_gui.DoClick(ref GC, ref PLAYER);
 
                         return;
                     }
 
-                    int ddd = 0;
-                    foreach (COption c in C.COptions)
+                    int skipped = 0;
+                    foreach (COption option in conversation.COptions)
                     {
-                        if (c.isVisible && !c.alwaysInvisible)
+                        if (option.isVisible && !option.alwaysInvisible)
                         {
                             conversationTotal++;
-                            if (convPosition > ddd) ddd++;
+                            if (convPosition > skipped) skipped++;
                             else
                             {
-                                List<string> lines = PLAYER.SetUpDialogueLines(c.text, dialogueWindow.Width, VerbFont, false, true);
+                                List<string> lines = PLAYER.SetUpDialogueLines(option.text, dialogueWindow.Width, VerbFont, false, true);
                                 List<Vector2> positions = new List<Vector2>();
 
-                                GUIControlButtonDialogueOption g = new GUIControlButtonDialogueOption("blurt", tempX, tempY);
+                                GUIControlButtonDialogueOption optionButton = new GUIControlButtonDialogueOption("blurt", tempX, tempY);
 
-                                g.x = tempX;
-                                g.y = tempY + 1;
+                                optionButton.x = tempX;
+                                optionButton.y = tempY + 1;
 
-                                foreach (string s in lines)
+                                foreach (string line in lines)
                                 {
                                     positions.Add(new Vector2(tempX, tempY));
-                                    tempY += (int)(VerbFont.MeasureString(s).Y);
+                                    tempY += (int)(VerbFont.MeasureString(line).Y);
                                 }
-                                g.width = dialogueWindow.Width;
-                                g.height = tempY - 1 - g.y;
-                                g.lines = lines;
-                                g.positions = positions;
+                                optionButton.width = dialogueWindow.Width;
+                                optionButton.height = tempY - 1 - optionButton.y;
+                                optionButton.lines = lines;
+                                optionButton.positions = positions;
 
-                                g.roomID = roomID;
-                                g.characterID = characterID;
-                                g.conversationID = conversationID;
-                                g.optionID = c.id;
+                                optionButton.roomID = roomID;
+                                optionButton.characterID = characterID;
+                                optionButton.conversationID = conversationID;
+                                optionButton.optionID = option.id;
 
-                                if (g.Bottom < dialogueWindow.Y + dialogueWindow.Height)
+                                if (optionButton.Bottom < dialogueWindow.Y + dialogueWindow.Height)
                                 {
                                     conversationNumberShown++;
-                                    GUIButtonsDialogue.Add(g);
+                                    GUIButtonsDialogue.Add(optionButton);
                                 }
                                 else
                                 {
@@ -3673,7 +3673,6 @@ namespace Mivivex.XAGE.dll
 
             currentConversationRunningStartScript = runStartScript;
 
-            Conversation C = conversation;
             GC.cutSceneSkip = false;
 
             ChangeCutsceneStatus("CONVERSATION");
@@ -3689,7 +3688,7 @@ namespace Mivivex.XAGE.dll
                     return;
             }
 
-            if (C.id.StrEquals(currentConversation.id))
+            if (conversation.id.StrEquals(currentConversation.id))
                 InitSetupConversationCSharp(conversation, 0);
         }
 
@@ -3767,45 +3766,45 @@ namespace Mivivex.XAGE.dll
                     int numOfOptions    = conv.GetNumberOfVisibleOptions();
                     bool auto           = XNAGame.GS.autoSelectSingleConversationOption;
 
-                    int ddd = 0;
-                    foreach (COption c in conv.COptions)
+                    int skipped = 0;
+                    foreach (COption option in conv.COptions)
                     {
-                        if (c.isVisible && !c.alwaysInvisible)
+                        if (option.isVisible && !option.alwaysInvisible)
                         {
                             conversationTotal++;
-                            if (convPosition > ddd) ddd++;
+                            if (convPosition > skipped) skipped++;
                             else
                             {
-                                List<string> lines = PLAYER.SetUpDialogueLines(c.text, dialogueWindow.Width, VerbFont, false, true);
+                                List<string> lines = PLAYER.SetUpDialogueLines(option.text, dialogueWindow.Width, VerbFont, false, true);
                                 List<Vector2> positions = new List<Vector2>();
 
-                                GUIControlButtonDialogueOption g = new GUIControlButtonDialogueOption("blurt", tempX, tempY);
+                                GUIControlButtonDialogueOption optionButton = new GUIControlButtonDialogueOption("blurt", tempX, tempY);
 
-                                g.x = tempX;
-                                g.y = tempY + 1;
+                                optionButton.x = tempX;
+                                optionButton.y = tempY + 1;
 
-                                foreach (string s in lines)
+                                foreach (string line in lines)
                                 {
                                     positions.Add(new Vector2(tempX, tempY));
-                                    tempY += (int)(VerbFont.MeasureString(s).Y);
+                                    tempY += (int)(VerbFont.MeasureString(line).Y);
                                 }
-                                g.width  = dialogueWindow.Width;
+                                optionButton.width  = dialogueWindow.Width;
                                 // Height is measured from the option's own y. y 11 with two
                                 // 12-pixel lines ends tempY at 34, giving height 22.
-                                g.height = tempY - 1 - g.y;
-                                g.lines  = lines;
-                                g.positions = positions;
+                                optionButton.height = tempY - 1 - optionButton.y;
+                                optionButton.lines  = lines;
+                                optionButton.positions = positions;
 
-                                g.conversationID    = conv.id;
-                                g.optionID          = c.id;
-                                g.conversationOption = c;
-                                g.Conversation = conv;
+                                optionButton.conversationID    = conv.id;
+                                optionButton.optionID          = option.id;
+                                optionButton.conversationOption = option;
+                                optionButton.Conversation = conv;
 
 
-                                if (g.Bottom < dialogueWindow.Y + dialogueWindow.Height)
+                                if (optionButton.Bottom < dialogueWindow.Y + dialogueWindow.Height)
                                 {
                                     conversationNumberShown++;
-                                    GUIButtonsDialogue.Add(g);
+                                    GUIButtonsDialogue.Add(optionButton);
                                 }
                                 else
                                 {
@@ -3820,14 +3819,14 @@ namespace Mivivex.XAGE.dll
                         int totalTextHeight = tempY - dialogueWindow.Y;
                         int yOffset = dialogueWindow.Height - totalTextHeight;
 
-                        foreach (GUIControlButtonDialogueOption g in GUIButtonsDialogue)
+                        foreach (GUIControlButtonDialogueOption optionButton in GUIButtonsDialogue)
                         {
-                            g.y += yOffset;
+                            optionButton.y += yOffset;
 
-                            for (int p = 0; p < g.positions.Count; p++)
+                            for (int p = 0; p < optionButton.positions.Count; p++)
                             {
-                                Vector2 prev = g.positions[p];
-                                g.positions[p] = new Vector2(prev.X, prev.Y + yOffset);
+                                Vector2 prev = optionButton.positions[p];
+                                optionButton.positions[p] = new Vector2(prev.X, prev.Y + yOffset);
                             }
                         }
                     }
@@ -3838,16 +3837,16 @@ namespace Mivivex.XAGE.dll
                     {
                         int tempxPos = dialogueWindow.X + dialogueWindow.Width/2; // AGSDEF ForceCenterOptions
 
-                        foreach (GUIControlButtonDialogueOption g in GUIButtonsDialogue)
+                        foreach (GUIControlButtonDialogueOption optionButton in GUIButtonsDialogue)
                         {
-                            for (int p = 0; p < g.positions.Count; p++)
+                            for (int p = 0; p < optionButton.positions.Count; p++)
                             {
-                                string f = g.lines[0].Trim();
-                                int l = (int)VerbFont.MeasureString(f).X;
-                                int hl = (int)l / 2;
-                                int a = tempxPos - hl;
+                                string firstLine = optionButton.lines[0].Trim();
+                                int lineWidth = (int)VerbFont.MeasureString(firstLine).X;
+                                int halfWidth = lineWidth / 2;
+                                int lineX = tempxPos - halfWidth;
 
-                                g.positions[p] = new Vector2(a, g.positions[p].Y);
+                                optionButton.positions[p] = new Vector2(lineX, optionButton.positions[p].Y);
                             }
                         }
                     }
