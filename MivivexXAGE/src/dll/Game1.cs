@@ -306,11 +306,7 @@ namespace Mivivex.XAGE.dll
 
         internal Texture2D LoadTexture(string dir, string textureName)
         {
-            Texture2D texture = null;
-            texture = Loader.LoadTexture2D(dir, textureName, ScreenManager.GraphicsDevice, content);
-            if (texture == null)
-                return null;
-            return texture;
+            return Loader.LoadTexture2D(dir, textureName, ScreenManager.GraphicsDevice, content);
         }
 
         /// <summary>
@@ -1282,7 +1278,6 @@ namespace Mivivex.XAGE.dll
             if (content == null)
             {
                 normalContent   = new ContentManager(ScreenManager.Game.Services, System.IO.Path.Combine(XNAGame.TitleLocation, "Content"));
-                string safeTitleLocation = XNAGame.TitleLocation;
                 content         = new ZipLoader(ScreenManager.Game.Services, System.IO.Path.Combine(XNAGame.TitleLocation, "Content"));
             }
         }
@@ -2685,10 +2680,9 @@ namespace Mivivex.XAGE.dll
                             if (PLAYER.Destination != Vector2.Zero)
                             {
                                 if (PLAYER.WalkSteps != null)
-                                    foreach (WalkStep w in PLAYER.WalkSteps)
+                                    foreach (WalkStep step in PLAYER.WalkSteps)
                                     {
-                                        WalkStep ws = w;
-                                        DrawRoomLine(spriteBatch, ws.StepPos, new Vector2(ws.StepPos.X + 1, ws.StepPos.Y), Color.White);
+                                        DrawRoomLine(spriteBatch, step.StepPos, new Vector2(step.StepPos.X + 1, step.StepPos.Y), Color.White);
                                     }
                             }
 
@@ -4058,7 +4052,6 @@ namespace Mivivex.XAGE.dll
             // scripts
             foreach (Room r in GC.Rooms)
             {
-                string c = "RoomScripts_" + r.id;
                 string filenamebinscript = "RoomScripts_" + r.id + ".xbs";
                 List<Script> scriptsInBin = Loader.LoadBinaryScriptArray(section, filenamebinscript);
                 if (scriptsInBin != null)
@@ -4559,8 +4552,7 @@ namespace Mivivex.XAGE.dll
 
         public float IntToFloat(int value)
         {
-            float hmm = value;
-            return hmm;
+            return value;
         }
 
         public void SetBackgroundFrame(int frame)
@@ -5209,9 +5201,7 @@ namespace Mivivex.XAGE.dll
 
         public string FormatStringAGS(string s, object obj1 = null, object obj2 = null, object obj3 = null, object obj4 = null, object obj5 = null)
         {
-            string o = FormatString(s, obj1, obj2, obj3, obj4, obj5);
-
-            return o;
+            return FormatString(s, obj1, obj2, obj3, obj4, obj5);
         }
 
         public static string FormatString(string s, object obj1 = null, object obj2 = null, object obj3 = null,  object obj4 = null, object obj5 = null)
@@ -5219,39 +5209,34 @@ namespace Mivivex.XAGE.dll
             // The number of arguments is taken from which ones are non-null. A list with a null
             // gap, such as obj1 and obj3 without obj2, matches no branch and comes back
             // unformatted.
-            string v = PrepareString(s);
+            string format = PrepareString(s);
 
             if (obj1 != null && obj2 == null && obj3 == null && obj4 == null && obj5 == null)
             {
-                v = string.Format(v, obj1);
-                return v;
+                return string.Format(format, obj1);
             }
 
             if (obj2 != null && obj3 == null && obj4 == null && obj5 == null)
             {
-                v = string.Format(v, obj1, obj2);
-                return v;
+                return string.Format(format, obj1, obj2);
             }
 
             if (obj2 != null && obj3 != null && obj4 == null && obj5 == null)
             {
-                v = string.Format(v, obj1, obj2, obj3);
-                return v;
+                return string.Format(format, obj1, obj2, obj3);
             }
 
             if (obj2 != null && obj3 != null && obj4 != null && obj5 == null)
             {
-                v = string.Format(v, obj1, obj2, obj3, obj4);
-                return v;
+                return string.Format(format, obj1, obj2, obj3, obj4);
             }
 
             if (obj2 != null && obj3 != null && obj4 != null && obj5 != null)
             {
-                v = string.Format(v, obj1, obj2, obj3, obj4, obj5);
-                return v;
+                return string.Format(format, obj1, obj2, obj3, obj4, obj5);
             }
 
-            return v;
+            return format;
         }
 
         private static string PrepareString(string s)
@@ -5443,8 +5428,7 @@ namespace Mivivex.XAGE.dll
         #region Conversion helpers
         public static Color GetColourFromInt(int agsColourNumber)
         {
-            Color centerColor = GetRGBFromHiColour(agsColourNumber);
-            return centerColor;
+            return GetRGBFromHiColour(agsColourNumber);
         }
 
         private static Color GetRGBFromHiColour(int rawColour)
