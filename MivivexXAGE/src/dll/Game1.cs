@@ -794,14 +794,14 @@ namespace Mivivex.XAGE.dll
                 // so the two files can be compared for round-trip loss.
                 if (DebugGameStateIO)
                 {
-                    string str2 = "GC.Init.MainGame";
-                    str2 = SaveGameIO.DebugSaveGameContent(GC, str2);
+                    string fileName = "GC.Init.MainGame";
+                    fileName = SaveGameIO.DebugSaveGameContent(GC, fileName);
 
                     //
                     // TROUBLESHOOTING
                     //
                     System.Xml.Serialization.XmlSerializer reader = new System.Xml.Serialization.XmlSerializer(typeof(GameContent));
-                    System.IO.FileStream file = new System.IO.FileStream(str2, System.IO.FileMode.Open);
+                    System.IO.FileStream file = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
                     GC = null;
                     GC = (GameContent)reader.Deserialize(file);
                     file.Close();
@@ -2490,8 +2490,8 @@ namespace Mivivex.XAGE.dll
 
         internal void UpdateScreenShaking(GameTime gameTime)
         {
-            float v = (float)gameTime.ElapsedGameTime.TotalSeconds;
-            GC.fScreenShakeElapsed -= v;
+            float elapsedSeconds = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            GC.fScreenShakeElapsed -= elapsedSeconds;
 
             if (GC.isScreenShaking)
             {
@@ -2665,15 +2665,15 @@ namespace Mivivex.XAGE.dll
                                     List<Vector2> verts = CURRENT_ROOM.CurrentFloor.Polygon.Polygons[p].Vectors;
                                     for (int v = 0; v < CURRENT_ROOM.CurrentFloor.Polygon.Polygons[p].Vectors.Count; v++)
                                     {
-                                        Vector2 to1;
-                                        Vector2 to2 = verts[v];
+                                        Vector2 end;
+                                        Vector2 start = verts[v];
 
                                         if (v < CURRENT_ROOM.CurrentFloor.Polygon.Polygons[p].Vectors.Count - 1)
-                                            to1 = verts[v + 1];
+                                            end = verts[v + 1];
                                         else
-                                            to1 = verts[0];
+                                            end = verts[0];
 
-                                        DrawRoomLine(spriteBatch, to2, to1, Gray);
+                                        DrawRoomLine(spriteBatch, start, end, Gray);
                                     }
                                 }
                             }
@@ -2715,17 +2715,17 @@ namespace Mivivex.XAGE.dll
                 {
                     Vector2 DebugPos = new Vector2(10, 220);
                     Vector2 DebugPos2 = new Vector2(10 + 60, 220);
-                    long M = System.GC.GetTotalMemory(false);
-                    spriteBatch.DrawInt32(VerbBorderFont, (int)M, DebugPos, Color.Black);
-                    spriteBatch.DrawInt32(VerbFont, (int)M, DebugPos, Yellow);
+                    long totalMemory = System.GC.GetTotalMemory(false);
+                    spriteBatch.DrawInt32(VerbBorderFont, (int)totalMemory, DebugPos, Color.Black);
+                    spriteBatch.DrawInt32(VerbFont, (int)totalMemory, DebugPos, Yellow);
 
-                    if (M < oldTotalMemory)
+                    if (totalMemory < oldTotalMemory)
                     {
                         spriteBatch.DrawString(VerbBorderFont, "** GC Occurred? **", DebugPos2, Color.Black);
                         spriteBatch.DrawString(VerbFont, "** GC Occurred? **", DebugPos2, Yellow);
                     }
 
-                    oldTotalMemory = M;
+                    oldTotalMemory = totalMemory;
                 }
                 #endregion
 
@@ -4019,8 +4019,8 @@ namespace Mivivex.XAGE.dll
             }
             else
             {
-                Android.App.Activity a = Microsoft.Xna.Framework.Game.Activity;
-                a.MoveTaskToBack(true);
+                Android.App.Activity activity = Microsoft.Xna.Framework.Game.Activity;
+                activity.MoveTaskToBack(true);
                 PauseSongsAndSounds();
                 return false;
             }
@@ -4477,13 +4477,13 @@ namespace Mivivex.XAGE.dll
         /// </summary>
         public int EndCutscene()
         {
-            int hi = 0;
+            int skipped = 0;
             if (GC.cutSceneSkip)
-                hi = 1;
+                skipped = 1;
             ChangeCutsceneStatus("");
             GC.cutSceneSkip = false;
 
-            return hi;
+            return skipped;
         }
 
         public void SetTimer(int timerNo, int timeout)
@@ -5257,8 +5257,8 @@ namespace Mivivex.XAGE.dll
                     {
                         sb.Append(s.Substring(0, pos));
                         s = s.Substring(pos);
-                        char f = GetChar(s, 1);
-                        switch (f)
+                        char specifier = GetChar(s, 1);
+                        switch (specifier)
                         {
                             case '%':
                                 {
@@ -5270,15 +5270,15 @@ namespace Mivivex.XAGE.dll
                                 {
                                     // The width digit is the third character, and four characters
                                     // such as "%03d" are consumed.
-                                    char f2 = GetChar(s, 2);
-                                    int c = 0;
-                                    if (char.IsDigit(f2)) int.TryParse(f2.ToString(), out c);
+                                    char digit = GetChar(s, 2);
+                                    int zeroCount = 0;
+                                    if (char.IsDigit(digit)) int.TryParse(digit.ToString(), out zeroCount);
                                     sb.Append("{");
                                     sb.Append(objectCount);
-                                    if (c > 0)
+                                    if (zeroCount > 0)
                                     {
                                         sb.Append(":");
-                                        for (int p = 0; p < c; p++)
+                                        for (int p = 0; p < zeroCount; p++)
                                         {
                                             sb.Append("0");
                                         }
@@ -5290,15 +5290,15 @@ namespace Mivivex.XAGE.dll
                                 }
                             case '.':
                                 {
-                                    char f2 = GetChar(s, 2);
-                                    int c = 0;
-                                    if (char.IsDigit(f2)) int.TryParse(f2.ToString(), out c);
+                                    char digit = GetChar(s, 2);
+                                    int zeroCount = 0;
+                                    if (char.IsDigit(digit)) int.TryParse(digit.ToString(), out zeroCount);
                                     sb.Append("{");
                                     sb.Append(objectCount);
-                                    if (c > 0)
+                                    if (zeroCount > 0)
                                     {
                                         sb.Append(":0.");
-                                        for (int p = 0; p < c; p++)
+                                        for (int p = 0; p < zeroCount; p++)
                                         {
                                             sb.Append("0");
                                         }
