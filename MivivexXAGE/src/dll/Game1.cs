@@ -112,8 +112,8 @@ namespace Mivivex.XAGE.dll
             // (640-320)/2 = 160 and (360-200)/2 = 80.
             float finalScale = (XNAGame.GS.universalScale * localScreenScale);
 
-            localScreenOffsetX = (int)((float)(XNAGame.GS.screenWidth / finalScale) - localScreenWidth) / 2;
-            localScreenOffsetY = (int)((float)(XNAGame.GS.screenHeight / finalScale) - localScreenHeight) / 2;
+            localScreenOffsetX = (int)((XNAGame.GS.screenWidth / finalScale) - localScreenWidth) / 2;
+            localScreenOffsetY = (int)((XNAGame.GS.screenHeight / finalScale) - localScreenHeight) / 2;
 
             localScreenScaleX = (float)XNAGame.GS.screenWidth / (float)XNAGame.GS.gameScreenWidth;
             localScreenScaleY = (float)XNAGame.GS.screenHeight / (float)XNAGame.GS.gameScreenHeight;
@@ -286,8 +286,8 @@ namespace Mivivex.XAGE.dll
                 localScreenOffsetY = 0;
             } else
             {
-                localScreenOffsetX = (int)((float)(screenWidth / newScale) - localScreenWidth) / 2;
-                localScreenOffsetY = (int)((float)(screenHeight / newScale) - localScreenHeight) / 2;
+                localScreenOffsetX = (int)((screenWidth / newScale) - localScreenWidth) / 2;
+                localScreenOffsetY = (int)((screenHeight / newScale) - localScreenHeight) / 2;
             }
 
             // Per-axis ratios. StretchToFit uses them for drawing and for mapping touch and mouse
@@ -1582,7 +1582,7 @@ namespace Mivivex.XAGE.dll
                     // During a skip each pass uses up exactly one unit of time, so every pass
                     // triggers one script tick.
                     if (GC.cutSceneSkip)
-                        fScript -= (float)XNAGame.GS.unitOfTimeInSeconds;
+                        fScript -= XNAGame.GS.unitOfTimeInSeconds;
                     else
                         fScript -= (float)gameTime.ElapsedGameTime.TotalSeconds;
 
@@ -1863,12 +1863,12 @@ namespace Mivivex.XAGE.dll
                 CURSOR.x = 0;
 
             if (CURSOR.x > localScreenWidth - 1)
-                CURSOR.x = (int)(localScreenWidth - 1);
+                CURSOR.x = localScreenWidth - 1;
 
             if (CURSOR.y < 0)
                 CURSOR.y = 0;
             if (CURSOR.y > localScreenHeight - 1)
-                CURSOR.y = (int)(localScreenHeight - 1);
+                CURSOR.y = localScreenHeight - 1;
 
             int curRoomX = CURSOR.roomX;
             
@@ -2886,7 +2886,7 @@ namespace Mivivex.XAGE.dll
                     byte alphaBYTE          = (gui.colourAll).A;
                     // Premultiplied tint: full-alpha RGB scaled by alpha/255, so alpha 128 draws
                     // at about 50%.
-                    Color alphaOBJECT       = new Color(gui.colourAll.R, gui.colourAll.G, gui.colourAll.B, (byte)255) * (float)(alphaBYTE / 255f);
+                    Color alphaOBJECT       = new Color(gui.colourAll.R, gui.colourAll.G, gui.colourAll.B, (byte)255) * (alphaBYTE / 255f);
 
                     if (gui.Texture != null)
                         spriteBatch.Draw(gui.Texture, dPos, gui.animRect, alphaOBJECT);
@@ -2898,7 +2898,7 @@ namespace Mivivex.XAGE.dll
 
                         byte alphaBYTE2     = (control.colourAll).A;
                         // Controls take the GUI's RGB with their own alpha.
-                        Color alphaOBJECT2  = new Color(gui.colourAll.R, gui.colourAll.G, gui.colourAll.B, (byte)255) * (float)(alphaBYTE2 / 255f);
+                        Color alphaOBJECT2  = new Color(gui.colourAll.R, gui.colourAll.G, gui.colourAll.B, (byte)255) * (alphaBYTE2 / 255f);
 
                         GUIControlLabel label = control as GUIControlLabel;
 
@@ -3009,7 +3009,7 @@ namespace Mivivex.XAGE.dll
                     if (item != null)
                     {
                         byte alphaBYTE = (parentGUI.colourAll).A;
-                        Color colour = new Color(item.colourRedByte, item.colourGreenByte, item.colourBlueByte, (byte)255) * (float)(alphaBYTE / 255f);
+                        Color colour = new Color(item.colourRedByte, item.colourGreenByte, item.colourBlueByte, (byte)255) * (alphaBYTE / 255f);
 
                         item.DrawInv(spriteBatch, dPos, true, colour);
 
@@ -3395,16 +3395,16 @@ namespace Mivivex.XAGE.dll
             }
             if (INPUT_debugButton3)
             {
-                XNAGame.GS.universalScale = (float)(XNAGame.GS.universalScale - XNAGame.GS.universalScaleStep);
+                XNAGame.GS.universalScale = XNAGame.GS.universalScale - XNAGame.GS.universalScaleStep;
                 if (XNAGame.GS.universalScale <= 0.01)
-                    XNAGame.GS.universalScale = (float)XNAGame.GS.universalScaleStep;
+                    XNAGame.GS.universalScale = XNAGame.GS.universalScaleStep;
                 RescaleGame();
             }
             if (INPUT_debugButton4)
             {
-                XNAGame.GS.universalScale = (float)(XNAGame.GS.universalScale + XNAGame.GS.universalScaleStep);
+                XNAGame.GS.universalScale = XNAGame.GS.universalScale + XNAGame.GS.universalScaleStep;
                 if (XNAGame.GS.screenWidth < localScreenWidth * XNAGame.GS.universalScale || XNAGame.GS.screenHeight < localScreenHeight * XNAGame.GS.universalScale)
-                    XNAGame.GS.universalScale = (float)(XNAGame.GS.universalScale - XNAGame.GS.universalScaleStep);
+                    XNAGame.GS.universalScale = XNAGame.GS.universalScale - XNAGame.GS.universalScaleStep;
                 RescaleGame();
             }
 
@@ -5119,7 +5119,7 @@ namespace Mivivex.XAGE.dll
         public void PlayAmbientSound(int channel, int sound, int volume, int x, int y)
         {
             string soundID = "sound" + sound;
-            float playvol = (float)(volume / 255f);
+            float playvol = volume / 255f;
             bool loop = false;
             GR.PlaySound(soundID, playvol, loop);
             NotImplemented.ReturnVoid("PlayAmbientSound(x,y)", true);
