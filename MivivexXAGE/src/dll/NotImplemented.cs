@@ -134,9 +134,9 @@ namespace Mivivex.XAGE.dll
             if (logText == null || logText == string.Empty)
                 return;
 
-            XFile nlFile = XFile.Open("X-NotImplementedLog.csv", FileMode.eFileWrite);
-            nlFile.WriteString(logText);
-            nlFile.Close();
+            XFile logFile = XFile.Open("X-NotImplementedLog.csv", FileMode.eFileWrite);
+            logFile.WriteString(logText);
+            logFile.Close();
         }
 
         private class NotImplementedItem
