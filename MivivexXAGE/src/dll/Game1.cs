@@ -862,9 +862,9 @@ namespace Mivivex.XAGE.dll
 
             // SetUpGUI assigns CURSOR and GUI_CONVERSATION. The cursor lines below need a
             // GUICursor with id "CURSOR"; without one, CURSOR is null and they throw.
-            foreach (GUI g in GC.GUIs)
+            foreach (GUI gui in GC.GUIs)
             {
-                SetUpGUI(g);
+                SetUpGUI(gui);
             }
 
             _system = new XSystem(GC, XNAGame.GS, this);
@@ -927,10 +927,10 @@ namespace Mivivex.XAGE.dll
             // Starting items go only to new games, because a save already holds the inventory.
             if (!SavedGame && PLAYER != null && GLOBAL_INVENTORY != null)
             {
-                foreach (GObject g in GLOBAL_INVENTORY)
+                foreach (GObject item in GLOBAL_INVENTORY)
                 {
-                    if (g.PlayerStartsWithItem)
-                        PLAYER.AddInventory(g);
+                    if (item.PlayerStartsWithItem)
+                        PLAYER.AddInventory(item);
                 }
             }
 
@@ -1152,7 +1152,7 @@ namespace Mivivex.XAGE.dll
             // same object twice.
             if (GLOBAL_INVENTORY == null)
                 return;
-            List<GObject> temp = new List<GObject>();
+            List<GObject> items = new List<GObject>();
 
             bool foundInv;
             foreach (GObject o in GLOBAL_INVENTORY)
@@ -1164,7 +1164,7 @@ namespace Mivivex.XAGE.dll
                 foreach (string id in PLAYER.inventory)
                 {
                     if (o.id == id)
-                        temp.Add(o);
+                        items.Add(o);
                     if (PLAYER.activeInventory != null && PLAYER.activeInventory.objectID == id)
                     {
                         foundInv = true;
@@ -1175,16 +1175,16 @@ namespace Mivivex.XAGE.dll
                     LoseActiveInventory();
             }
 
-            INVENTORY = new GObject[temp.Count];
-            temp.CopyTo(INVENTORY);
+            INVENTORY = new GObject[items.Count];
+            items.CopyTo(INVENTORY);
 
             // inventoryPosition counts rows of 5, and up to 10 items from there are shown.
             // Position 1 shows items 5 to 14; all others stay hidden.
             int counter = PLAYER.inventoryPosition * 5;
-            foreach (GObject i in INVENTORY)
+            foreach (GObject item in INVENTORY)
             {
-                i.isVisible = false;
-                SetUpObjectCharacter(i);
+                item.isVisible = false;
+                SetUpObjectCharacter(item);
             }
 
             // set only visible when in inventory window
@@ -1728,17 +1728,17 @@ namespace Mivivex.XAGE.dll
             // Only the first option under the cursor takes hover or click. The GUI is hidden
             // before DoClick, so an option that continues the conversation can show it again.
             bool overPreocupied = false;
-            foreach (GUIControlButtonDialogueOption b in GUIButtonsDialogue)
+            foreach (GUIControlButtonDialogueOption option in GUIButtonsDialogue)
             {
-                b.over = false;
-                b.click = false;
-                if (!overPreocupied && b.checkOver(CURSOR.x, CURSOR.y))
+                option.over = false;
+                option.click = false;
+                if (!overPreocupied && option.checkOver(CURSOR.x, CURSOR.y))
                 {
                     overPreocupied = true;
                     if (INPUT_click)
                     {
                         HideConversationGUI();
-                        b.DoClick(ref GC, ref PLAYER);
+                        option.DoClick(ref GC, ref PLAYER);
                     }
                 }
             }
@@ -2392,9 +2392,9 @@ namespace Mivivex.XAGE.dll
             }
         }
 
-        internal void SetDesiredBackgroundOffsetXY(int xP, int yP)
+        internal void SetDesiredBackgroundOffsetXY(int x, int y)
         {
-            GC.backgroundDesiredOffsetX = -(xP - localScreenWidth/2);
+            GC.backgroundDesiredOffsetX = -(x - localScreenWidth/2);
 
             CheckBackgroundDesiredOffset();
         }
@@ -4050,16 +4050,16 @@ namespace Mivivex.XAGE.dll
                 return;
 
             // scripts
-            foreach (Room r in GC.Rooms)
+            foreach (Room room in GC.Rooms)
             {
-                string filenamebinscript = "RoomScripts_" + r.id + ".xbs";
+                string filenamebinscript = "RoomScripts_" + room.id + ".xbs";
                 List<Script> scriptsInBin = Loader.LoadBinaryScriptArray(section, filenamebinscript);
                 if (scriptsInBin != null)
                 {
                     int arraypos = 0;
-                    foreach (Script s in r.Scripts)
+                    foreach (Script script in room.Scripts)
                     {
-                        s.Actions = scriptsInBin[arraypos].Actions;
+                        script.Actions = scriptsInBin[arraypos].Actions;
                         arraypos++;
                     }
                 }
@@ -4067,14 +4067,14 @@ namespace Mivivex.XAGE.dll
             {
                 // conversations
                 Room GlobalRoom = GC.GETRoom("GLOBAL");
-                foreach (GObject g in GlobalRoom.Objects)
+                foreach (GObject obj in GlobalRoom.Objects)
                 {
-                    string filenamebinconv = "Conv_" + GlobalRoom.id + "_" + g.id + ".xbs";
+                    string filenamebinconv = "Conv_" + GlobalRoom.id + "_" + obj.id + ".xbs";
                     List<Conversation> convBins = Loader.LoadBinaryConversation(section, filenamebinconv);
                     if (convBins != null)
                     {
                         int arraypos = 0;
-                        foreach (Conversation conv in g.Conversations)
+                        foreach (Conversation conv in obj.Conversations)
                         {
                             int arraypos2 = 0;
                             foreach (COption copt in conv.COptions)
@@ -4557,18 +4557,18 @@ namespace Mivivex.XAGE.dll
 
         public void SetBackgroundFrame(int frame)
         {
-            Global.Room r = CURRENT_ROOM;
-            if (r == null)
+            Global.Room room = CURRENT_ROOM;
+            if (room == null)
                 return;
 
             // Frames past the end are ignored, and a negative frame would throw. The chosen
             // texture becomes textureRef so GetBackgroundFrame can report it. It is loaded
             // directly, not taken from the texture bank.
-            if (frame >= r.textureBackgroundIDs.Count)
+            if (frame >= room.textureBackgroundIDs.Count)
                 return;
 
-            r.textureRef = r.textureBackgroundIDs[frame];
-            if (String.IsNullOrEmpty(r.textureRef))
+            room.textureRef = room.textureBackgroundIDs[frame];
+            if (String.IsNullOrEmpty(room.textureRef))
             {
                 Background = null;
             }
@@ -4576,18 +4576,18 @@ namespace Mivivex.XAGE.dll
             {
                 bool safe = true;
                 if (safe)
-                    Background = GR.LoadTexture("Art\\Rooms\\", r.textureRef);
+                    Background = GR.LoadTexture("Art\\Rooms\\", room.textureRef);
             }
         }
 
         public int GetBackgroundFrame()
         {
-            Global.Room r = CURRENT_ROOM;
-            if (r == null)
+            Global.Room room = CURRENT_ROOM;
+            if (room == null)
                 return -1;
 
             // -1 when textureRef is not in the list.
-            return r.textureBackgroundIDs.IndexOf(r.textureRef);
+            return room.textureBackgroundIDs.IndexOf(room.textureRef);
         }
 
         public void GotoPreviousDialog()
@@ -4598,10 +4598,10 @@ namespace Mivivex.XAGE.dll
                 this.previousConversation.Return(false);
         }
 
-        public void PlaySound(int sound_number)
+        public void PlaySound(int soundNo)
         {
             // Sound IDs are "SOUND" plus the number, for example "SOUND3".
-            string soundID = "SOUND" + sound_number;
+            string soundID = "SOUND" + soundNo;
             float volume = 1;
             bool loop = false;
             GR.PlaySound(soundID, volume, loop);
@@ -4771,15 +4771,15 @@ namespace Mivivex.XAGE.dll
         /// </summary>
         public Global.IInventoryItem GetInventoryAtScreenXY(int x, int y)
         {
-            foreach (GUI g in GC.GUIs)
+            foreach (GUI gui in GC.GUIs)
             {
-                foreach (GUIControl ctrl in g.controls)
+                foreach (GUIControl ctrl in gui.controls)
                 {
-                    GUIControlInventoryWindow inv_win = ctrl as GUIControlInventoryWindow;
-                    if (inv_win != null)
+                    GUIControlInventoryWindow invWindow = ctrl as GUIControlInventoryWindow;
+                    if (invWindow != null)
                     {
                         GObject obj;
-                        inv_win.IsOver(g, x, y, PLAYER, out obj);
+                        invWindow.IsOver(gui, x, y, PLAYER, out obj);
                         if (obj != null)
                         {
                             return obj;
