@@ -3089,8 +3089,7 @@ namespace Mivivex.XAGE.dll
         private Vector2 GetWp7CursorDrawPosition(int heightFromBottom)
         {
             int y = localScreenHeight - heightFromBottom - 20;
-            Vector2 pos = new Vector2(20, y);
-            return pos;
+            return new Vector2(20, y);
         }
 
         private void DrawCursor(SpriteBatch sb)
