@@ -26,7 +26,7 @@ namespace Mivivex.XAGE.Global {
       while( !going ) {
         int temp = br.ReadInt32();
         switch( temp ) {
-          case 1002: {
+          case CustomAnimStep.BIC: {
               this.Steps.Add( new CustomAnimStep( br ) );
               break;
             }

@@ -1110,17 +1110,17 @@ namespace Mivivex.XAGE.Global
 			{
 				switch (nextCode)
 				{
-					case 1000:
+					case AnimFrame.BIC:
 						AnimFrame newAnimFrame = new AnimFrame(br);
 						Anims.Add(newAnimFrame);
 						break;
 
-					case 1001:
+					case CustomAnim.BIC:
 						CustomAnim newCustomAnim = new CustomAnim(br);
 						CustomAnims.Add(newCustomAnim);
 						break;
 
-					case 1003:
+					case GView.BIC:
 						GView newView = new GView(br);
 						viewlist.Add(newView);
 						break;

@@ -68,7 +68,7 @@ namespace Mivivex.XAGE.Global {
       while( !going ) {
         int temp = br.ReadInt32();
         switch( temp ) {
-          case 1004: {
+          case ViewAnim.BIC: {
               this.ViewAnims.Add( new ViewAnim( br ) );
               break;
             }
