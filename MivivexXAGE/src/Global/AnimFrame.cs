@@ -85,22 +85,21 @@ namespace Mivivex.XAGE.Global {
     /// <summary>
     /// Copies every field except intID, which stays 0.
     /// </summary>
-    public AnimFrame( AnimFrame a ) {
-      this.tag = a.tag;
-      this.x1 = a.x1;
-      this.x2 = a.x2;
-      this.xoff = a.xoff;
-      this.y1 = a.y1;
-      this.y2 = a.y2;
-      this.yoff = a.yoff;
-      this.xhead = a.xhead;
-      this.yhead = a.yhead;
-      this.xhead2 = a.xhead2;
+    public AnimFrame( AnimFrame source ) {
+      this.tag = source.tag;
+      this.x1 = source.x1;
+      this.x2 = source.x2;
+      this.xoff = source.xoff;
+      this.y1 = source.y1;
+      this.y2 = source.y2;
+      this.yoff = source.yoff;
+      this.xhead = source.xhead;
+      this.yhead = source.yhead;
+      this.xhead2 = source.xhead2;
     }
 
     public string getID( int animIndex ) {
-      string tag = this.tag;
-      return animIndex + ": " + tag;
+      return animIndex + ": " + this.tag;
     }
 
     public string getNodeTag( string roomID, string characterID, string animIndex ) {

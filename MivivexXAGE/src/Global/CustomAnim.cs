@@ -22,16 +22,16 @@ namespace Mivivex.XAGE.Global {
     public CustomAnim( BinaryReader br ) {
       this.id = br.ReadString();
       this.Steps = new List<CustomAnimStep>();
-      bool going = false;
-      while( !going ) {
-        int temp = br.ReadInt32();
-        switch( temp ) {
+      bool finished = false;
+      while( !finished ) {
+        int code = br.ReadInt32();
+        switch( code ) {
           case CustomAnimStep.BIC: {
               this.Steps.Add( new CustomAnimStep( br ) );
               break;
             }
           case 99999: {
-              going = true;
+              finished = true;
               break;
             }
         }
@@ -42,7 +42,7 @@ namespace Mivivex.XAGE.Global {
       bw.Write( BIC );   //identifier
       if( this.id == null ) this.id = String.Empty;
       bw.Write( this.id );
-      foreach( CustomAnimStep g in this.Steps ) g.WriteToBinary( bw );
+      foreach( CustomAnimStep step in this.Steps ) step.WriteToBinary( bw );
       bw.Write( 99999 );   //finish
     }
 
@@ -53,11 +53,11 @@ namespace Mivivex.XAGE.Global {
     /// <summary>
     /// New list, but the step objects are shared with the source, so editing a step changes both.
     /// </summary>
-    public CustomAnim( CustomAnim t ) {
-      this.id = t.id;
+    public CustomAnim( CustomAnim source ) {
+      this.id = source.id;
       this.Steps = new List<CustomAnimStep>();
-      foreach( CustomAnimStep a in t.Steps ) {
-        this.Steps.Add( a );
+      foreach( CustomAnimStep step in source.Steps ) {
+        this.Steps.Add( step );
       }
     }
 
@@ -142,16 +142,16 @@ namespace Mivivex.XAGE.Global {
     /// <summary>
     /// Copies tag, pause, sound and flip.
     /// </summary>
-    public CustomAnimStep( CustomAnimStep t ) {
-      this.animTag = t.animTag;
-      this.pauseLength = t.pauseLength;
-      this.sound = t.sound;
-      this.flip = t.flip;
+    public CustomAnimStep( CustomAnimStep source ) {
+      this.animTag = source.animTag;
+      this.pauseLength = source.pauseLength;
+      this.sound = source.sound;
+      this.flip = source.flip;
     }
 
-    public string getID( int num ) {
+    public string getID( int index ) {
       string pause = GlobalStringHelper.GetSecondsString( this.pauseLength.ToString() );
-      return num + ": " + this.animTag + " for " + pause;
+      return index + ": " + this.animTag + " for " + pause;
     }
 
     public string getNodeTag( string roomID, string characterID, string customAnimID, int casIndex ) {

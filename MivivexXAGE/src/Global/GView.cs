@@ -63,17 +63,17 @@ namespace Mivivex.XAGE.Global {
       this.stillFlippedUp = br.ReadBoolean();
 
       this.ViewAnims = new List<ViewAnim>();
-      bool going = false;
+      bool finished = false;
       // Unknown markers are skipped without reading their data; the loop only ends on 99999.
-      while( !going ) {
-        int temp = br.ReadInt32();
-        switch( temp ) {
+      while( !finished ) {
+        int code = br.ReadInt32();
+        switch( code ) {
           case ViewAnim.BIC: {
               this.ViewAnims.Add( new ViewAnim( br ) );
               break;
             }
           case 99999: {
-              going = true;
+              finished = true;
               break;
             }
         }
@@ -108,8 +108,8 @@ namespace Mivivex.XAGE.Global {
       bw.Write( this.stillFlippedLeft );
       bw.Write( this.stillFlippedRight );
       bw.Write( this.stillFlippedUp );
-      foreach( ViewAnim e in this.ViewAnims ) {
-        e.WriteToBinary( bw );
+      foreach( ViewAnim viewAnim in this.ViewAnims ) {
+        viewAnim.WriteToBinary( bw );
       }
       // Terminator is always written, even when ViewAnims is empty.
       bw.Write( 99999 );   //finish
@@ -184,8 +184,8 @@ namespace Mivivex.XAGE.Global {
       this.LoopNo = loopNo;
     }
 
-    public string getID( int num ) {
-      return num + ": " + this.customAnimID;
+    public string getID( int index ) {
+      return index + ": " + this.customAnimID;
     }
 
     public string getNodeTag( string roomID, string characterID, string viewID, int animNum ) {
