@@ -580,7 +580,7 @@ namespace Mivivex.XAGE.Global
 					return;
 				}
 
-				CustomAnim[] items = (CustomAnim[])value;
+				CustomAnim[] items = value;
 				CustomAnims.Clear();
 				foreach (CustomAnim item in items)
 				{
@@ -658,7 +658,7 @@ namespace Mivivex.XAGE.Global
 					return;
 				}
 
-				GView[] items = (GView[])value;
+				GView[] items = value;
 				viewlist.Clear();
 				foreach (GView item in items)
 				{
@@ -730,7 +730,7 @@ namespace Mivivex.XAGE.Global
 					return;
 				}
 
-				OnGive[] items = (OnGive[])value;
+				OnGive[] items = value;
 				ongivelist.Clear();
 				foreach (OnGive item in items)
 				{
@@ -800,7 +800,7 @@ namespace Mivivex.XAGE.Global
 					return;
 				}
 
-				OnUse[] items = (OnUse[])value;
+				OnUse[] items = value;
 				onuseslist.Clear();
 				foreach (OnUse item in items)
 				{
@@ -872,7 +872,7 @@ namespace Mivivex.XAGE.Global
 					return;
 				}
 
-				Variable[] items = (Variable[])value;
+				Variable[] items = value;
 				Variables.Clear();
 				foreach (Variable item in items)
 				{
@@ -985,7 +985,7 @@ namespace Mivivex.XAGE.Global
 					return;
 				}
 
-				Conversation[] items = (Conversation[])value;
+				Conversation[] items = value;
 				conversationlist.Clear();
 				foreach (Conversation item in items)
 				{
@@ -1231,7 +1231,7 @@ namespace Mivivex.XAGE.Global
 			TextLine bottom = DialogueOverlay.TextLines[DialogueOverlay.TextLines.Count - 1];
 			int height = (int)((bottom.Position.Y + bottom.Size.Y - top.Position.Y));
 			// The at-point overlay is centred vertically on y by moving up half its height.
-			int halfHeight = (int)(height / 2);
+			int halfHeight = height / 2;
 
 			foreach (TextLine tl in DialogueOverlay.TextLines)
 			{
@@ -2487,7 +2487,7 @@ namespace Mivivex.XAGE.Global
 				return coord;
 
 			// Halving is integer division, so odd room pixels round down.
-			return (int)(coord / 2);
+			return coord / 2;
 		}
 
 		#endregion
