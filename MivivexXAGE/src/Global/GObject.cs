@@ -1928,9 +1928,7 @@ namespace Mivivex.XAGE.Global
 			float yNew = GetScriptingCoOrd(y);
 
 			Vector2 dest = new Vector2(xNew, yNew);
-			float pauseLength = 0.0f;
-			string tempBlank = string.Empty;
-			InitWalkOrMove(dest, pauseLength, tempBlank, useWalkingAnimation, optionalWalkSpeed, walkAnywhere);
+			InitWalkOrMove(dest, 0.0f, string.Empty, useWalkingAnimation, optionalWalkSpeed, walkAnywhere);
 
 			// Whether the script waits is decided after the action starts, so the waiting script
 			// is resumed when the walk ends.
@@ -1992,21 +1990,21 @@ namespace Mivivex.XAGE.Global
 			// Only GObject items are accepted, and an item already held (matched with StrEquals)
 			// is ignored. An index up to and including the current count inserts there; the
 			// sentinel or a larger index appends.
-			GObject tempGObj = item as GObject;
+			GObject itemObject = item as GObject;
 
-			if (tempGObj == null)
+			if (itemObject == null)
 				return;
 
 			foreach (string inventoryID in inventory)
 			{
-				if (inventoryID.StrEquals(tempGObj.id))
+				if (inventoryID.StrEquals(itemObject.id))
 					return;
 			}
 
 			if (addAtIndex != NoIntValue && addAtIndex <= inventory.Count)
-				inventory.Insert(addAtIndex, tempGObj.id);
+				inventory.Insert(addAtIndex, itemObject.id);
 			else
-				inventory.Add(tempGObj.id);
+				inventory.Add(itemObject.id);
 
 			Game1.GR.SetUpInventory();
 		}
@@ -2110,12 +2108,12 @@ namespace Mivivex.XAGE.Global
 		public void FaceCharacter(ICharacter character, BlockingStyle blockingStyle = BlockingStyle.eNoBlock)
 		{
 			NotImplemented.ReturnVoid("FaceCharacter(blocking)", true);
-			GObject tempGobj = character as GObject;
+			GObject target = character as GObject;
 
-			if (tempGobj == null)
+			if (target == null)
 				return;
 
-			Face(tempGobj.Position);
+			Face(target.Position);
 			StandStill();
 		}
 
@@ -2144,12 +2142,12 @@ namespace Mivivex.XAGE.Global
 		public void FaceObject(IObject objectToFace, BlockingStyle blockingStyle = BlockingStyle.eNoBlock)
 		{
 			NotImplemented.ReturnVoid("FaceCharacter(blocking)", true);
-			GObject tempGobj = objectToFace as GObject;
+			GObject target = objectToFace as GObject;
 
-			if (tempGobj == null)
+			if (target == null)
 				return;
 
-			Face(tempGobj.Position);
+			Face(target.Position);
 			StandStill();
 		}
 
@@ -2273,7 +2271,7 @@ namespace Mivivex.XAGE.Global
 		/// <param name="item"></param>
 		public void LoseInventory(IInventoryItem item)
 		{
-			GObject tempGObj = item as GObject;
+			GObject itemObject = item as GObject;
 
 			// Removes every matching entry, walking backwards so that removals do not skip
 			// entries.
@@ -2281,7 +2279,7 @@ namespace Mivivex.XAGE.Global
 			{
 				string invID = inventory[i];
 
-				if (invID.StrEquals(tempGObj.id))
+				if (invID.StrEquals(itemObject.id))
 				{
 					inventory.RemoveAt(i);
 				}
@@ -2953,11 +2951,11 @@ namespace Mivivex.XAGE.Global
 			// view, no animation or no match gives 0.
 			if (viewWalk != null && CurrentDisplay.Anim != null)
 			{
-				string tempID = CurrentDisplay.Anim.id;
+				string animID = CurrentDisplay.Anim.id;
 				int loopNo = 0;
 				foreach (ViewAnim vanim in viewWalk.ViewAnims)
 				{
-					if (vanim.customAnimID == tempID)
+					if (vanim.customAnimID == animID)
 					{
 						return loopNo;
 					}
@@ -3525,7 +3523,7 @@ namespace Mivivex.XAGE.Global
 				return;
 			}
 
-			Vector2 temp = path[path.Count - 1];
+			Vector2 pathEnd = path[path.Count - 1];
 
 			if (WalkSteps == null)
 			{
@@ -3587,7 +3585,7 @@ namespace Mivivex.XAGE.Global
 			}
 			// Destination becomes the last path point, which may differ from the clicked point, so
 			// the arrival test in UpdateWalkToBySteps compares against where the path really ends.
-			Destination = temp;
+			Destination = pathEnd;
 			UpdateWalkToBySteps();
 		}
 
@@ -4192,9 +4190,9 @@ namespace Mivivex.XAGE.Global
 			{
 				// The field is cleared before advancing, because the resumed script may block
 				// again on this object and set a new BlockingScript that must not be wiped.
-				TaskScript tempRef = BlockingScript;
+				TaskScript waitingScript = BlockingScript;
 				BlockingScript = null;
-				tempRef.AdvanceScriptAndPauseMain();
+				waitingScript.AdvanceScriptAndPauseMain();
 			}
 		}
 
@@ -4204,11 +4202,11 @@ namespace Mivivex.XAGE.Global
 		/// </summary>
 		internal void InvokeEvent(int cursorMode)
 		{
-			Room tempRoom = Game1.GC.GETRoom(OriginalRoom);
+			Room room = Game1.GC.GETRoom(OriginalRoom);
 
 			if (onAnyClick != null)
 			{
-				Game1.GR.csScript.RunExternalRoomMethod(tempRoom, onAnyClick, false);
+				Game1.GR.csScript.RunExternalRoomMethod(room, onAnyClick, false);
 			}
 
 			GEvent generalInteractionEvent = GetEvent(cursorMode);
@@ -4216,7 +4214,7 @@ namespace Mivivex.XAGE.Global
 			if (generalInteractionEvent == null)
 				return;
 
-			Game1.GR.csScript.RunExternalRoomMethod(tempRoom, generalInteractionEvent.ScriptID, false);
+			Game1.GR.csScript.RunExternalRoomMethod(room, generalInteractionEvent.ScriptID, false);
 		}
 
 		internal void UpdateSelectionBox()
