@@ -2040,12 +2040,11 @@ namespace Mivivex.XAGE.Global
 			// Get Custom Anim ID from loop
 			string customAnimID = string.Empty;
 			// A loop outside the walk view's loop list leaves the animation id empty.
-			int loopNo = loop;
-			GView fView = viewWalk;
+			GView view = viewWalk;
 
-			if (fView != null && loopNo >= 0 && loopNo < fView.ViewAnims.Count)
+			if (view != null && loop >= 0 && loop < view.ViewAnims.Count)
 			{
-				customAnimID = fView.ViewAnims[loopNo].customAnimID;
+				customAnimID = view.ViewAnims[loop].customAnimID;
 			}
 
 			bool loopAnim = false;
@@ -2060,7 +2059,7 @@ namespace Mivivex.XAGE.Global
 				backwards = true;
 			}
 
-			SetupNewCustomAnim(fView, customAnimID, delay, loopAnim, backwards);
+			SetupNewCustomAnim(view, customAnimID, delay, loopAnim, backwards);
 			// The first frame is shown at once. Update then advances the animation each time
 			// fCustomAnim expires.
 			performingCustomAnim = true;
@@ -3384,53 +3383,53 @@ namespace Mivivex.XAGE.Global
 			// it was.
 			if ((useWalkAnimation || forceUpdateStillFrame) && viewWalk != null)
 			{
-				GView fView = viewWalk;
+				GView view = viewWalk;
 				bool flip = false;
 
-				if (fView != null)
+				if (view != null)
 				{
 
 					switch (Direction)
 					{
 
 						case direction.Down:
-							flip = fView.stillFlippedDown;
+							flip = view.stillFlippedDown;
 							break;
 						case direction.Left:
-							flip = fView.stillFlippedLeft;
+							flip = view.stillFlippedLeft;
 							break;
 						case direction.Right:
-							flip = fView.stillFlippedRight;
+							flip = view.stillFlippedRight;
 							break;
 						case direction.Up:
-							flip = fView.stillFlippedUp;
+							flip = view.stillFlippedUp;
 							break;
 					}
 				}
 
-				// This needs fView to be non-null whenever the still frame is rebuilt.
+				// This needs view to be non-null whenever the still frame is rebuilt.
 				switch (Direction)
 				{
 					case direction.Left:
-						BodyAnimNum = getTagIndex(fView.stillFrameLeft);
+						BodyAnimNum = getTagIndex(view.stillFrameLeft);
 						break;
 					case direction.Right:
-						BodyAnimNum = getTagIndex(fView.stillFrameRight);
+						BodyAnimNum = getTagIndex(view.stillFrameRight);
 						break;
 					case direction.Down:
-						BodyAnimNum = getTagIndex(fView.stillFrameDown);
+						BodyAnimNum = getTagIndex(view.stillFrameDown);
 						break;
 					case direction.Up:
-						BodyAnimNum = getTagIndex(fView.stillFrameUp);
+						BodyAnimNum = getTagIndex(view.stillFrameUp);
 						break;
 
 				}
 
 				// An explicit loop overrides the facing: its first step supplies both the frame
 				// and the flip.
-				if (LoopNoExplicit >= 0 && LoopNoExplicit < fView.ViewAnims.Count)
+				if (LoopNoExplicit >= 0 && LoopNoExplicit < view.ViewAnims.Count)
 				{
-					CustomAnim ca = GetCustomAnim(fView.ViewAnims[LoopNoExplicit].customAnimID);
+					CustomAnim ca = GetCustomAnim(view.ViewAnims[LoopNoExplicit].customAnimID);
 
 					if (ca != null)
 					{
