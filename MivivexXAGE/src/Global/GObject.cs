@@ -2499,20 +2499,20 @@ namespace Mivivex.XAGE.Global
 				// are kept. For example, "cGuard" gives "Guar" and "cBob" gives "Bob".
 				if (String.IsNullOrEmpty(_voiceID) == true)
 				{
-					int l = 4;
-					string tempStr = id;
+					int length = 4;
+					string baseID = id;
 
-					if (tempStr.StartsWith("c"))
+					if (baseID.StartsWith("c"))
 					{
-						tempStr = tempStr.Substring(1);
+						baseID = baseID.Substring(1);
 					}
 
-					if (tempStr.Length < 4)
+					if (baseID.Length < 4)
 					{
-						l = tempStr.Length;
+						length = baseID.Length;
 					}
 
-					_voiceID = tempStr.Substring(0, l);
+					_voiceID = baseID.Substring(0, length);
 				}
 				return _voiceID;
 			}
@@ -3252,20 +3252,20 @@ namespace Mivivex.XAGE.Global
 			foundVoiceFile = false;
 
 			// Dialogue is a voice ID //
-			int num;
-			string displayText = GetVoiceNoFromString(dialogue, out num);
+			int voiceNumber;
+			string displayText = GetVoiceNoFromString(dialogue, out voiceNumber);
 
-			if (num >= 0)
+			if (voiceNumber >= 0)
 			{
 				// The unpadded file name is tried first, then the four-digit padded one. For
 				// example, for id "cBob" and number 12, "Bob12" is tried before "Bob0012".
-				SoundEffect VoiceSound = Game1.GR.LoadVoice(GetVoiceIDUnformatted(num));
-				if (VoiceSound == null)
+				SoundEffect voiceSound = Game1.GR.LoadVoice(GetVoiceIDUnformatted(voiceNumber));
+				if (voiceSound == null)
 				{
-					VoiceSound = Game1.GR.LoadVoice(GetVoiceID(num));
+					voiceSound = Game1.GR.LoadVoice(GetVoiceID(voiceNumber));
 				}
 
-				if (VoiceSound != null)
+				if (voiceSound != null)
 				{
 					// Only one voice line per character plays at a time; a line still playing is
 					// stopped, and the old instance released, before the new one starts.
@@ -3278,7 +3278,7 @@ namespace Mivivex.XAGE.Global
 						voiceInstance.Dispose();
 					}
 
-					voiceInstance = VoiceSound.CreateInstance();
+					voiceInstance = voiceSound.CreateInstance();
 					voiceInstance.IsLooped = false;
 					voiceInstance.Play();
 					foundVoiceFile = true;
@@ -3293,28 +3293,28 @@ namespace Mivivex.XAGE.Global
 		/// example, "&amp;12 Hello" gives 12 and "Hello". Without a leading "&amp;" or a space
 		/// after the number, the whole string is returned and num stays -1.
 		/// </summary>
-		public string GetVoiceNoFromString(string s, out int num)
+		public string GetVoiceNoFromString(string text, out int num)
 		{
 			num = -1;
 
-			if (s.StartsWith("&") == false)
+			if (text.StartsWith("&") == false)
 			{
-				return s;
+				return text;
 			}
 
-			int idx = s.IndexOf(" ");
+			int spaceIndex = text.IndexOf(" ");
 
-			if (idx <= 0)
+			if (spaceIndex <= 0)
 			{
-				return s;
+				return text;
 			}
 
 			// The substring keeps the trailing space; int.TryParse with default styles accepts
 			// trailing white space.
-			string strNum = s.Substring(1, idx);
-			int.TryParse(strNum, out num);
+			string numberText = text.Substring(1, spaceIndex);
+			int.TryParse(numberText, out num);
 
-			return s.Substring(idx + 1);
+			return text.Substring(spaceIndex + 1);
 		}
 
 
