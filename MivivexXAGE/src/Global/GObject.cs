@@ -2595,10 +2595,10 @@ namespace Mivivex.XAGE.Global
 			if (id == "cFadi")
 				System.Console.Write(string.Empty);
 
-			bool videWalkChange = SetView(ViewType.walk, viewWalkID);
-			bool videoTalkChange = SetView(ViewType.talk, viewTalkID);
+			bool walkViewChanged = SetView(ViewType.walk, viewWalkID);
+			bool talkViewChanged = SetView(ViewType.talk, viewTalkID);
 
-			if ((videoTalkChange == false) && (videWalkChange == false) && CurrentDisplay != null && CurrentDisplay.Anim != null)
+			if ((talkViewChanged == false) && (walkViewChanged == false) && CurrentDisplay != null && CurrentDisplay.Anim != null)
 			{
 				return;
 			}
@@ -2633,7 +2633,7 @@ namespace Mivivex.XAGE.Global
 				{
 					Console.Write(viewWalk.ToString());
 				}
-				int fa = 0;
+				int stillFrameIndex = 0;
 				bool flip = false;
 				if (viewWalk != null)
 				{
@@ -2641,25 +2641,25 @@ namespace Mivivex.XAGE.Global
 					{
 
 						case direction.Down:
-							fa = GetAnimIndex(viewWalk.stillFrameDown);
+							stillFrameIndex = GetAnimIndex(viewWalk.stillFrameDown);
 							flip = viewWalk.stillFlippedDown;
 							break;
 						case direction.Up:
-							fa = GetAnimIndex(viewWalk.stillFrameUp);
+							stillFrameIndex = GetAnimIndex(viewWalk.stillFrameUp);
 							flip = viewWalk.stillFlippedUp;
 							break;
 						case direction.Left:
-							fa = GetAnimIndex(viewWalk.stillFrameLeft);
+							stillFrameIndex = GetAnimIndex(viewWalk.stillFrameLeft);
 							flip = viewWalk.stillFlippedLeft;
 							break;
 						case direction.Right:
-							fa = GetAnimIndex(viewWalk.stillFrameRight);
+							stillFrameIndex = GetAnimIndex(viewWalk.stillFrameRight);
 							flip = viewWalk.stillFlippedRight;
 							break;
 					}
 				}
 
-				CurrentDisplay.SetCurrentViewAndAnim(viewWalk, CreateSingleFrameCustomAnim(fa, flip));
+				CurrentDisplay.SetCurrentViewAndAnim(viewWalk, CreateSingleFrameCustomAnim(stillFrameIndex, flip));
 				UpdateStandardCustomAnimFrame();
 			}
 		}
@@ -2668,19 +2668,19 @@ namespace Mivivex.XAGE.Global
 		/// Returns the last frame with this tag, whereas GetAnimIndex returns the first; the two
 		/// differ only when tags are duplicated.
 		/// </summary>
-		public int getTagIndex(string t)
+		public int getTagIndex(string tag)
 		{
-			int r = -1;
-			int c = 0;
-			foreach (AnimFrame f in Anims)
+			int lastIndex = -1;
+			int index = 0;
+			foreach (AnimFrame frame in Anims)
 			{
-				if (t == f.tag)
+				if (tag == frame.tag)
 				{
-					r = c;
+					lastIndex = index;
 				}
-				c++;
+				index++;
 			}
-			return r;
+			return lastIndex;
 		}
 
 
