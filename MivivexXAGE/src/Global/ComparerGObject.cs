@@ -9,12 +9,12 @@ namespace Mivivex.XAGE.Global
 
         public ComparerGObject(bool reverse) { this.reverse = reverse; }
 
-        public int Compare(GObject obj1, GObject obj2)
+        public int Compare(GObject first, GObject second)
         {
             // Swapping operands reverses the order without negating, so int.MinValue results stay
             // valid.
-            if (this.reverse) { return obj2.CompareTo(obj1); }
-            else { return obj1.CompareTo(obj2); }
+            if (this.reverse) { return second.CompareTo(first); }
+            else { return first.CompareTo(second); }
         }
     }
 }

@@ -450,17 +450,17 @@ namespace Mivivex.XAGE.Global
 		/// Draw order is by baseline or Y, with ties broken by id, so objects on the same line keep
 		/// a stable order.
 		/// </summary>
-		public int CompareTo(GObject obj2)
+		public int CompareTo(GObject other)
 		{
 			int pos = GetZorYPosition();
-			int pos2 = obj2.GetZorYPosition();
-			if (pos != pos2)
+			int otherPos = other.GetZorYPosition();
+			if (pos != otherPos)
 			{
-				return pos.CompareTo(pos2);
+				return pos.CompareTo(otherPos);
 			}
 			else
 			{
-				return id.CompareTo(obj2.id);
+				return id.CompareTo(other.id);
 			}
 		}
 
@@ -935,13 +935,13 @@ namespace Mivivex.XAGE.Global
 		public string[] GetVariableIDListPrefixed()
 		{
 			string[] IDs = GetVariableIDList();
-			List<string> tOuT = new List<string>();
+			List<string> prefixedIDs = new List<string>();
 			foreach (string ID in IDs)
 			{
-				tOuT.Add(Variable.prefix + ID);
+				prefixedIDs.Add(Variable.prefix + ID);
 			}
 
-			return tOuT.ToArray();
+			return prefixedIDs.ToArray();
 		}
 
 		/// <summary>
@@ -4077,11 +4077,11 @@ namespace Mivivex.XAGE.Global
 					}
 
 					// Other objects set to keep facing this one are turned each time it steps.
-					foreach (GObject obj1 in Game1.ALL_IN_ROOM)
+					foreach (GObject roomObject in Game1.ALL_IN_ROOM)
 					{
-						if (obj1.keepFacingObjectID == id)
+						if (roomObject.keepFacingObjectID == id)
 						{
-							obj1.Face(Position);
+							roomObject.Face(Position);
 						}
 					}
 				}
@@ -4591,10 +4591,10 @@ namespace Mivivex.XAGE.Global
 				CreateFastVariableIndexDictionary();
 			}
 
-			int res = -1;
-			if (fastVariableIndexDictionary.TryGetValue(ID, out res))
+			int index = -1;
+			if (fastVariableIndexDictionary.TryGetValue(ID, out index))
 			{
-				return res;
+				return index;
 			}
 
 			return -1;
