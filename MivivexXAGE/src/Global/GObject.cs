@@ -4226,14 +4226,14 @@ namespace Mivivex.XAGE.Global
 			hasMoved = false;
 
 			// The box follows the current frame's offsets and size, scaled by objectScale only.
-			int cut = Anims[BodyAnimNum].y2;
-			int cut2 = Anims[BodyAnimNum].x2;
+			int frameHeight = Anims[BodyAnimNum].y2;
+			int frameWidth = Anims[BodyAnimNum].x2;
 
 			float Scale = objectScale;
 			x1 = (int)(Position.X - (Anims[BodyAnimNum].xoff * Scale));
 			y1 = (int)(Position.Y - (Anims[BodyAnimNum].yoff * Scale));
-			x2 = (int)(x1 + (cut2 * Scale));
-			y2 = (int)(y1 + (cut * Scale));
+			x2 = (int)(x1 + (frameWidth * Scale));
+			y2 = (int)(y1 + (frameHeight * Scale));
 		}
 
 		public void DrawInv(SpriteBatch spriteBatch, Vector2 position, bool isInventoryOver, Color drawCol)
@@ -4306,10 +4306,10 @@ namespace Mivivex.XAGE.Global
 					{
 						Console.Write(string.Empty);
 					}
-					float t = objectScale * objectScaleWB;
+					float scale = objectScale * objectScaleWB;
 					tempDraw = drawAt;
-					tempDraw.X -= (int)(_xoffbody * t);
-					tempDraw.Y -= (int)(_yoffbody * t);
+					tempDraw.X -= (int)(_xoffbody * scale);
+					tempDraw.Y -= (int)(_yoffbody * scale);
 
 					if (Texture != null)
 					{
@@ -4320,7 +4320,7 @@ namespace Mivivex.XAGE.Global
 							colour,
 							0f,
 							Vector2.Zero,
-							t,
+							scale,
 							SpriteEffects.None,
 							0);
 					}
@@ -4330,7 +4330,7 @@ namespace Mivivex.XAGE.Global
 			{
 				#endregion
 				#region Draw Character
-				float t = objectScale * objectScaleWB;
+				float scale = objectScale * objectScaleWB;
 
 				// A character without a current animation is not drawn.
 				if (CurrentDisplay.Anim == null)
@@ -4353,13 +4353,13 @@ namespace Mivivex.XAGE.Global
 					// sprite's anchor mirrors with it.
 					if (currentFrameFlip == SpriteEffects.FlipHorizontally)
 					{
-						tempDraw.X -= (int)(_xoff2body * t);
+						tempDraw.X -= (int)(_xoff2body * scale);
 					}
 					else
 					{
-						tempDraw.X -= (int)(_xoffbody * t);
+						tempDraw.X -= (int)(_xoffbody * scale);
 					}
-					tempDraw.Y -= (int)(_yoffbody * t);
+					tempDraw.Y -= (int)(_yoffbody * scale);
 
 					spriteBatch.Draw(
 						Texture,
@@ -4368,7 +4368,7 @@ namespace Mivivex.XAGE.Global
 						colour,
 						0f,
 						Vector2.Zero,
-						t,
+						scale,
 						currentFrameFlip,
 						0);
 				}
@@ -4378,13 +4378,13 @@ namespace Mivivex.XAGE.Global
 					tempDraw = drawAt;
 					if (currentFrameFlip == SpriteEffects.FlipHorizontally)
 					{
-						tempDraw.X -= (int)(_xoff2body * t);
+						tempDraw.X -= (int)(_xoff2body * scale);
 					}
 					else
 					{
-						tempDraw.X -= (int)(_xoffbody * t);
+						tempDraw.X -= (int)(_xoffbody * scale);
 					}
-					tempDraw.Y -= (int)(_yoffbody * t);
+					tempDraw.Y -= (int)(_yoffbody * scale);
 
 					spriteBatch.Draw(
 						Texture,
@@ -4393,7 +4393,7 @@ namespace Mivivex.XAGE.Global
 						colour,
 						0f,
 						Vector2.Zero,
-						t,
+						scale,
 						currentFrameFlip,
 						0);
 				}
@@ -4403,13 +4403,13 @@ namespace Mivivex.XAGE.Global
 					tempDraw = drawAt;
 					if (currentFrameFlip == SpriteEffects.FlipHorizontally)
 					{
-						tempDraw.X -= (int)(_xoff2body * t);
+						tempDraw.X -= (int)(_xoff2body * scale);
 					}
 					else
 					{
-						tempDraw.X -= (int)(_xoffbody * t);
+						tempDraw.X -= (int)(_xoffbody * scale);
 					}
-					tempDraw.Y -= (int)(_yoffbody * t);
+					tempDraw.Y -= (int)(_yoffbody * scale);
 					spriteBatch.Draw(
 						Texture,
 						tempDraw,
@@ -4417,7 +4417,7 @@ namespace Mivivex.XAGE.Global
 						colour,
 						0f,
 						Vector2.Zero,
-						t,
+						scale,
 						currentFrameFlip,
 						0);
 				}
@@ -4452,12 +4452,12 @@ namespace Mivivex.XAGE.Global
 
 			// Text running past 3 px above the bottom of the screen is moved up by the overflow.
 			// abovescreen is negative here.
-			TextLine Bot = DialogueOverlay.TextLines[DialogueOverlay.TextLines.Count - 1];
+			TextLine bottom = DialogueOverlay.TextLines[DialogueOverlay.TextLines.Count - 1];
 
-			int SH = Game1.GR.localScreenHeight - 3;
-			if (Bot.Position.Y + Bot.Size.Y > SH)
+			int bottomLimit = Game1.GR.localScreenHeight - 3;
+			if (bottom.Position.Y + bottom.Size.Y > bottomLimit)
 			{
-				int abovescreen = (int)(SH - (Bot.Position.Y + Bot.Size.Y));
+				int abovescreen = (int)(bottomLimit - (bottom.Position.Y + bottom.Size.Y));
 				foreach (TextLine tl in DialogueOverlay.TextLines)
 				{
 					tl.Position.Y += abovescreen;
