@@ -4506,34 +4506,13 @@ namespace Mivivex.XAGE.Global
 
 			if (previous != null)
 			{
-				foreach (string str1 in previous)
-				{
-					bool missing = false;
-
-					foreach (string str2 in current)
-					{
-						if (str1 == str2)
-						{
-							missing = true;
-						}
-					}
-
-					if (missing == false)
-					{
-						missingItems.Add(str1);
-					}
-				}
-			}
-
-			if (previous != null)
-			{
-				foreach (string str2 in current)
+				foreach (string previousID in previous)
 				{
 					bool found = false;
 
-					foreach (string str1 in previous)
+					foreach (string currentID in current)
 					{
-						if (str1 == str2)
+						if (previousID == currentID)
 						{
 							found = true;
 						}
@@ -4541,7 +4520,28 @@ namespace Mivivex.XAGE.Global
 
 					if (found == false)
 					{
-						newItems.Add(str2);
+						missingItems.Add(previousID);
+					}
+				}
+			}
+
+			if (previous != null)
+			{
+				foreach (string currentID in current)
+				{
+					bool found = false;
+
+					foreach (string previousID in previous)
+					{
+						if (previousID == currentID)
+						{
+							found = true;
+						}
+					}
+
+					if (found == false)
+					{
+						newItems.Add(currentID);
 					}
 				}
 			}
