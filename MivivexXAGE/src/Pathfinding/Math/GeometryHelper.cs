@@ -157,14 +157,14 @@ namespace Mivivex.XAGE.Pathfinding.Math
             var shortestDistance = float.PositiveInfinity;
             var closestPoint = location;
             float distance;
-            var v = -1;
+            var outlineIndex = -1;
 
             foreach (var vertices in p.Polygons)
             {
-                v++;
+                outlineIndex++;
                 // Holes are always searched as well as the outline numbered polygonNo, so a point
                 // can snap to a hole edge.
-                if (v != polygonNo && !p.Holes.Contains(vertices))
+                if (outlineIndex != polygonNo && !p.Holes.Contains(vertices))
                 {
                     continue;
                 }
@@ -210,8 +210,7 @@ namespace Mivivex.XAGE.Pathfinding.Math
             float numeratorA = (a.Y - c.Y) * (d.X - c.X) -
                                (a.X - c.X) * (d.Y - c.Y);
 
-            float bSubA = a.Y - c.Y;
-            float numeratorB = bSubA * (b.X - a.X) - (a.X - c.X) * (b.Y - a.Y);
+            float numeratorB = (a.Y - c.Y) * (b.X - a.X) - (a.X - c.X) * (b.Y - a.Y);
 
             // A near-zero numerator means an intersection at or near an endpoint (r or s close to
             // 0). That counts as touching, not crossing.
@@ -286,7 +285,7 @@ namespace Mivivex.XAGE.Pathfinding.Math
         public static bool Inside(IList<Vector2> polygon, Vector2 position, bool toleranceOnOutside = true)
         {
             Vector2 c = position;
-            bool flipFlag = false;
+            bool inside = false;
 
             // Test for insufficient amount of vertices.
             if (polygon.Count < 3)
@@ -330,14 +329,14 @@ namespace Mivivex.XAGE.Pathfinding.Math
                 // shared by two edges count only once. Vertical edges never toggle the flag.
                 if (l.X < c.X && c.X <= h.X && (c.Y - l.Y) * (h.X - l.X) < (h.Y - l.Y) * (c.X - l.X))
                 {
-                    flipFlag = !flipFlag;
+                    inside = !inside;
                 }
 
                 p = q;
                 lengthCP = lengthCQ;
             }
 
-            return flipFlag;
+            return inside;
         }
     }
 }
