@@ -429,13 +429,13 @@ namespace Mivivex.XAGE.Global
 
 		public override string ToString()
 		{
-			string tempReturn = string.Empty;
+			string prefix = string.Empty;
 			if (isCharacter)
-				tempReturn = "Character: ";
+				prefix = "Character: ";
 			else
-				tempReturn = "Object: ";
+				prefix = "Object: ";
 
-			return tempReturn + " " + id;
+			return prefix + " " + id;
 		}
 
 		public int GetZorYPosition()
@@ -499,15 +499,15 @@ namespace Mivivex.XAGE.Global
 		/// <returns></returns>
 		public string[] GetAnimIDs()
 		{
-			List<string> tempStrings = new List<string>();
+			List<string> tags = new List<string>();
 			foreach (AnimFrame thisAnim in Anims)
 			{
 				if (thisAnim.tag != null && thisAnim.tag != string.Empty)
 				{
-					tempStrings.Add(thisAnim.tag);
+					tags.Add(thisAnim.tag);
 				}
 			}
-			return tempStrings.ToArray();
+			return tags.ToArray();
 		}
 
 		/// <summary>
@@ -517,15 +517,15 @@ namespace Mivivex.XAGE.Global
 		/// <returns></returns>
 		public List<string> GetAnimIDsList()
 		{
-			List<string> tempStrings = new List<string>();
+			List<string> tags = new List<string>();
 			foreach (AnimFrame thisAnim in Anims)
 			{
 				if (thisAnim.tag != null && thisAnim.tag != string.Empty)
 				{
-					tempStrings.Add(thisAnim.tag);
+					tags.Add(thisAnim.tag);
 				}
 			}
-			return tempStrings;
+			return tags;
 		}
 
 		/// <summary>
