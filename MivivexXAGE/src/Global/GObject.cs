@@ -1329,8 +1329,7 @@ namespace Mivivex.XAGE.Global
 					if (frame.intID == value)
 					{
 						currentFrameString = frame.tag;
-						int animIndex = GetAnimIndex(currentFrameString);
-						BodyAnimNum = animIndex;
+						BodyAnimNum = GetAnimIndex(currentFrameString);
 					}
 				}
 			}
