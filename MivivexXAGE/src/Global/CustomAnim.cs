@@ -30,7 +30,7 @@ namespace Mivivex.XAGE.Global {
               this.Steps.Add( new CustomAnimStep( br ) );
               break;
             }
-          case 99999: {
+          case GAction.BIC_ExitCollection: {
               finished = true;
               break;
             }
@@ -43,7 +43,7 @@ namespace Mivivex.XAGE.Global {
       if( this.id == null ) this.id = String.Empty;
       bw.Write( this.id );
       foreach( CustomAnimStep step in this.Steps ) step.WriteToBinary( bw );
-      bw.Write( 99999 );   //finish
+      bw.Write( GAction.BIC_ExitCollection );   //finish
     }
 
     public CustomAnim() {

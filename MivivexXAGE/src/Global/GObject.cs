@@ -1106,7 +1106,7 @@ namespace Mivivex.XAGE.Global
 		{
 			// Records are read until the 99999 end marker. Any other code throws, so the writer
 			// and reader must agree on the codes.
-			for (int nextCode = br.ReadInt32(); nextCode != 99999; nextCode = br.ReadInt32())
+			for (int nextCode = br.ReadInt32(); nextCode != GAction.BIC_ExitCollection; nextCode = br.ReadInt32())
 			{
 				switch (nextCode)
 				{
@@ -1156,7 +1156,7 @@ namespace Mivivex.XAGE.Global
 			}
 
 			// This end marker is the terminator PopulateStaticDataFromBinary looks for.
-			bw.Write(99999);
+			bw.Write(GAction.BIC_ExitCollection);
 		}
 		#endregion
 		#endregion

@@ -72,7 +72,7 @@ namespace Mivivex.XAGE.Global {
               this.ViewAnims.Add( new ViewAnim( br ) );
               break;
             }
-          case 99999: {
+          case GAction.BIC_ExitCollection: {
               finished = true;
               break;
             }
@@ -112,7 +112,7 @@ namespace Mivivex.XAGE.Global {
         viewAnim.WriteToBinary( bw );
       }
       // Terminator is always written, even when ViewAnims is empty.
-      bw.Write( 99999 );   //finish
+      bw.Write( GAction.BIC_ExitCollection );   //finish
     }
 
     public GView() {

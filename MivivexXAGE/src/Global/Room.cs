@@ -206,7 +206,7 @@ namespace Mivivex.XAGE.Global
         /// </summary>
         public void PopulateStaticDataFromBinary(BinaryReader br)
         {
-            for (int nextCode = br.ReadInt32(); nextCode != 99999; nextCode = br.ReadInt32())
+            for (int nextCode = br.ReadInt32(); nextCode != GAction.BIC_ExitCollection; nextCode = br.ReadInt32())
             {
                 if (nextCode != GObject.BIC)
                     throw new Exception("Unknown Room Item (from binary) " + nextCode);
