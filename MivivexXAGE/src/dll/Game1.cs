@@ -5198,9 +5198,9 @@ namespace Mivivex.XAGE.dll
             NotImplemented.ReturnVoid("UpdatePalette");
         }
 
-        public string FormatStringAGS(string s, object obj1 = null, object obj2 = null, object obj3 = null, object obj4 = null, object obj5 = null)
+        public string FormatStringAGS(string format, object arg1 = null, object arg2 = null, object arg3 = null, object arg4 = null, object arg5 = null)
         {
-            return FormatString(s, obj1, obj2, obj3, obj4, obj5);
+            return FormatString(format, arg1, arg2, arg3, arg4, arg5);
         }
 
         public static string FormatString(string s, object obj1 = null, object obj2 = null, object obj3 = null,  object obj4 = null, object obj5 = null)
@@ -5389,17 +5389,17 @@ namespace Mivivex.XAGE.dll
             return overlayNo.ToString();
         }
 
-        public void PlayMusic(int i)
+        public void PlayMusic(int musicNumber)
         {
             float volume = 1;
             bool loop = true;
-            string musicID = "music" + i;
+            string musicID = "music" + musicNumber;
             GR.LoadMusic(musicID);
             GR.PlayMusic(musicID, volume, loop);
             NotImplemented.ReturnVoid("PlayMusic(TODO: Use SetMusicRepeat value)", true);
         }
 
-        public void SetMusicRepeat(int i)
+        public void SetMusicRepeat(int repeat)
         {
             NotImplemented.ReturnVoid("SetMusicRepeat");
         }
@@ -5407,20 +5407,20 @@ namespace Mivivex.XAGE.dll
         /// <summary>
         /// Maps 0..100 to 0..1, so 50 gives 0.5. The value is not clamped.
         /// </summary>
-        public void SetMusicMasterVolume(int i)
+        public void SetMusicMasterVolume(int volume)
         {
-            float music_volume = i / 100f;
+            float music_volume = volume / 100f;
             GR.ChangeMusicVolume(music_volume);
         }
 
-        public void SetMusicVolume(int i)
+        public void SetMusicVolume(int volume)
         {
             NotImplemented.ReturnVoid("SetMusicVolume");
         }
 
-        public void SetSoundVolume(int i)
+        public void SetSoundVolume(int volume)
         {
-            GC.MasterSoundVolume = i / 100f;
+            GC.MasterSoundVolume = volume / 100f;
         }
         #endregion
 
