@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
 using Awakener;
+using Microsoft.Xna.Framework;
 using Mivivex.XAGE.dll;
 using Mivivex.XAGE.Global;
 using Xunit;
@@ -18,6 +19,23 @@ namespace Tests
     internal static class GameRunner
     {
         private static readonly BlockingCollection<Action> gameThreadWork = new BlockingCollection<Action>();
+
+        /// <summary>
+        /// The updates of the running games. A frame runs more than one when it falls behind, as on
+        /// a busy machine, and game time advances with each.
+        /// </summary>
+        internal static int Updates { get; private set; }
+
+        private class UpdateCounter : GameComponent
+        {
+            internal UpdateCounter(XNAGame game) : base(game)
+            {
+                // Before the screens, so that what a script logs in an update counts that update.
+                UpdateOrder = -1;
+            }
+
+            public override void Update(GameTime gameTime) => Updates++;
+        }
 
         static GameRunner()
         {
@@ -43,17 +61,31 @@ namespace Tests
         /// </summary>
         internal static void Start(Action<XNAGame> test)
         {
+            OnGameThread(() =>
+            {
+                // The engine keeps its state in statics: the last game's would pass for this one's.
+                Game1.GR = null;
+                using (XNAGame game = new XNAGame(new ScriptDelegates(CSharpScript.Load, CSharpScript.Serialize, CSharpScript.Deserialize, typeof(CSharpScript))))
+                {
+                    game.Components.Add(new UpdateCounter(game));
+                    test(game);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Runs the work on the game thread and waits for it. The first use of the activity makes
+        /// its thread Android's main thread (Game1.OnUIThread), as the desktop program's own thread
+        /// is, so whatever reaches it goes through here.
+        /// </summary>
+        internal static void OnGameThread(Action work)
+        {
             TaskCompletionSource done = new TaskCompletionSource();
             gameThreadWork.Add(() =>
             {
                 try
                 {
-                    // The engine keeps its state in statics: the last game's would pass for this one's.
-                    Game1.GR = null;
-                    using (XNAGame game = new XNAGame(new ScriptDelegates(CSharpScript.Load, CSharpScript.Serialize, CSharpScript.Deserialize, typeof(CSharpScript))))
-                    {
-                        test(game);
-                    }
+                    work();
                     done.SetResult();
                 }
                 catch (Exception e)
@@ -88,17 +120,17 @@ namespace Tests
         internal static CSharpScript Scripts => (CSharpScript)Game1.GR.csScript.GetCurrentScriptInstance();
 
         /// <summary>
-        /// Steps until the condition holds and returns the frames it took; fails after 400.
+        /// Steps until the condition holds and returns the updates it took; fails after 400 frames.
         /// </summary>
         internal static int Step(XNAGame game, Func<bool> until)
         {
-            int frames = 0;
-            for (; !until(); frames++)
+            int updates = Updates;
+            for (int frames = 0; !until(); frames++)
             {
                 Assert.True(frames < 400, "the game did not get there in 400 frames");
                 game.RunOneFrame();
             }
-            return frames;
+            return Updates - updates;
         }
 
         /// <summary>

@@ -16,7 +16,12 @@ namespace Tests
         private class TestTown : Room_Town
         {
             public readonly List<string> Log = new List<string>();
-            public int Frame;
+            private readonly int firstUpdate = GameRunner.Updates;
+
+            /// <summary>
+            /// The game's updates since the room was set up: game time, in units.
+            /// </summary>
+            public int Frame => GameRunner.Updates - firstUpdate;
 
             public override void hTree_Look()
             {
@@ -67,15 +72,6 @@ namespace Tests
             return town;
         }
 
-        private static void StepCounting(XNAGame game, TestTown town)
-        {
-            GameRunner.Step(game, () =>
-            {
-                town.Frame++;
-                return Game1.GR.csScript.ScriptCount == 0;
-            });
-        }
-
         [Fact]
         public void SayTwiceThenWalkRunsInOrderWithFramesBetween()
         {
@@ -84,7 +80,7 @@ namespace Tests
                 TestTown town = UseTestTown();
                 Assert.True(Game1.GR.csScript.RunExternalRoomMethod(Game1.CURRENT_ROOM, "hTree_Look"));
                 Assert.Equal("one", Game1.PLAYER.DialogueOverlay.TextLines[0].Text);
-                StepCounting(game, town);
+                GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0);
 
                 Assert.Equal(4, town.Log.Count);
                 string[] steps = { "say one", "say two", "walk", "end" };
@@ -104,7 +100,7 @@ namespace Tests
             {
                 TestTown town = UseTestTown();
                 Assert.True(Game1.GR.csScript.RunExternalRoomMethod(Game1.CURRENT_ROOM, "hPlant_Look"));
-                StepCounting(game, town);
+                GameRunner.Step(game, () => Game1.GR.csScript.ScriptCount == 0);
 
                 // Wait(4) is four units of 0.025 s, one unit a frame.
                 Assert.StartsWith("waited ", Assert.Single(town.Log));

@@ -103,10 +103,13 @@ namespace Tests
             File.Copy(Path.Combine(AppContext.BaseDirectory, "Content", Loader.zipGameContentFilename), path);
             try
             {
-                using (Stream settings = Loader.LoadStream(Loader.filenameGS, zipName))
+                GameRunner.OnGameThread(() =>
                 {
-                    Assert.True(settings.Length > 0);
-                }
+                    using (Stream settings = Loader.LoadStream(Loader.filenameGS, zipName))
+                    {
+                        Assert.True(settings.Length > 0);
+                    }
+                });
                 Assert.Equal(0, OpenHandles(path));
             }
             finally
